@@ -1,0 +1,12 @@
+using System;
+
+[Serializable]
+public enum DeviceClass
+{
+	SlowestDevice,
+	SlowDevice,
+	MediumDevice,
+    FastDevice,
+	UltraDevice,
+	MaxDeviceClass
+}

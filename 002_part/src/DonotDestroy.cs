@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class DonotDestroy : MonoBehaviour {
+
+	void Awake () {
+        DontDestroyOnLoad(gameObject);
+    }
+}

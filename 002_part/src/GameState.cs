@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public enum GameState
+{
+	PAUSED,
+	STARTING,
+	PLAYING,
+	RESTARTING,
+	ENDING,
+	EDITING,
+	ENDED,
+    UI
+}

@@ -1,0 +1,32 @@
+using UnityEngine;
+
+public class HUDFPS : MonoBehaviour {
+    public float updateInterval = 0.5f;
+
+    private float accum = 0;
+    private int frames = 0;
+    private float timeleft;
+
+    void Start() {
+        this.timeleft = this.updateInterval;
+    }
+
+    void Update() {
+        this.timeleft -= Time.deltaTime;
+        this.accum += Time.timeScale / Time.deltaTime;
+        ++this.frames;
+
+        if (this.timeleft <= 0) {
+            float fps = this.accum / this.frames;
+
+            base.guiText.material.color = Color.yellow;
+
+            string text = string.Format(" FPS {0:F2}", fps);
+            base.guiText.text = text;
+
+            this.timeleft = this.updateInterval;
+            this.accum = 0f;
+            this.frames = 0;
+        }
+    }
+}

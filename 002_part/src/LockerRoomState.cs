@@ -1,0 +1,6 @@
+public enum LockerRoomState {
+	PlayerSelection,
+	PlayerUpgrade,
+	OutfitSelection,
+	ShoesSelection
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+using System;
+
+[Serializable]
+public enum PopupType
+{
+	InfoPopup,
+	InputPopup,
+	QueryPopUp,
+	NoPopUp,
+}

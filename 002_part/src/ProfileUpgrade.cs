@@ -1,0 +1,8 @@
+using System;
+
+[Serializable]
+struct ProfileUpgrade
+{
+    public PlayerProfile profile;
+    public CharacterAddOn[] charactersAddOn;
+}

@@ -1,0 +1,6 @@
+public class RecordTemplate
+{
+	public string name;
+	public int score;
+	public string date;
+}

@@ -1,0 +1,6 @@
+public enum SkateShopState
+{
+	BoardSelection,
+	TrucksSelection,
+	WheelsSelection,
+}

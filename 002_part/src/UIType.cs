@@ -1,0 +1,10 @@
+using System;
+
+[Serializable]
+public enum UIType
+{
+	UIIphone,
+	UIRetina,
+	UIIpad,
+    UIOther
+}

@@ -1,0 +1,10 @@
+using System;
+
+[Serializable]
+public enum eLicenseState
+{
+	LICENSED,
+	NOT_LICENSED,
+	UNDEFINE,
+	NOT_CHECKED,
+};
