@@ -1,0 +1,40 @@
+// The tests' base: a fresh engine, PlayerPrefs in a temporary file, the host's scene table, and helpers
+// that drive the host as a player would.
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public abstract class GameTest : IDisposable
+{
+	protected readonly string Folder = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+
+	protected GameTest()
+	{
+		Directory.CreateDirectory(Folder);
+		Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", Path.Combine(Folder, "playerprefs.txt"));
+		Environment.SetEnvironmentVariable("OBB_PATH", Path.Combine(Folder, "obb"));
+		Engine.Reset();
+		Application.OpenedURLs.Clear();
+		Scenes.RegisterAll();
+	}
+
+	public void Dispose()
+	{
+		Engine.Reset();
+		try { Directory.Delete(Folder, true); } catch (IOException) { }
+	}
+
+	protected static void Run(params string[] commands) { foreach (string c in commands) Program.Execute(c); }
+
+	protected static bool Logged(string text) { return Engine.Log.Any(l => l.Contains(text)); }
+
+	protected static T Find<T>(string name) where T : Component
+	{
+		GameObject go = GameObject.Find(name);
+		return go == null ? null : go.GetComponent<T>();
+	}
+}
