@@ -457,7 +457,7 @@ public class CharacterRoomHandler : UIController
         
         if(navButtonList.Count > 0 && !PopUpController.GetInstance().IsPopupActive())
         {
-            if(currentNav.callBack == "OnContinue" && direction == XperiaNavDirection.DOWN)
+            if(currentNav.callBack == "OnContinue" && direction == XperiaNavDirection.Down)
             {
                 bool shouldSelect = true;
                 UIButtonNavigation nextNav = null;

@@ -266,7 +266,7 @@ public class SkateboardRoomHandler : UIController
 	{
 		if (navButtonList.Count > 0 && !PopUpController.GetInstance().IsPopupActive())
 		{	
-			if (currentNav.callBack == "OnContinue" && direction == XperiaNavDirection.up)
+			if (currentNav.callBack == "OnContinue" && direction == XperiaNavDirection.Up)
 			{
 				bool willGoStraightToFunc = true;
 				UIButtonNavigation nextNav = null;

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public static class RRDebug {
+
+	public static void Log(object message)
+	{
+		Debug.Log(message);
+	}
+}

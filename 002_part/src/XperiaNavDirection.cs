@@ -1,0 +1,1 @@
+public enum XperiaNavDirection { Left, Right, Up, Down }
