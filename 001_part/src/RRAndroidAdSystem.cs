@@ -61,14 +61,14 @@ public class RRAndroidAdSystem : RRAdSystem
 			flag = true;
 			currentAdType = eAdType.BannerType;
 			currentPlacement = ePlacementId.AdSize_Tablet_320x50;
-			currentBannerType = eGoogleMobileAdsSize.BANNER_SIZE_320x50;
+			currentBannerType = eGoogleMobileAdsSize.BANNER;
 		}
 		else if (currentPlacement == ePlacementId.AdSize_Tablet_728x90)
 		{
 			flag = true;
 			currentAdType = eAdType.BannerType;
 			currentPlacement = ePlacementId.AdSize_Tablet_468x60;
-			currentBannerType = eGoogleMobileAdsSize.FULL_BANNER_SIZE_468x60;
+			currentBannerType = eGoogleMobileAdsSize.FULL_BANNER;
 		}
 		else if (currentPlacement == ePlacementId.AdSize_Tablet_320x250 || currentPlacement == ePlacementId.AdSize_320x250)
 		{
@@ -85,7 +85,7 @@ public class RRAndroidAdSystem : RRAdSystem
 		// TopLeft with its own placement id.
 		if (flag)
 		{
-			RRAdNetworkMediation.createBanner(m_adPlacementIds[currentPlacement], currentBannerType, eGoogleMobileAdPlacement.TopLeft);
+			RRAdNetworkMediation.createBanner(m_adPlacementIds[currentPlacement], currentBannerType, eGoogleMobileAdPlacement.eTopLeft);
 		}
 	}
 
@@ -160,22 +160,22 @@ public class RRAndroidAdSystem : RRAdSystem
 				{
 					currentAdType = eAdType.BannerType;
 					currentPlacement = ePlacementId.AdSize_Tablet_468x60;
-					currentBannerType = eGoogleMobileAdsSize.FULL_BANNER_SIZE_468x60;
+					currentBannerType = eGoogleMobileAdsSize.FULL_BANNER;
 				}
 				else
 				{
 					currentAdType = eAdType.BannerType;
 					currentPlacement = ePlacementId.AdSize_Tablet_728x90;
-					currentBannerType = eGoogleMobileAdsSize.LEADERBOARD_SIZE_728x90;
+					currentBannerType = eGoogleMobileAdsSize.LEADERBOARD;
 				}
 			}
 			else
 			{
 				currentAdType = eAdType.BannerType;
 				currentPlacement = ePlacementId.AdSize_320x50;
-				currentBannerType = eGoogleMobileAdsSize.BANNER_SIZE_320x50;
+				currentBannerType = eGoogleMobileAdsSize.BANNER;
 			}
-			RRAdNetworkMediation.createBanner(m_adPlacementIds[currentPlacement], currentBannerType, eGoogleMobileAdPlacement.TopLeft);
+			RRAdNetworkMediation.createBanner(m_adPlacementIds[currentPlacement], currentBannerType, eGoogleMobileAdPlacement.eTopLeft);
 		}
 	}
 
@@ -254,10 +254,10 @@ public class RRAndroidAdSystem : RRAdSystem
 			currentAdType = eAdType.BannerType;
 			currentPlacement = ePlacementId.AdSize_320x250;
 		}
-		currentBannerType = eGoogleMobileAdsSize.MEDIUM_RECTANGLE_SIZE_300x250;
+		currentBannerType = eGoogleMobileAdsSize.MEDIUM_RECTANGLE;
 		// Phone and tablet use the same 300x250 size but different placement ids. A failure routes
 		// to the old system's full-screen request.
-		RRAdNetworkMediation.createBanner(m_adPlacementIds[currentPlacement], currentBannerType, eGoogleMobileAdPlacement.Centered, 1);
+		RRAdNetworkMediation.createBanner(m_adPlacementIds[currentPlacement], currentBannerType, eGoogleMobileAdPlacement.eCenter, 1);
 	}
 
 	private bool CanShowAd()

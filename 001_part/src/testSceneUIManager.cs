@@ -70,23 +70,23 @@ public class testSceneUIManager : MonoBehaviourGUI
 		if (IsTablet ()) {
 
 			if (GUILayout.Button ("Create 320x50 Banner")) {
-				RRAdNetworkMediation.createBanner (adPlacementIds [ePlacementId.AdSize_Tablet_320x50], eGoogleMobileAdsSize.BANNER_SIZE_320x50, eGoogleMobileAdPlacement.TopLeft);
+				RRAdNetworkMediation.createBanner (adPlacementIds [ePlacementId.AdSize_Tablet_320x50], eGoogleMobileAdsSize.BANNER, eGoogleMobileAdPlacement.eTopLeft);
 			}
 			if (GUILayout.Button ("Create 468x60 Banner")) {
-				RRAdNetworkMediation.createBanner (adPlacementIds [ePlacementId.AdSize_Tablet_468x60], eGoogleMobileAdsSize.FULL_BANNER_SIZE_468x60, eGoogleMobileAdPlacement.TopLeft);
+				RRAdNetworkMediation.createBanner (adPlacementIds [ePlacementId.AdSize_Tablet_468x60], eGoogleMobileAdsSize.FULL_BANNER, eGoogleMobileAdPlacement.eTopLeft);
 			}
 			if (GUILayout.Button ("Create 728x90 Banner")) {
-				RRAdNetworkMediation.createBanner (adPlacementIds [ePlacementId.AdSize_Tablet_728x90], eGoogleMobileAdsSize.LEADERBOARD_SIZE_728x90, eGoogleMobileAdPlacement.TopLeft);
+				RRAdNetworkMediation.createBanner (adPlacementIds [ePlacementId.AdSize_Tablet_728x90], eGoogleMobileAdsSize.LEADERBOARD, eGoogleMobileAdPlacement.eTopLeft);
 			}
 			if (GUILayout.Button ("Create 300x250 Banner")) {
-				RRAdNetworkMediation.createBanner (adPlacementIds [ePlacementId.AdSize_Tablet_320x250], eGoogleMobileAdsSize.MEDIUM_RECTANGLE_SIZE_300x250, eGoogleMobileAdPlacement.Centered,1);
+				RRAdNetworkMediation.createBanner (adPlacementIds [ePlacementId.AdSize_Tablet_320x250], eGoogleMobileAdsSize.MEDIUM_RECTANGLE, eGoogleMobileAdPlacement.eCenter,1);
 			}
 		} else {
 			if (GUILayout.Button ("Create 320x50 Banner")) {
-				RRAdNetworkMediation.createBanner (adPlacementIds [ePlacementId.AdSize_320x50], eGoogleMobileAdsSize.BANNER_SIZE_320x50, eGoogleMobileAdPlacement.TopLeft);
+				RRAdNetworkMediation.createBanner (adPlacementIds [ePlacementId.AdSize_320x50], eGoogleMobileAdsSize.BANNER, eGoogleMobileAdPlacement.eTopLeft);
 			}
 			if (GUILayout.Button ("Create 300x250 Banner")) {
-				RRAdNetworkMediation.createBanner (adPlacementIds [ePlacementId.AdSize_320x250], eGoogleMobileAdsSize.MEDIUM_RECTANGLE_SIZE_300x250, eGoogleMobileAdPlacement.Centered, 1);
+				RRAdNetworkMediation.createBanner (adPlacementIds [ePlacementId.AdSize_320x250], eGoogleMobileAdsSize.MEDIUM_RECTANGLE, eGoogleMobileAdPlacement.eCenter, 1);
 			}
 		}
 		

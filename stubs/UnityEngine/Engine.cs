@@ -51,7 +51,7 @@ namespace UnityEngine
 		/// <summary>Clears every object, queue, clock and setting between tests.</summary>
 		public static void Reset()
 		{
-			foreach (GameObject go in objects.ToList()) { go.destroyed = true; }
+			foreach (GameObject go in objects.ToList()) { go.destroyed = true; foreach (Component c in go.components) c.destroyed = true; }
 			objects.Clear(); timedDestroys.Clear(); pendingDestroys.Clear();
 			lock (nextFrame) nextFrame.Clear();
 			pendingLevel = null; fixedAccumulator = 0; QuitRequested = false;
