@@ -1,6 +1,7 @@
 // The ad test screens' scenes: the AdServe menu with the AdServe event listener, the seven AdServe test
-// screens it loads (they use the ad system the menu made), and one scene for each Amazon test screen,
-// which nothing loads by name.
+// screens it loads (AdServeDemoDMC1 holds AdServeDMC1UI ...; they use the ad system the menu made), and
+// one scene for each Amazon test screen (AmazonAdDemoDMC1 holds AmazonAdUIDMC1 ...), which nothing loads
+// by name.
 using System;
 using UnityEngine;
 
@@ -13,18 +14,10 @@ public static partial class Scenes
 			new GameObject("AdServeUIManager", typeof(AdServeUIManager));
 			new GameObject("AdServeEventListener", typeof(AdServeEventListener));
 		};
-		AdScreen("AdServeDemoDMC1", typeof(AdServeDMC1UI));
-		AdScreen("AdServeDemoDMC2", typeof(AdServeDMC2UI));
-		AdScreen("AdServeDemoSP1", typeof(AdServeSP1UI));
-		AdScreen("AdServeDemoSP2", typeof(AdServeSP2UI));
-		AdScreen("AdServeDemoHK", typeof(AdServeHKUI));
-		AdScreen("AdServeDemoDMSO", typeof(AdServeDMSOUI));
-		AdScreen("AdServeDemoTestApp", typeof(AdServeTestAppUI));
-		AdScreen("AmazonAdDemoDMC1", typeof(AmazonAdUIDMC1));
-		AdScreen("AmazonAdDemoDMC2", typeof(AmazonAdUIDMC2));
-		AdScreen("AmazonAdDemoHK", typeof(AmazonAdUIHK));
-		AdScreen("AmazonAdDemoRenreNor", typeof(AmazonAdUIRenreNor));
-		AdScreen("AmazonAdDemoTestApp", typeof(AmazonAdUITestApp));
+		foreach (string app in new[] { "DMC1", "DMC2", "SP1", "SP2", "HK", "DMSO", "TestApp" })
+			AdScreen("AdServeDemo" + app, Type.GetType("AdServe" + app + "UI, Game", true));
+		foreach (string app in new[] { "DMC1", "DMC2", "HK", "RenreNor", "TestApp" })
+			AdScreen("AmazonAdDemo" + app, Type.GetType("AmazonAdUI" + app + ", Game", true));
 	}
 
 	static void AdScreen(string scene, Type screen)
