@@ -98,7 +98,7 @@ public class PLAYER_CONST : object {
 	
 
 	public static void UpdateProgression(PlayerProfile currentProfile){
-		if(CONST.AppTypeLite == CONST.AppType.Lite){
+		if(CONST.AppTypeLite == AppType.Lite){
 			for(int i = 1; i < 4; i++){
 				UNLOCKABLE_LEVEL[i] = 0;
 				BOARDS_ON_LEVEL[i] = 0;

@@ -326,14 +326,14 @@ public class PlayerProfile
 
     public bool IsCharacterLocked(int index)
     {
-        // Character keys are contiguous from UnlockKey.RAUL, so index 2 checks RAUL + 2.
-        UnlockKey key =((UnlockKey)(UnlockKey.RAUL + index));
+        // Character keys are contiguous from UnlockKey.P1_RenreNorShortHair, so index 2 checks P1_RenreNorShortHair + 2.
+        UnlockKey key =((UnlockKey)(UnlockKey.P1_RenreNorShortHair + index));
         return UnlockController.GetInstance().IsLocked(ProfileIndex, key);
     }
 
     public void UnlockCharacter(int index)
     {
-        UnlockKey key =((UnlockKey)(UnlockKey.RAUL + index));
+        UnlockKey key =((UnlockKey)(UnlockKey.P1_RenreNorShortHair + index));
         UnlockController.GetInstance().UnlockItem(ProfileIndex, key);
     }
     
@@ -354,9 +354,9 @@ public class PlayerProfile
     #region Board
     public bool IsBoardLocked(int index)
     {
-        // Boards occupy a contiguous UnlockKey range starting at SEENERGY_DOUBLE_FLIP_DETERTRUCK,
+        // Boards occupy a contiguous UnlockKey range starting at Board1,
         // so index 0 is that key itself.
-        UnlockKey key = ((UnlockKey)(UnlockKey.SEENERGY_DOUBLE_FLIP_DETERTRUCK + index));
+        UnlockKey key = ((UnlockKey)(UnlockKey.Board1 + index));
         return UnlockController.GetInstance().IsLocked(ProfileIndex, key);
     }
 
@@ -386,8 +386,8 @@ public class PlayerProfile
     #region Truck
     public bool IsTruckLocked(int index)
     {
-        // Trucks are offsets from CELEB_CLASSIC_STRAIGHT.
-        UnlockKey key = ((UnlockKey)(UnlockKey.CELEB_CLASSIC_STRAIGHT + index));
+        // Trucks are offsets from Trucks1.
+        UnlockKey key = ((UnlockKey)(UnlockKey.Trucks1 + index));
         return UnlockController.GetInstance().IsLocked(ProfileIndex, key);
     }
 
@@ -414,8 +414,8 @@ public class PlayerProfile
     #region Wheel
     public bool IsWheelLocked(int index)
     {
-        // Wheels are offsets from CELEB_CLASSIC_SIZE.
-        UnlockKey key = ((UnlockKey)(UnlockKey.CELEB_CLASSIC_SIZE + index));
+        // Wheels are offsets from Wheels1.
+        UnlockKey key = ((UnlockKey)(UnlockKey.Wheels1 + index));
         return UnlockController.GetInstance().IsLocked(ProfileIndex, key);
     }
 
@@ -444,9 +444,9 @@ public class PlayerProfile
     public bool IsOutfitLocked(int characterIndex, int outFitIndex)
     {
         // Outfit keys are laid out in rows of eight characters per outfit index. Character 3 with
-        // outfit 1 is RAUL_SHIRT + 11, and character 3 with outfit 0 is RAUL_SHIRT + 3.
+        // outfit 1 is Outfit1A + 11, and character 3 with outfit 0 is Outfit1A + 3.
         int temp = characterIndex + 8 * outFitIndex;
-        UnlockKey key = ((UnlockKey)(UnlockKey.RAUL_SHIRT + temp));
+        UnlockKey key = ((UnlockKey)(UnlockKey.Outfit1A + temp));
         return UnlockController.GetInstance().IsLocked(ProfileIndex, key);
     }
 
@@ -454,7 +454,7 @@ public class PlayerProfile
     {
         // Uses the same offset formula as IsOutfitLocked, so the two must change together.
         int temp = characterIndex + 8 * outFitIndex;
-        UnlockKey key = ((UnlockKey)(UnlockKey.RAUL_SHIRT + temp));
+        UnlockKey key = ((UnlockKey)(UnlockKey.Outfit1A + temp));
         UnlockController.GetInstance().UnlockItem(ProfileIndex, key);
     }
 
@@ -500,19 +500,19 @@ public class PlayerProfile
         // count stays 0.
         if (LevelIndex < TOTAL_PROFILE_LEVEL)
         {
-            // Counts which of the five keys following COMPLETE_CAREER_1 are set for this level,
+            // Counts which of the five keys following Achievement_MinScore are set for this level,
             // including the one just written.
             for (int i = 0; i < 5; i++)
             {
-                UnlockKey achievKey = ((UnlockKey)(UnlockKey.COMPLETE_CAREER_1 + i));
+                UnlockKey achievKey = ((UnlockKey)(UnlockKey.Achievement_MinScore + i));
                 if (HasAchievedByLevel(achievKey, LevelIndex))
                     achievementCount++;
             }
         }
 		
 		// The key is expected to be one of those five achievement keys, since its offset from
-		// COMPLETE_CAREER_1 indexes ACHIEVEMENT_INFO.
-		int achievementIndex = (int)key - (int)UnlockKey.COMPLETE_CAREER_1;
+		// Achievement_MinScore indexes ACHIEVEMENT_INFO.
+		int achievementIndex = (int)key - (int)UnlockKey.Achievement_MinScore;
 		
 		        Dictionary<string, string> achievementCompletion = new Dictionary<string, string>();
         // The event attribute uses the level title as its name and the achievement text as its
@@ -535,7 +535,7 @@ public class PlayerProfile
             {
                 for (int i = 0; i < 5; i++)
                 {
-                    UnlockKey achievKey = ((UnlockKey)(UnlockKey.COMPLETE_CAREER_1 + i));
+                    UnlockKey achievKey = ((UnlockKey)(UnlockKey.Achievement_MinScore + i));
                     PlayerPrefs.SetInt(ProfileIndex.ToString() + "_" + j + "_" + achievKey.ToString(), 1);
                 }
             }
@@ -548,7 +548,7 @@ public class PlayerProfile
         // Returns 0 to 5 for the given level; unlike UnlockAchievement it applies no level limit.
         for (int i = 0; i < 5; i++)
         {
-            UnlockKey achievKey = ((UnlockKey)(UnlockKey.COMPLETE_CAREER_1 + i));
+            UnlockKey achievKey = ((UnlockKey)(UnlockKey.Achievement_MinScore + i));
             if (HasAchievedByLevel(achievKey, levelIndex))
                 val++;
         }
@@ -558,12 +558,12 @@ public class PlayerProfile
 
     public bool[] GetAchievementList(int levelIndex)
     {
-        // Position i in the result matches the key COMPLETE_CAREER_1 + i, and each flag is also
+        // Position i in the result matches the key Achievement_MinScore + i, and each flag is also
         // logged.
         bool[] achievements = new bool[5];
         for (int i = 0; i < 5; i++)
         {
-            UnlockKey achievKey = ((UnlockKey)(UnlockKey.COMPLETE_CAREER_1 + i));
+            UnlockKey achievKey = ((UnlockKey)(UnlockKey.Achievement_MinScore + i));
             achievements[i] = HasAchievedByLevel(achievKey, levelIndex);
             RRDebug.Log(achievKey + " -> " + achievements[i]);
         }
@@ -621,7 +621,7 @@ public class PlayerProfile
 
     public bool IsLevelLocked(int index)
     {
-        UnlockKey key = ((UnlockKey)(UnlockKey.FOUND_SKATE_SPOT + index));
+        UnlockKey key = ((UnlockKey)(UnlockKey.Level_CommunityCenter + index));
         // Levels from index 4 up are checked against slot 0, so one unlock of such a level is seen
         // by every profile; lower levels stay per slot.
         if (index >= 4) return UnlockController.GetInstance().IsLocked(0, key);
@@ -631,7 +631,7 @@ public class PlayerProfile
 
     public void UnlockLevel(int index, bool inApp)
     {
-        UnlockKey key = ((UnlockKey)(UnlockKey.FOUND_SKATE_SPOT + index));
+        UnlockKey key = ((UnlockKey)(UnlockKey.Level_CommunityCenter + index));
         // An in-app unlock always goes to slot 0 and refreshes progression. Otherwise only indices
         // below 4 are unlocked for this slot, so index 4 or above with inApp false changes
         // nothing.
@@ -654,7 +654,7 @@ public class PlayerProfile
         // 5, leaving index 0 and the last two untouched.
         for (int i = 1; i < CONST.TOTAL_LEVEL -2; i++)
         {
-            UnlockKey key = ((UnlockKey)(UnlockKey.FOUND_SKATE_SPOT + i));
+            UnlockKey key = ((UnlockKey)(UnlockKey.Level_CommunityCenter + i));
             UnlockController.GetInstance().UnlockItem(ProfileIndex, key);
         }
 
@@ -1030,7 +1030,7 @@ public class PlayerProfile
         {
             for (int i = 0; i < 5; i++)
             {
-                UnlockKey achievKey = ((UnlockKey)(UnlockKey.COMPLETE_CAREER_1 + i));
+                UnlockKey achievKey = ((UnlockKey)(UnlockKey.Achievement_MinScore + i));
                 // Writes 0 instead of deleting each flag; HasAchievedByLevel treats 0 and a
                 // missing key alike.
                 PlayerPrefs.SetInt(proIndex.ToString() + "_" + j + "_" + achievKey.ToString(), 0);
