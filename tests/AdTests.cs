@@ -187,4 +187,56 @@ public class AdTests : GameTest, IDisposable
 		Assert.Equal(1, Count("admob plug-in: no interstitial for YOUR_ADMOB_INTERSTITIAL_ID"));
 		Assert.Equal(1, Count("interstitialFailedToReceiveAdEvent: no fill"));
 	}
+
+	// ---- RRAmazonAdController (no scene holds it: a test makes one) ----
+
+	static RRAmazonAdController AmazonController()
+	{
+		GameObject go = new GameObject("RRAmazonAdController", typeof(RRAmazonAdController));
+		Run("wait 0.05");
+		return go.GetComponent<RRAmazonAdController>();
+	}
+
+	[Theory]
+	[InlineData("phone", "320x50 above-gui")]
+	[InlineData("tablet", "728x90 above-gui")]
+	public void TheAmazonControllerShowsABannerSizedForTheDevice(string device, string banner)
+	{
+		Set("DEVICE_SIZE", device);
+		AmazonController().ShowAd();
+		Run("wait 0.05");
+		Assert.Equal(banner, Android.RRAmazonAd.Current.Banner);
+		Assert.Equal("YOUR_AMAZON_APP_KEY", Android.RRAmazonAd.Current.Key);
+	}
+
+	[Fact]
+	public void TheAmazonControllerRetriesAFailedBannerOnceSmaller()
+	{
+		Set("ADS_FAIL", "amazon");
+		AmazonController().ShowAd();
+		Run("wait 0.2");
+		Assert.Equal(1, Count("amazon plug-in: no banner for 320x50 above-gui"));
+		Assert.Equal(1, Count("amazon plug-in: no banner for 300x50 above-gui"));
+	}
+
+	[Fact]
+	public void TheAmazonControllerShowsAFullScreenAdWithItsBackdrop()
+	{
+		AmazonController().ShowFullScreenAd();
+		Assert.Null(GameObject.Find("AMAZON_AD_BG(Clone)"));
+		Run("wait 0.05");
+		Assert.Equal("480x320 interstitial", Android.RRAmazonAd.Current.Banner);
+		Assert.NotNull(GameObject.Find("AMAZON_AD_BG(Clone)"));
+	}
+
+	[Fact]
+	public void TheAmazonControllerRemovesABannerThatLoadsAfterHideAd()
+	{
+		RRAmazonAdController controller = AmazonController();
+		controller.ShowAd();
+		controller.HideAd();
+		Run("wait 0.1");
+		Assert.Null(Android.RRAmazonAd.Current.Banner);
+		Assert.True(Logged("Update Force Cleanup!"));
+	}
 }

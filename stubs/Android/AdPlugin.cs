@@ -39,13 +39,12 @@ namespace Android
 
 		public void Answer(string method, string arg = "") { UnityPlayer.UnitySendMessage(manager, method, arg); }
 
-		/// <summary>Shows the banner unless the request fails; answers loaded or failed.</summary>
+		/// <summary>Replaces the banner: the new one shows on the next frame (even if removed before), unless the request fails.</summary>
 		public void RequestBanner(string id, string banner, string loaded, string failed, string info = "")
 		{
 			Banner = null;
 			if (Fails(id)) { Log("no banner for " + banner); Answer(failed, "no fill"); return; }
-			Banner = banner;
-			Log("banner " + banner);
+			Engine.NextFrame(delegate { Banner = banner; Log("banner " + banner); });
 			Answer(loaded, info);
 		}
 
