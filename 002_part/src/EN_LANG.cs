@@ -206,7 +206,7 @@ public class EN_LANG
 	/// locations opens after 4 of the 5 goals of the one before it, while the last two hints
 	/// describe purchases instead.
 	/// </summary>
-	public static string[] LEVEL_HOWTO = new string[]{"Unlocked by default", "\nComplete 4 of 5 achievements\nfrom the Community Center\nlocation to unlock the\nSunset Road Motel.", "\nComplete 4 of 5 achievements\nfrom the Sunset Road Motel\nlocation to unlock the\nDowntown Plaza.", "\nComplete 4 of 5 achievements\nfrom the Downtown Plaza\nlocation to unlock the\nJunkyard.", "\nPurchase the Indoor Skatepark\nlocation in the Skateshop.\nIt also includes new items\nand achievements to complete.", "\nPurchase the Indoor Skatepark\nlocation in the Skateshop for\nonly $0.99. It also includes new\nitems and achievements to complete."};
+	public static string[] LEVEL_HOWTO = new string[]{"Unlocked by default", "\nComplete 4 of 5 achievements\nfrom the Community Center\nlocation to unlock the\nSunset Road Motel.", "\nComplete 4 of 5 achievements\nfrom the Sunset Road Motel\nlocation to unlock the\nDowntown Plaza.", "\nComplete 4 of 5 achievements\nfrom the Downtown Plaza\nlocation to unlock the\nJunkyard.", "\nPurchase the Indoor Skatepark\nlocation in the Skateshop.\nIt also includes new items\nand achievements to complete.", "\nPurchase the Oceanside Vert Ramp\nlocation in the Skateshop for\nonly $0.99. It also includes new\nitems and achievements to complete."};
 
 	/// <summary>
 	/// There are eight tip lines, each upper case, starting with "TIP:" and kept on a single line

@@ -143,7 +143,7 @@ public class PLAYER_CONST : object {
 		}
 		else{
 			BOARDS_ON_LEVEL[5] = 1;
-			WHEELS_ON_LEVEL[5] = 2;
+			WHEELS_ON_LEVEL[5] = 3;
 			TRUCKS_ON_LEVEL[5] =0;
 			ACHIS_ON_LEVEL[5] = 5;
 			AVAILABLE_LEVEL[5] = 1;

@@ -145,7 +145,7 @@ public class PlayerProfile
                 // cheating
 
                 RRDebug.Log ("Career PTS Cheat!");
-                ExpPoint = 0;
+                CareerPTS = 0;
                 careerPTS_value = 0;
 
             }
@@ -476,7 +476,7 @@ public class PlayerProfile
 
     #region Achievement
     /// <summary>
-    /// Achievement flags live under profile_level_keyname, for instance 0_3_COMPLETE_CAREER_1, and
+    /// Achievement flags live under profile_level_keyname, for instance 0_3_Achievement_MinScore, and
     /// hold 1 when earned; an absent key reads as not earned.
     /// </summary>
     public bool HasAchievedByLevel(UnlockKey key, int levelIndex)
@@ -650,8 +650,8 @@ public class PlayerProfile
 
     public void UnlockAllRegularLevel()
     {
-        // Unlocks indices 1 through TOTAL_LEVEL - 3 for this slot; with eight levels that is 1 to
-        // 5, leaving index 0 and the last two untouched.
+        // Unlocks indices 1 through TOTAL_LEVEL - 3 for this slot; with six levels that is 1 to
+        // 3, leaving index 0 and the last two untouched.
         for (int i = 1; i < CONST.TOTAL_LEVEL -2; i++)
         {
             UnlockKey key = ((UnlockKey)(UnlockKey.Level_CommunityCenter + i));

@@ -57,10 +57,21 @@ public class PlayerProfileManager {
 		return profile;
 	}
 
+	// Erasing the current profile makes the first remaining one current; with none left there is no
+	// current profile, and the option screen asks for a new one in slot 0.
 	public void DeleteProfileAtIndex(int slot)
 	{
 		PlayerProfile.DeleteProfile(slot);
-		if (PlayerPrefs.GetInt(CONST.KEY_PLAYER_CURRENT_PROFILE, -1) == slot)
-			PlayerPrefs.DeleteKey(CONST.KEY_PLAYER_CURRENT_PROFILE);
+		if (PlayerPrefs.GetInt(CONST.KEY_PLAYER_CURRENT_PROFILE, -1) != slot)
+			return;
+		PlayerPrefs.DeleteKey(CONST.KEY_PLAYER_CURRENT_PROFILE);
+		for (int i = 0; i < MAX_PROFILE; i++)
+		{
+			if (IsSlotUsed(i))
+			{
+				SetCurrentProfile(i);
+				return;
+			}
+		}
 	}
 }
