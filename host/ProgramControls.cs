@@ -1,0 +1,41 @@
+// The host's part for the UI controls: `tap` presses and releases a control through its OnInput, and
+// `show` lists the visible controls with their state and the visible texts.
+using System;
+using System.Linq;
+using System.Text;
+using UnityEngine;
+
+public static partial class Program
+{
+	// The first active control of that name that is shown and enabled gets a press, a frame, then the tap.
+	static partial void TapControl(string name, ref bool done)
+	{
+		AutoSpriteControlBase[] named = UnityEngine.Object.FindObjectsOfType<AutoSpriteControlBase>().Where(c => c.name == name).ToArray();
+		if (named.Length == 0) return;
+		done = true;
+		AutoSpriteControlBase control = named.FirstOrDefault(c => c.controlIsEnabled && !c.IsHidden());
+		if (control == null) { Console.Error.WriteLine("host: " + name + " is hidden or disabled; tap ignored"); return; }
+		if (UIManager.instance != null && UIManager.instance.blockInput) { Console.Error.WriteLine("host: input is blocked; tap ignored"); return; }
+		POINTER_INFO ptr = new POINTER_INFO { evt = POINTER_INFO.INPUT_EVENT.PRESS };
+		control.OnInput(ref ptr);
+		Engine.RunFrame();
+		ptr.evt = POINTER_INFO.INPUT_EVENT.TAP;
+		if (control != null) control.OnInput(ref ptr);
+		Engine.RunFrame();
+	}
+
+	static partial void ShowControls(StringBuilder b)
+	{
+		b.AppendLine("controls:");
+		foreach (SpriteRoot s in UnityEngine.Object.FindObjectsOfType<SpriteRoot>().Where(s => !s.IsHidden()))
+		{
+			b.Append("  ").Append(s.name).Append(": ").Append(s.GetType().Name);
+			if (s is UIButton) b.Append(" ").Append(((UIButton)s).controlState);
+			if (s is UIStateToggleBtn) b.Append(" ").Append(((UIStateToggleBtn)s).StateName);
+			if (s is AutoSpriteControlBase && !((AutoSpriteControlBase)s).controlIsEnabled) b.Append(" (disabled)");
+			b.AppendLine();
+		}
+		foreach (SpriteText t in UnityEngine.Object.FindObjectsOfType<SpriteText>().Where(t => !t.IsHidden() && t.Text.Trim().Length > 0))
+			b.Append("  ").Append(t.name).Append(": \"").Append(t.Text.Trim().Replace("\n", " ")).AppendLine("\"");
+	}
+}
