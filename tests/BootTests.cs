@@ -13,7 +13,7 @@ public class BootTests : GameTest
 		Assert.Null(GooglePlayDownloader.GetMainOBBPath(GooglePlayDownloader.GetExpansionFilePath()));
 		Run("wait 1.5");
 		Assert.NotNull(GooglePlayDownloader.GetMainOBBPath(GooglePlayDownloader.GetExpansionFilePath()));
-		Assert.True(Logged("RR_Intro") || Application.loadedLevelName == "RR_Intro");
+		Assert.True(Logged("RR_Intro") || Logged("Localytics: StartingGame"));
 	}
 
 	[Fact]

@@ -24,6 +24,9 @@ public abstract class GameTest : IDisposable
 
 	public void Dispose()
 	{
+		// destroyed properly, so that OnDisable drops the handlers the objects hung on static events
+		foreach (GameObject root in Engine.Roots().ToList())
+			try { UnityEngine.Object.DestroyImmediate(root); } catch (Exception) { }
 		Engine.Reset();
 		try { Directory.Delete(Folder, true); } catch (IOException) { }
 	}

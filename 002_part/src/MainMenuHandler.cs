@@ -252,8 +252,8 @@ public class MainMenuHandler : UIController
 	
 	private void OnOpenURL()
 	{
-		// Any ANDROID_MKT value other than PlatformAsset.Android opens the second panel page.
-		if(CONST.ANDROID_MKT == PlatformAsset.Android)
+		// Any ANDROID_MKT value other than GooglePlay opens the second panel page.
+		if(CONST.ANDROID_MKT == AndroidMarket.GooglePlay)
 		{
 			Application.OpenURL("http://studio-server.example/studio/panel/android/");
 		}

@@ -115,7 +115,7 @@ public class UISoundController : MonoBehaviour
 	{
 		switch( id )
 		{
-			case UISound.SELECT_SOUND:
+			case UISound.ACCEPT_SOUND:
 				if( _selectSound == null )
 				{
 					_selectSound = (AudioClip) Resources.Load("Audio/UI/ui_click_accept", typeof(AudioClip));
