@@ -1,12 +1,14 @@
 // The menu scenes: the intro (with the objects kept for the whole run: UI sounds, the pad, the loading
 // screen shown until the main menu is up), the main menu (where the licence check starts) and the dummy
-// scene that shows the loading screen while it loads the scene named in KEY_CURRENT_SCENE.
+// scene that shows the loading screen while it loads the scene named in KEY_CURRENT_SCENE. The setting
+// CHECK_LICENSE=on turns on the game's licence switch (CONST.CHECK_LICENSE, off as declared).
 using UnityEngine;
 
 public static partial class Scenes
 {
 	static partial void RegisterMenus()
 	{
+		CONST.CHECK_LICENSE = Settings.Get("CHECK_LICENSE", "off") == "on";
 		Engine.Scenes["RR_Intro"] = BuildIntro;
 		Engine.Scenes["main_menu"] = BuildMainMenu;
 		Engine.Scenes["dummy_scene"] = BuildDummyScene;

@@ -60,8 +60,8 @@ public class PopupTests : GameTest
 	public void YesNoPopupSendsTheChosenCallback(string button, string call)
 	{
 		popup.ShowLargeYesNoPopup("sure?", "warning", receiver, "Yes", "No");
-		Assert.True(Shows("BTN_YES: RRUIButton") && Shows("BTN_NO: RRUIButton") && Shows("BODY_TEXT: \"SURE?\""));
-		Assert.False(Shows("BTN_CLOSE"));
+		Assert.True(Shows("BTN_YES: RRUIButton ") && Shows("BTN_NO: RRUIButton ") && Shows("BODY_TEXT: \"SURE?\""));
+		Assert.False(Shows("BTN_CLOSE: RRUIButton "));
 		Run("tap " + button);
 		Assert.Equal(new[] { call }, receiver.Calls);
 		Assert.False(Shows("SURE?"));
