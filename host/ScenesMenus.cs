@@ -27,7 +27,7 @@ public static partial class Scenes
 	{
 		new GameObject("UIManager", typeof(RRUIManager));
 		new GameObject("LicenseChecker", typeof(LicenseChecker));
-		//TMP new GameObject("MainMenu", typeof(MainMenuHandler));
+		new GameObject("MainMenu", typeof(MainMenuHandler));
 	}
 
 	static void BuildDummyScene()
