@@ -226,7 +226,9 @@ public class AdTests : GameTest, IDisposable
 		Assert.Null(GameObject.Find("AMAZON_AD_BG(Clone)"));
 		Run("wait 0.05");
 		Assert.Equal("480x320 interstitial", Android.RRAmazonAd.Current.Banner);
-		Assert.NotNull(GameObject.Find("AMAZON_AD_BG(Clone)"));
+		Assert.NotNull(Find<AmazonFullScreenBG>("AMAZON_AD_BG(Clone)"));
+		Run("tap BTN_CLOSE", "wait 0.05");
+		Assert.Null(GameObject.Find("AMAZON_AD_BG(Clone)"));
 	}
 
 	[Fact]

@@ -1,6 +1,9 @@
-/*
- * Keys of the ad unit ids the mediation ad system is given; Initialize wants all eight.
- */
+using System;
+
+/// <summary>
+/// The ad placements whose ids the ad system is given (the keys of its placement table).
+/// </summary>
+[Serializable]
 public enum ePlacementId
 {
 	AdSize_320x50,
@@ -10,5 +13,5 @@ public enum ePlacementId
 	AdSize_320x250,
 	AdSize_Tablet_320x250,
 	AdMobInterstitialId,
-	AdSzie_Tablet_1024x768
+	AdSzie_Tablet_1024x768,
 }
