@@ -8,7 +8,6 @@ public static partial class Scenes
 {
 	static partial void RegisterMenus()
 	{
-		CONST.CHECK_LICENSE = Settings.Get("CHECK_LICENSE", "off") == "on";
 		Engine.Scenes["RR_Intro"] = BuildIntro;
 		Engine.Scenes["main_menu"] = BuildMainMenu;
 		Engine.Scenes["dummy_scene"] = BuildDummyScene;
@@ -25,6 +24,7 @@ public static partial class Scenes
 
 	static void BuildMainMenu()
 	{
+		CONST.CHECK_LICENSE = Settings.Get("CHECK_LICENSE", "off") == "on";
 		new GameObject("UIManager", typeof(RRUIManager));
 		new GameObject("LicenseChecker", typeof(LicenseChecker));
 		new GameObject("MainMenu", typeof(MainMenuHandler));

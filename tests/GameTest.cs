@@ -26,7 +26,7 @@ public abstract class GameTest : IDisposable
 	{
 		// destroyed properly, so that OnDisable drops the handlers the objects hung on static events
 		foreach (GameObject root in Engine.Roots().ToList())
-			try { UnityEngine.Object.DestroyImmediate(root); } catch (Exception) { }
+			UnityEngine.Object.DestroyImmediate(root);
 		Engine.Reset();
 		try { Directory.Delete(Folder, true); } catch (IOException) { }
 	}

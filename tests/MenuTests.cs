@@ -147,8 +147,8 @@ public class MenuTests : GameTest
 	public void LicenceCheckWhenSwitchedOnIsRefusedAndShowsTheInvalidAppPopup()
 	{
 		Environment.SetEnvironmentVariable("CHECK_LICENSE", "on");
-		try { Scenes.RegisterAll(); StartGame(); }
-		finally { Environment.SetEnvironmentVariable("CHECK_LICENSE", null); Scenes.RegisterAll(); }
+		try { StartGame(); }
+		finally { Environment.SetEnvironmentVariable("CHECK_LICENSE", null); }
 		Assert.True(Logged("Licesne Response: NOT_LICENSED"));
 		Assert.True(LicenseChecker.IsLocked());
 		Assert.True(Shows("BODY_TEXT: \"" + Flat(EN_LANG.INVALID_APP) + "\"") && Shows("BTN_CLOSE: RRUIButton "));

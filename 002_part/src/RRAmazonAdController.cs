@@ -18,7 +18,7 @@ public class RRAmazonAdController : MonoBehaviour
     public static RRAmazonAdController Instance;
     #region API Keys
 
-    private static readonly string APP_KEY = "YOUR_AMAZON_APP_KEY";
+    public static string APP_KEY = "YOUR_AMAZON_APP_KEY";
     #endregion
 
     /// <summary>

@@ -1,6 +1,6 @@
 // The engine stand-in's runtime: the live objects, the frame loop (Start, FixedUpdate, Update, Invoke,
 // coroutines, LateUpdate, OnGUI), messages by name, destruction at the end of the frame, scene loads
-// through the host's scene table, and the log. The host drives it with Step().
+// through the host's scene table, and the log. The host drives it with RunFrame().
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -179,20 +179,35 @@ namespace UnityEngine
 		{
 			foreach (Transform t in go.transform.SelfAndDescendants().ToList())
 			{
-				if (t != go.transform && !t.gameObject.activeSelf) continue;
+				if (!ActiveBelow(t, go.transform)) continue;
 				foreach (MonoBehaviour b in t.gameObject.components.OfType<MonoBehaviour>().ToList())
 				{
 					if (nowActive) Wake(b);
-					else if (b.enabled) Message(b, "OnDisable");
+					else if (b.enabled) SafeMessage(b, "OnDisable");
 				}
 			}
+		}
+
+		// Whether every object from t up to (not including) top is active itself.
+		static bool ActiveBelow(Transform t, Transform top)
+		{
+			for (; t != top; t = t.parent)
+				if (!t.gameObject.activeSelf) return false;
+			return true;
+		}
+
+		// A message whose exception is logged, as the engine does, instead of ending the caller.
+		static void SafeMessage(MonoBehaviour b, string name)
+		{
+			try { Message(b, name); }
+			catch (Exception e) { Debug.LogException(e); }
 		}
 
 		internal static void EnabledChanged(Behaviour c, bool enabled)
 		{
 			MonoBehaviour b = c as MonoBehaviour;
 			if (b == null) return;
-			if (enabled) Wake(b); else Message(b, "OnDisable");
+			if (enabled) Wake(b); else SafeMessage(b, "OnDisable");
 		}
 
 		internal static void ScheduleDestroy(Object obj, float t)
@@ -224,10 +239,10 @@ namespace UnityEngine
 		{
 			if (c.destroyed || c is Transform) return;
 			MonoBehaviour b = c as MonoBehaviour;
-			if (b != null && c.gameObject.activeInHierarchy)
+			if (b != null && b.awoken)
 			{
-				if (b.enabled && b.awoken) Message(b, "OnDisable");
-				if (b.awoken) Message(b, "OnDestroy");
+				if (b.enabled && c.gameObject.activeInHierarchy) SafeMessage(b, "OnDisable");
+				SafeMessage(b, "OnDestroy");
 			}
 			if (b != null) { b.StopAllCoroutines(); b.CancelInvoke(); }
 			c.destroyed = true;

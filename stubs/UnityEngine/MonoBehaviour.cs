@@ -28,6 +28,7 @@ namespace UnityEngine
 		internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
 		internal object waitingOn;
 		internal float resumeAt;
+		internal int yieldFrame;
 		internal bool done;
 		internal readonly string methodName;
 		static readonly object NextFrame = new object();
@@ -52,7 +53,7 @@ namespace UnityEngine
 		// Runs the routine until its next yield that has to wait; returns false once it has finished.
 		internal void Advance(bool fresh)
 		{
-			if (!fresh && Waiting()) return;
+			if (!fresh && (Time.frameCount == yieldFrame || Waiting())) return;
 			waitingOn = null;
 			while (stack.Count > 0)
 			{
@@ -64,6 +65,7 @@ namespace UnityEngine
 				object y = top.Current;
 				if (y is IEnumerator) { stack.Push((IEnumerator)y); continue; }
 				waitingOn = y ?? NextFrame;
+				yieldFrame = Time.frameCount;
 				if (y is WaitForSeconds) resumeAt = Time.time + ((WaitForSeconds)y).seconds;
 				return;
 			}
@@ -135,7 +137,8 @@ namespace UnityEngine
 				if (!invokes.Contains(e) || Time.time + 1e-5f < e.due) continue;
 				if (e.repeat >= 0) e.due += Math.Max(e.repeat, 1e-4f);
 				else invokes.Remove(e);
-				Engine.CallMethod(this, e.method, Engine.NoArg);
+				if (!Engine.HasMethod(this, e.method)) Debug.LogError("Trying to Invoke method: " + GetType().Name + "." + e.method + " couldn't be called.");
+				else Engine.CallMethod(this, e.method, Engine.NoArg);
 			}
 		}
 
