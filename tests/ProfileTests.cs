@@ -21,8 +21,8 @@ public class ProfileTests : GameTest
 		Assert.Equal(2, Manager.GetCurrentProfile().ProfileIndex);
 		Assert.Equal("SK8R", Manager.GetProfileNameAtIndex(2));
 
-		Manager.GetProfileAtIndex(2).Name = "Tony";
-		Assert.Equal("TONY", Manager.GetCurrentProfile().Name);
+		Manager.GetProfileAtIndex(2).Name = "Rider";
+		Assert.Equal("RIDER", Manager.GetCurrentProfile().Name);
 
 		p.ExpPoint = 500;
 		p.UnlockBoard(UnlockKey.Board5);
@@ -31,7 +31,7 @@ public class ProfileTests : GameTest
 		Assert.Equal(PLAYER_CONST.DEFAULT_EXP_PTS, p.ExpPoint);
 		Assert.True(p.IsBoardLocked(4));
 		Assert.Equal(0, p.LevelIndex);
-		Assert.Equal("TONY", Manager.GetProfileNameAtIndex(2));
+		Assert.Equal("RIDER", Manager.GetProfileNameAtIndex(2));
 
 		Manager.DeleteProfileAtIndex(2);
 		Assert.Null(Manager.GetProfileAtIndex(2));

@@ -25,7 +25,7 @@ public class PluginController
 	
 	public void Initalize()
 	{
-		if (CONST.CHECK_LICENSE && LicenseChecker.INSTANCE != null)
+		if (CONST.CHECK_LICENSE)
 		{
 			LicenseChecker.INSTANCE.CheckLicense();
 		}
