@@ -61,8 +61,6 @@ namespace UnityEngine
 		public Material material { get { return sharedMaterial; } set { sharedMaterial = value; } }
 		public Material[] materials { get { return sharedMaterials; } set { sharedMaterials = value; } }
 		public bool isVisible { get { return enabled && gameObject.activeInHierarchy; } }
-		// "name" sets the material's name, so that a prefab description can name it.
-		public string materialName { get { return material == null ? null : material.name; } set { material = new Material { name = value }; } }
 	}
 	public class MeshRenderer : Renderer { }
 	public class SkinnedMeshRenderer : Renderer { }
