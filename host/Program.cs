@@ -12,6 +12,7 @@ public static partial class Program
 	{
 		CultureInfo.DefaultThreadCurrentCulture = CultureInfo.InvariantCulture;
 		CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
+		// PlayerPrefs are written when the program ends, by quit or at the end of the commands.
 		AppDomain.CurrentDomain.ProcessExit += delegate { PlayerPrefs.Save(); };
 		Scenes.RegisterAll();
 		Start();
@@ -22,7 +23,6 @@ public static partial class Program
 			try { Execute(line); }
 			catch (Exception e) { Console.Error.WriteLine("host: " + e.Message); }
 		}
-		PlayerPrefs.Save();
 		return 0;
 	}
 
@@ -64,7 +64,7 @@ public static partial class Program
 			case "tap": Tap(rest); break;
 			case "click": Click(rest); break;
 			case "show": Console.Out.Write(Show()); break;
-			case "quit": PlayerPrefs.Save(); Engine.QuitRequested = true; break;
+			case "quit": Engine.QuitRequested = true; break;
 			default: Console.Error.WriteLine("host: unknown command " + w[0]); break;
 		}
 	}

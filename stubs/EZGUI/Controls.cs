@@ -46,9 +46,11 @@ public class AutoSpriteControlBase : SpriteRoot
 
 	/// <summary>A disabled or hidden control ignores input; otherwise the delegates see it and the
 	/// handler is invoked by name on whenToInvoke.</summary>
+	protected bool AcceptsInput() { return !deleted && m_controlIsEnabled && !IsHidden(); }
+
 	public virtual void OnInput(ref POINTER_INFO ptr)
 	{
-		if (deleted || !m_controlIsEnabled || IsHidden()) return;
+		if (!AcceptsInput()) return;
 		if (inputDelegate != null) inputDelegate(ref ptr);
 		if (ptr.evt == whenToInvoke && scriptWithMethodToInvoke != null && !string.IsNullOrEmpty(methodToInvoke))
 			scriptWithMethodToInvoke.Invoke(methodToInvoke, delay);
@@ -83,7 +85,7 @@ public class UIButton : AutoSpriteControlBase
 
 	public override void OnInput(ref POINTER_INFO ptr)
 	{
-		if (!deleted && m_controlIsEnabled && !IsHidden())
+		if (AcceptsInput())
 		{
 			if (ptr.evt == POINTER_INFO.INPUT_EVENT.PRESS || ptr.evt == POINTER_INFO.INPUT_EVENT.DRAG)
 				m_ctrlState = CONTROL_STATE.ACTIVE;
@@ -115,7 +117,7 @@ public class UIStateToggleBtn : AutoSpriteControlBase
 	/// <summary>The toggle advances its own state before its handler is invoked.</summary>
 	public override void OnInput(ref POINTER_INFO ptr)
 	{
-		if (!deleted && m_controlIsEnabled && !IsHidden() && ptr.evt == whenToInvoke) ToggleState();
+		if (AcceptsInput() && ptr.evt == whenToInvoke) ToggleState();
 		base.OnInput(ref ptr);
 	}
 }

@@ -78,14 +78,21 @@ namespace UnityEngine
 		static readonly Dictionary<object, IntPtr> reverse = new Dictionary<object, IntPtr>();
 		static long next = 1;
 
+		static readonly Dictionary<string, Type> classes = new Dictionary<string, Type>();
+
 		internal static Type ClassFor(string javaName)
 		{
-			foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
-				foreach (Type t in SafeTypes(a))
-				{
-					JavaClassAttribute attr = t.GetCustomAttribute<JavaClassAttribute>();
-					if (attr != null && attr.Name == javaName) return t;
-				}
+			lock (classes)
+			{
+				Type found;
+				if (classes.TryGetValue(javaName, out found)) return found;
+				foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
+					foreach (Type t in SafeTypes(a))
+					{
+						JavaClassAttribute attr = t.GetCustomAttribute<JavaClassAttribute>();
+						if (attr != null && attr.Name == javaName) return classes[javaName] = t;
+					}
+			}
 			throw new TypeLoadException("no stand-in for the Java class " + javaName);
 		}
 
@@ -105,7 +112,7 @@ namespace UnityEngine
 			for (int i = 0; i < args.Length; i++)
 			{
 				object a = args[i] is AndroidJavaObject ? ((AndroidJavaObject)args[i]).target : args[i];
-				conv[i] = a == null || ps[i].ParameterType.IsInstanceOfType(a) ? a : Convert.ChangeType(a, ps[i].ParameterType);
+				conv[i] = Engine.ConvertArg(a, ps[i].ParameterType);
 			}
 			return m.Invoke(m.IsStatic ? null : target, conv);
 		}

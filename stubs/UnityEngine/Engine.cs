@@ -76,12 +76,12 @@ namespace UnityEngine
 			return null;
 		}
 
-		static readonly Dictionary<string, MethodInfo[]> methodCache = new Dictionary<string, MethodInfo[]>();
+		static readonly Dictionary<KeyValuePair<Type, string>, MethodInfo[]> methodCache = new Dictionary<KeyValuePair<Type, string>, MethodInfo[]>();
 
 		// The most derived methods of that name, private ones too.
 		static MethodInfo[] Methods(Type type, string name)
 		{
-			string key = type.FullName + ":" + name;
+			KeyValuePair<Type, string> key = new KeyValuePair<Type, string>(type, name);
 			MethodInfo[] found;
 			if (methodCache.TryGetValue(key, out found)) return found;
 			found = new MethodInfo[0];
@@ -97,7 +97,7 @@ namespace UnityEngine
 
 		internal static bool HasMethod(object target, string name) { return Methods(target.GetType(), name).Length > 0; }
 
-		static object ConvertArg(object value, Type to)
+		internal static object ConvertArg(object value, Type to)
 		{
 			if (value == null || to.IsInstanceOfType(value)) return value;
 			if (to.IsEnum) return Enum.ToObject(to, Convert.ToInt64(value));
@@ -358,15 +358,15 @@ namespace UnityEngine
 
 		// ---- the frame ----
 
-		static IEnumerable<MonoBehaviour> Running()
+		static List<MonoBehaviour> Running()
 		{
 			return LiveObjects().Where(g => g.activeInHierarchy)
 				.SelectMany(g => g.components.OfType<MonoBehaviour>()).Where(b => b.enabled && b.awoken && !b.destroyed).ToList();
 		}
 
-		static void Each(string message, bool needStarted)
+		static void Each(List<MonoBehaviour> running, string message, bool needStarted)
 		{
-			foreach (MonoBehaviour b in Running())
+			foreach (MonoBehaviour b in running)
 			{
 				if (b.destroyed || !b.enabled || !b.gameObject.activeInHierarchy || (needStarted && !b.started)) continue;
 				try { Message(b, message); }
@@ -382,7 +382,8 @@ namespace UnityEngine
 			lock (nextFrame) { queued = nextFrame.ToList(); nextFrame.Clear(); }
 			foreach (Action a in queued) a();
 
-			foreach (MonoBehaviour b in Running())
+			List<MonoBehaviour> running = Running();
+			foreach (MonoBehaviour b in running)
 			{
 				if (b.started || b.destroyed) continue;
 				b.started = true;
@@ -393,9 +394,9 @@ namespace UnityEngine
 			while (Time.fixedDeltaTime > 0 && fixedAccumulator >= Time.fixedDeltaTime)
 			{
 				fixedAccumulator -= Time.fixedDeltaTime;
-				Each("FixedUpdate", true);
+				Each(running, "FixedUpdate", true);
 			}
-			Each("Update", true);
+			Each(running, "Update", true);
 			foreach (GameObject g in LiveObjects())
 				foreach (MonoBehaviour b in g.components.OfType<MonoBehaviour>().ToList())
 				{
@@ -403,9 +404,9 @@ namespace UnityEngine
 					catch (Exception e) { Debug.LogException(e); }
 					if (g.activeInHierarchy) b.RunCoroutines();
 				}
-			Each("LateUpdate", true);
+			Each(running, "LateUpdate", true);
 			Animation.TickAll(Time.deltaTime);
-			Each("OnGUI", true);
+			Each(running, "OnGUI", true);
 			if (FrameEnded != null) FrameEnded();
 
 			foreach (KeyValuePair<Object, float> d in timedDestroys.Where(d => d.Value <= Time.time).ToList())
