@@ -13,11 +13,21 @@ public static partial class Scenes
 		Engine.Scenes[Boot] = BuildBoot;
 		RegisterMenus();
 		RegisterAds();
+		RegisterOptions();
+		RegisterRooms();
+		RegisterShop();
+		RegisterScores();
 		RegisterGame();
+		RegisterMediation();
 	}
 	static partial void RegisterMenus();
 	static partial void RegisterAds();
+	static partial void RegisterOptions();
+	static partial void RegisterRooms();
+	static partial void RegisterShop();
+	static partial void RegisterScores();
 	static partial void RegisterGame();
+	static partial void RegisterMediation();
 
 	// Waits for the expansion file; its downloader object holds the texture shown on resume.
 	static void BuildBoot()
