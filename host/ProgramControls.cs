@@ -8,9 +8,10 @@ using UnityEngine;
 public static partial class Program
 {
 	// The first active control of that name that is shown and enabled gets a press, a frame, then the tap.
+	// PARENT/NAME names a control under an object PARENT (any depth), where several share a name.
 	static partial void TapControl(string name, ref bool done)
 	{
-		AutoSpriteControlBase[] named = UnityEngine.Object.FindObjectsOfType<AutoSpriteControlBase>().Where(c => c.name == name).ToArray();
+		AutoSpriteControlBase[] named = UnityEngine.Object.FindObjectsOfType<AutoSpriteControlBase>().Where(c => IsNamed(c.transform, name)).ToArray();
 		if (named.Length == 0) return;
 		done = true;
 		AutoSpriteControlBase control = named.FirstOrDefault(c => c.controlIsEnabled && !c.IsHidden());
@@ -37,5 +38,15 @@ public static partial class Program
 		}
 		foreach (SpriteText t in UnityEngine.Object.FindObjectsOfType<SpriteText>().Where(t => !t.IsHidden() && t.Text.Trim().Length > 0))
 			b.Append("  ").Append(t.name).Append(": \"").Append(t.Text.Trim().Replace("\n", " ")).AppendLine("\"");
+	}
+
+	static bool IsNamed(Transform t, string path)
+	{
+		int slash = path.LastIndexOf('/');
+		if (t.name != path.Substring(slash + 1)) return false;
+		if (slash < 0) return true;
+		for (Transform p = t.parent; p != null; p = p.parent)
+			if (IsNamed(p, path.Substring(0, slash))) return true;
+		return false;
 	}
 }

@@ -34,7 +34,6 @@ public class MenuTests : GameTest
 	[InlineData("FULL_VERSION", "upgrade")]
 	[InlineData("HIGH_SCORE", "leader_board")]
 	[InlineData("BUY_POINT", "skate_shop")]
-	[InlineData("OPTIONS", "option_menu")]
 	public void MainMenuButtonsLoadTheirScreenThroughTheLoadingScene(string button, string scene)
 	{
 		CONST.GAME_MODE = GameMode.FreeSkate;

@@ -643,7 +643,7 @@ public class OptionMenuHandler : UIController{
 		if(!trickIsViewing)
 		{
 			
-			if(PopUpController.GetInstance().IsPopupActive() && PopUpController.GetInstance().currentPopUp==PopUpController.PopUpType.PU_LARGE_INFO)
+			if(PopUpController.GetInstance().IsPopupActive() && PopUpController.GetInstance().currentPopUp==PopupType.InfoPopup)
 			{
 				PopUpController.GetInstance().OnDone();
 				return;
@@ -1115,6 +1115,7 @@ public class OptionMenuHandler : UIController{
 		if(newProfile==null)
 		{
 			PopUpController.GetInstance().TakeUserName("NAME",this,"OnConfirmSaveProfile",null,true);
+			return;
 		}
 		
 			
