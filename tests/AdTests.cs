@@ -11,7 +11,9 @@ public class AdTests : GameTest, IDisposable
 	static readonly string[] AdSettings = { "ADS_FAIL", "DEVICE_SIZE", "DEVICE_IMEI" };
 
 	// The plug-ins and their managers live as long as the app: a test starts them afresh.
-	public AdTests()
+	public AdTests() { ResetAds(); }
+
+	internal static void ResetAds()
 	{
 		Clear();
 		AdPlugin.ResetAll();

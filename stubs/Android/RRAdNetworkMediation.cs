@@ -1,6 +1,6 @@
 // Stand-in for the mediation plug-in's Java side (com.obrito.adnetworkmediation.RRAdNetworkMediation):
 // banners and interstitials as AdPlugin keeps them (network "mediation"), answering
-// RRAdNetworkMediationManager.
+// RRAdNetworkMediationManager. The back button closes a showing interstitial.
 namespace Android
 {
 	[UnityEngine.JavaClass("com.obrito.adnetworkmediation.RRAdNetworkMediation")]
@@ -17,7 +17,11 @@ namespace Android
 
 		public void init(string publisherId) { Log("init " + publisherId); }
 
-		public void setTestDevices(string[] ids) { TestDevices = ids; }
+		public void setTestDevices(string[] ids)
+		{
+			TestDevices = ids;
+			Log("test devices " + string.Join(",", ids));
+		}
 
 		public void createBanner(string adUnitId, int size, int placement, int splash)
 		{
@@ -36,6 +40,12 @@ namespace Android
 
 		public void displayInterstital() { ShowInterstitial("interstitialPresentingScreen"); }
 
-		public void backButtonPressed() { Log("back button"); }
+		public void backButtonPressed()
+		{
+			Log("back button");
+			if (!InterstitialShowing) return;
+			InterstitialShowing = false;
+			Answer("interstitialDismissingScreen");
+		}
 	}
 }

@@ -1,6 +1,7 @@
 // Stand-in for the engine's WWW: real HTTP in the background (GET, or POST with a WWWForm). The setting
 // WWW_REDIRECT (e.g. http://127.0.0.1:8088) replaces the scheme and host of every http(s) URL, so the
-// scripts reach stubs/Servers on this machine. file:// URLs read the file.
+// scripts reach stubs/Servers on this machine. file:// URLs read the file. Frames run faster than real time,
+// so a frame that asks isDone waits up to its own length (1/60 s) for the reply.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -52,7 +53,7 @@ namespace UnityEngine
 			return to.TrimEnd('/') + (slash < 0 ? "/" : url.Substring(slash));
 		}
 
-		public bool isDone { get { return task.IsCompleted; } }
+		public bool isDone { get { return task.Wait(TimeSpan.FromSeconds(Engine.Step)); } }
 		public float progress { get { return isDone ? 1 : 0; } }
 		public string error { get { task.Wait(); return errorText; } }
 		public byte[] bytes { get { task.Wait(); return body ?? new byte[0]; } }
