@@ -69,17 +69,20 @@ public static partial class Program
 		}
 	}
 
-	// A touch that moves from one screen point to another over the time given (one frame when none).
+	// A touch that moves from one screen point to another over the time given (one frame when none);
+	// the finger lifts while still moving, so the ending touch keeps the last step's movement.
 	static void Swipe(float x1, float y1, float x2, float y2, float seconds)
 	{
 		int frames = Math.Max(1, (int)Math.Round(seconds / Engine.Step));
 		Vector2 last = new Vector2(x1, y1);
+		Vector2 step = Vector2.zero;
 		for (int i = 0; i <= frames + 1; i++)
 		{
 			float t = Math.Min(1f, i / (float)frames);
 			Vector2 p = new Vector2(x1 + (x2 - x1) * t, y1 + (y2 - y1) * t);
 			TouchPhase phase = i == 0 ? TouchPhase.Began : i == frames + 1 ? TouchPhase.Ended : p == last ? TouchPhase.Stationary : TouchPhase.Moved;
-			Input.SetTouches(new Touch { fingerId = 0, position = p, deltaPosition = p - last, phase = phase, tapCount = 1, deltaTime = Engine.Step });
+			if (phase != TouchPhase.Ended) step = p - last;
+			Input.SetTouches(new Touch { fingerId = 0, position = p, deltaPosition = step, phase = phase, tapCount = 1, deltaTime = Engine.Step });
 			last = p;
 			Engine.RunFrame();
 		}
