@@ -144,7 +144,7 @@ public class SkateShopHandler : UIController
         button.methodToInvoke = "OnBuyUnlockAll";
 
         //Visibility Controller
-        if (CONST.AppTypeLite == CONST.APP_TYPE.LITE)
+        if (CONST.AppTypeLite == AppType.Lite)
         {
             go.SendMessage("Hide", true);
         }
@@ -250,7 +250,7 @@ public class SkateShopHandler : UIController
 
         if (PopUpController.GetInstance().IsPopupActive())
         {
-            if (PopUpController.GetInstance().currentPopUp == PopUpController.PopUpType.BACKTO_SKATE_PARK_CONFIRMED)
+            if (PopUpController.GetInstance().currentPopUp == PopupType.InfoPopup)
             {
                 //go back to skate park
                 PopUpController.GetInstance().OnDone();    //close popup
@@ -398,7 +398,7 @@ public class SkateShopHandler : UIController
     {
         if (CONST.IS_BILLING_SUPPORTED)
         {
-            if (CONST.ANDROID_MKT == (int)CONST.MARKET.GOOGLE_PLAY)
+            if (CONST.ANDROID_MKT == AndroidMarket.GooglePlay)
             {
                 GoogleIAB.purchaseProduct(lastSelectedBundel);
             }
@@ -418,7 +418,7 @@ public class SkateShopHandler : UIController
     {
         if (CONST.IS_BILLING_SUPPORTED)
         {
-            if (CONST.ANDROID_MKT == (int)CONST.MARKET.GOOGLE_PLAY)
+            if (CONST.ANDROID_MKT == AndroidMarket.GooglePlay)
             {
                 int isPurchased = PlayerPrefsExt.GetInt(lastSelectedBundel, 0);
                 if (isPurchased == (int)PlayerPrefsExt.BOOL_EXT.TRUE)
@@ -598,7 +598,7 @@ public class SkateShopHandler : UIController
         if (navButtonList.Count > 0 && !PopUpController.GetInstance().IsPopupActive())
         {
             currentNav = (UIButtonNavigation)navButtonList[navIndex];
-            currentNav.owner.SendMessage("SetControlState", UIButton.controlState.CS_HIGHLIGHTED);
+            currentNav.owner.SendMessage("SetControlState", UIButton.CONTROL_STATE.OVER);
         }
     }//end OnGamePadOpen
 
@@ -606,7 +606,7 @@ public class SkateShopHandler : UIController
     {
         if (navButtonList.Count > 0 && !PopUpController.GetInstance().IsPopupActive())
         {
-            currentNav.owner.SendMessage("SetControlState", UIButton.controlState.CS_NORMAL);
+            currentNav.owner.SendMessage("SetControlState", UIButton.CONTROL_STATE.NORMAL);
         }
     }//end OnGamePadClose
 
@@ -636,9 +636,9 @@ public class SkateShopHandler : UIController
             if (nav != null)
             {
                 //Apply visual state changes
-                currentNav.owner.SendMessage("SetControlState", UIButton.controlState.CS_NORMAL);
+                currentNav.owner.SendMessage("SetControlState", UIButton.CONTROL_STATE.NORMAL);
                 currentNav = nav;
-                currentNav.owner.SendMessage("SetControlState", UIButton.controlState.CS_HIGHLIGHTED);
+                currentNav.owner.SendMessage("SetControlState", UIButton.CONTROL_STATE.OVER);
             }
             else
             {

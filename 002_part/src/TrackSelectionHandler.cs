@@ -265,7 +265,7 @@ public class TrackSelectionHandler : UIController
 		if(isLocked)
 		{
 			PlaySoundById(UISound.LOCKED_SOUND);
-			PopUpController.GetInstance().ShowLargeInfoPopup( EN_LANG.LOCKED_INFO, EN_LANG.LOCK_TEXT, this );
+			PopUpController.GetInstance().ShowLargeInfoPopup( EN_LANG.LOCKED_INFO, EN_LANG.LOCK_TEXT, this, null );
 			return true;
 		}
 		return false;
@@ -277,7 +277,7 @@ public class TrackSelectionHandler : UIController
 			return;
 		}
 		
-		if(PopUpController.GetInstance().IsPopupActive() && PopUpController.GetInstance().currentPopUp == PopUp.INFO) {
+		if(PopUpController.GetInstance().IsPopupActive() && PopUpController.GetInstance().currentPopUp == PopupType.InfoPopup) {
 			PopUpController.GetInstance().OnDone();
 		} else if(!PopUpController.GetInstance().IsPopupActive()) {
 			PlaySoundById(UISound.BACK_SOUND);
@@ -398,7 +398,7 @@ public class TrackSelectionHandler : UIController
 	void OnHowUnlock()
 	{
 		PlaySoundById(UISound.CLICK_SOUND);
-		PopUpController.GetInstance().ShowLargeInfoPopup( PLAYER_CONST.GetTrackHowTo(levelIndex) , EN_LANG.TIPS_TITLE);
+		PopUpController.GetInstance().ShowLargeInfoPopup( PLAYER_CONST.GetTrackHowTo(levelIndex) , EN_LANG.TIPS_TITLE, null, null);
 	}
 	
 	void OnPurchase()
@@ -418,11 +418,11 @@ public class TrackSelectionHandler : UIController
 		
 		if(CONST.IS_BILLING_SUPPORTED)
 		{
-			if(CONST.ANDROID_MKT == AndroidMKT.Google)
+			if(CONST.ANDROID_MKT == AndroidMarket.GooglePlay)
 			{
-				int status = PlayerPrefsExt.GetInt(lastSelectedBundel, (int)PurchaseStatus.NotPurchased);
+				int status = PlayerPrefsExt.GetInt(lastSelectedBundel, (int)PlayerPrefsExt.BOOL_EXT.FALSE);
 				
-				if(status == (int)PurchaseStatus.Purchased)
+				if(status == (int)PlayerPrefsExt.BOOL_EXT.TRUE)
 				{
 					PluginController.INSTANCE.purchaseSucceededEvent(lastSelectedBundel, string.Empty);
 				}
@@ -520,7 +520,7 @@ public class TrackSelectionHandler : UIController
 	void ShowTrackInfo()
 	{
 		achievementGO.BroadcastMessage("Hide",true,SendMessageOptions.DontRequireReceiver);
-		if(CONST.GAME_MODE == GameModeLvl.Arcade)
+		if(CONST.GAME_MODE == GameMode.FreeSkate)
 		{
 			achievementGroupGo.BroadcastMessage("Hide",true,SendMessageOptions.DontRequireReceiver);
 		}
@@ -554,7 +554,7 @@ public class TrackSelectionHandler : UIController
 		
 		levelIndex = (++levelIndex) % CONST.TOTAL_LEVEL;
 		
-		if(CONST.AppTypeLite == AppType_RRMobile.Demo) {
+		if(CONST.AppTypeLite == AppType.Lite) {
 			if(levelIndex > 0 && levelIndex < 4) {
 				levelIndex = 4;
 			}
@@ -569,7 +569,7 @@ public class TrackSelectionHandler : UIController
 		
 		levelIndex = (--levelIndex + CONST.TOTAL_LEVEL) % CONST.TOTAL_LEVEL;
 		
-		if(CONST.AppTypeLite == AppType_RRMobile.Demo) {
+		if(CONST.AppTypeLite == AppType.Lite) {
 			if(levelIndex > 0 && levelIndex < 4) {
 				levelIndex = 0;
 			}
