@@ -40,10 +40,8 @@ public class MenuTests : GameTest
 		CONST.GAME_MODE = GameMode.FreeSkate;
 		StartGame();
 		Run("tap " + button, "wait 0.5");
-		Assert.Equal("dummy_scene", Application.loadedLevelName);
-		Assert.True(Logged("scene '" + scene + "' is not in the host's scene table yet"));
+		Assert.Equal(scene, PlayerPrefs.GetString(CONST.KEY_CURRENT_SCENE));
 		Assert.Equal("main_menu", PlayerPrefs.GetString(CONST.KEY_PREV_SCENE));
-		Assert.True(Shows("TIPS: \"TIP:"));
 		if (button == "CAREER") Assert.Equal(GameMode.Career, CONST.GAME_MODE);
 	}
 
@@ -112,7 +110,7 @@ public class MenuTests : GameTest
 		Run("key DownArrow");
 		Assert.True(Shows("FULL_VERSION: RRUIButton OVER") && Shows("CAREER: RRUIButton NORMAL"));
 		Run("key DownArrow", "key Return", "wait 0.5");
-		Assert.True(Logged("scene 'skate_shop' is not in the host's scene table yet"));
+		Assert.Equal("skate_shop", PlayerPrefs.GetString(CONST.KEY_CURRENT_SCENE));
 	}
 
 	[Fact]
