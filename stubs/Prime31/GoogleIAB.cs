@@ -1,5 +1,6 @@
 // Stand-in for Prime31's Google Play billing plug-in (GoogleIAB, GoogleIABManager's events): billing is
-// supported, nothing was ever bought, and every purchase is refused. Answers come on the next frame.
+// supported, nothing was ever bought, and every purchase is refused (unless a test sets paid). Answers come
+// on the next frame.
 using System;
 using UnityEngine;
 
@@ -9,8 +10,14 @@ public static class GoogleIAB
 	public static void restoreTransactions() { Engine.NextFrame(GoogleIABManager.RestoreFinished); }
 	public static void purchaseProduct(string productId)
 	{
-		Engine.NextFrame(delegate { GoogleIABManager.PurchaseFailed("purchase of " + productId + " not paid"); });
+		Engine.NextFrame(delegate
+		{
+			if (paid) GoogleIABManager.PurchaseSucceeded(productId);
+			else GoogleIABManager.PurchaseFailed("purchase of " + productId + " not paid");
+		});
 	}
+	/// <summary>Set only by the tests: the store then takes the payment and the purchase succeeds.</summary>
+	public static bool paid;
 }
 
 public static class GoogleIABManager
@@ -26,5 +33,10 @@ public static class GoogleIABManager
 	{
 		Debug.Log("GoogleIAB: " + error);
 		if (purchaseFailedEvent != null) purchaseFailedEvent(error);
+	}
+	internal static void PurchaseSucceeded(string productId)
+	{
+		Debug.Log("GoogleIAB: purchase of " + productId + " paid");
+		if (purchaseSucceededEvent != null) purchaseSucceededEvent(productId, string.Empty);
 	}
 }
