@@ -133,7 +133,7 @@ public class ShopTests : GameTest
 		PlayerPrefs.SetString(CONST.KEY_PREV_SCENE, prev);
 		PlayerPrefs.SetString(CONST.KEY_GAME_STATE, state);
 		CONST.GAME_MODE = mode;
-		Run("scene upgrade", "wait 0.1", "tap BACK_ARROW", "wait 0.1");
+		Run("scene upgrade", "wait 0.1", "tap BACK_ARROW");
 		Assert.Equal(expected, PlayerPrefs.GetString(CONST.KEY_CURRENT_SCENE));
 	}
 
@@ -228,13 +228,13 @@ public class ShopTests : GameTest
 		OpenTrack(true);
 		Run("tap BTN_LEFT_ARROW", "tap BTN_CONTINUE", "wait 0.1");
 		Assert.True(ShowsBody(EN_LANG.LOCKED_INFO));
-		Run("tap BTN_CLOSE", "tap BTN_RIGHT_ARROW", "tap BTN_CONTINUE", "wait 0.5");
+		Run("tap BTN_CLOSE", "tap BTN_RIGHT_ARROW", "tap BTN_CONTINUE");
 		Assert.Equal(CONST.LEVEL_1, PlayerPrefs.GetString(CONST.KEY_CURRENT_SCENE));
 		Assert.Equal(2000, PLAYER_CONST.MIN_ACHI_SCORE);
 		Assert.Equal(SpecialTrickType.DoubleArea, CONST.TRICK_TYPE);
-		Run("scene track_selection", "wait 1", "tap BTN_HIGH_SCORE", "wait 0.5");
+		Run("scene track_selection", "wait 1", "tap BTN_HIGH_SCORE");
 		Assert.Equal(CONST.LEADER_BOARD, PlayerPrefs.GetString(CONST.KEY_CURRENT_SCENE));
-		Run("scene track_selection", "wait 1", "tap BTN_BACK", "wait 0.5");
+		Run("scene track_selection", "wait 1", "tap BTN_BACK");
 		Assert.Equal(CONST.SKATE_MOD, PlayerPrefs.GetString(CONST.KEY_CURRENT_SCENE));
 	}
 
