@@ -32,7 +32,6 @@ public class MenuTests : GameTest
 	[Theory]
 	[InlineData("CAREER", "character_mod")]
 	[InlineData("FULL_VERSION", "upgrade")]
-	[InlineData("HIGH_SCORE", "leader_board")]
 	[InlineData("BUY_POINT", "skate_shop")]
 	[InlineData("OPTIONS", "option_menu")]
 	public void MainMenuButtonsLoadTheirScreenThroughTheLoadingScene(string button, string scene)

@@ -331,7 +331,7 @@ public class LeaderBoardHandler : UIController
 	
 	void OnBack(){
 		if(isLoading) return;
-		if(PopUpController.GetInstance().IsPopupActive() && PopUpController.GetInstance().currentPopUp == PopUpType.YESNO_SMALL)
+		if(PopUpController.GetInstance().IsPopupActive() && PopUpController.GetInstance().currentPopUp == PopupType.InfoPopup)
 		{
 			PopUpController.GetInstance().OnDone();
 		}
@@ -369,7 +369,7 @@ public class LeaderBoardHandler : UIController
 		PlaySoundById(UISound.CLICK_SOUND);
 		
 		currentIndex = (currentIndex-1+MAX_STAGE)%MAX_STAGE;
-		if(CONST.AppTypeLite == AppType.LITE && currentIndex > 0 && currentIndex < 4)
+		if(CONST.AppTypeLite == AppType.Lite && currentIndex > 0 && currentIndex < 4)
 		{
 			currentIndex = 1;
 		}
@@ -388,7 +388,7 @@ public class LeaderBoardHandler : UIController
 		PlaySoundById(UISound.CLICK_SOUND);
 		currentIndex = (currentIndex+1)%MAX_STAGE;
 		
-		if(CONST.AppTypeLite == AppType.LITE && currentIndex > 0 && currentIndex < 4)
+		if(CONST.AppTypeLite == AppType.Lite && currentIndex > 0 && currentIndex < 4)
 		{
 			currentIndex = 4;
 		}
