@@ -371,7 +371,7 @@ public class LeaderBoardHandler : UIController
 		currentIndex = (currentIndex-1+MAX_STAGE)%MAX_STAGE;
 		if(CONST.AppTypeLite == AppType.Lite && currentIndex > 0 && currentIndex < 4)
 		{
-			currentIndex = 1;
+			currentIndex = 0;
 		}
 		
 		if(currentState == LBState.Online)
@@ -423,8 +423,9 @@ public class LeaderBoardHandler : UIController
 			if(touch.phase == TouchPhase.Moved)
 			{
 				Vector2 deltaPosition = touch.position - touchStartPoint;
-				if(swipeArea.Contains(touch.position) && Mathf.Abs(deltaPosition.x) > CONST.LONG_SWIPE_DX && !PopUpController.GetInstance().IsPopupActive())
+				if(startedTouch && swipeArea.Contains(touch.position) && Mathf.Abs(deltaPosition.x) > CONST.LONG_SWIPE_DX && !PopUpController.GetInstance().IsPopupActive())
 				{
+					startedTouch = false;
 					if(deltaPosition.x > 0)
 					{
 						SendMessage("OnPrevStage");
@@ -532,9 +533,8 @@ public class LeaderBoardHandler : UIController
 	{
 		SyncWithIndex();
 		int hasPermission = PlayerPrefs.GetInt(CONST.KEY_INTERNET_PERMISSION,0);
-		ToggleValue isAutoSubmit = (ToggleValue)(PlayerPrefs.GetInt(CONST.KEY_AUTO_SUBMIT,1));
 		
-		if(hasPermission == 1 && isAutoSubmit == ToggleValue.ON)
+		if(hasPermission == 1)
 		{
 			PullServerData();
 		}
@@ -548,7 +548,7 @@ public class LeaderBoardHandler : UIController
 				EN_LANG.OPTION_TITLE,
 				this,
 				"OnAutoSubmitYes",
-				"PullServerData"
+				"OnAutoSubmitNo"
 			);
 		}
 	}
@@ -557,6 +557,13 @@ public class LeaderBoardHandler : UIController
 	{
 		PlayerPrefs.SetInt(CONST.KEY_INTERNET_PERMISSION,1);
 		PlayerPrefs.SetInt(CONST.KEY_AUTO_SUBMIT,1);
+		
+		PullServerData();
+	}
+	
+	void OnAutoSubmitNo()
+	{
+		PlayerPrefs.SetInt(CONST.KEY_AUTO_SUBMIT,0);
 		
 		PullServerData();
 	}

@@ -47,6 +47,7 @@ public static partial class Server
 	{
 		string page = Path.GetFileName(context.Request.Url.AbsolutePath);
 		// each server of this program answers its page here
+		if (page == "viewscore.php") { ViewScore(context); return; }
 		Reply(context, 404, "no page " + page);
 	}
 
