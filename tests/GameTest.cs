@@ -3,6 +3,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -18,6 +19,9 @@ public abstract class GameTest : IDisposable
 		Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", Path.Combine(Folder, "playerprefs.txt"));
 		Environment.SetEnvironmentVariable("OBB_PATH", Path.Combine(Folder, "obb"));
 		Engine.Reset();
+		// as in a fresh program, no handler of an earlier test's screens hangs on the pad's events
+		foreach (FieldInfo f in typeof(RRXperiaController).GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+			if (typeof(Delegate).IsAssignableFrom(f.FieldType)) f.SetValue(null, null);
 		Application.OpenedURLs.Clear();
 		Scenes.RegisterAll();
 	}

@@ -331,7 +331,7 @@ public class LeaderBoardHandler : UIController
 	
 	void OnBack(){
 		if(isLoading) return;
-		if(PopUpController.GetInstance().IsPopupActive() && PopUpController.GetInstance().currentPopUp == PopUpType.YESNO_SMALL)
+		if(PopUpController.GetInstance().IsPopupActive() && PopUpController.GetInstance().currentPopUp == PopupType.InfoPopup)
 		{
 			PopUpController.GetInstance().OnDone();
 		}
@@ -369,9 +369,9 @@ public class LeaderBoardHandler : UIController
 		PlaySoundById(UISound.CLICK_SOUND);
 		
 		currentIndex = (currentIndex-1+MAX_STAGE)%MAX_STAGE;
-		if(CONST.AppTypeLite == AppType.LITE && currentIndex > 0 && currentIndex < 4)
+		if(CONST.AppTypeLite == AppType.Lite && currentIndex > 0 && currentIndex < 4)
 		{
-			currentIndex = 1;
+			currentIndex = 0;
 		}
 		
 		if(currentState == LBState.Online)
@@ -388,7 +388,7 @@ public class LeaderBoardHandler : UIController
 		PlaySoundById(UISound.CLICK_SOUND);
 		currentIndex = (currentIndex+1)%MAX_STAGE;
 		
-		if(CONST.AppTypeLite == AppType.LITE && currentIndex > 0 && currentIndex < 4)
+		if(CONST.AppTypeLite == AppType.Lite && currentIndex > 0 && currentIndex < 4)
 		{
 			currentIndex = 4;
 		}
@@ -423,8 +423,9 @@ public class LeaderBoardHandler : UIController
 			if(touch.phase == TouchPhase.Moved)
 			{
 				Vector2 deltaPosition = touch.position - touchStartPoint;
-				if(swipeArea.Contains(touch.position) && Mathf.Abs(deltaPosition.x) > CONST.LONG_SWIPE_DX && !PopUpController.GetInstance().IsPopupActive())
+				if(startedTouch && swipeArea.Contains(touch.position) && Mathf.Abs(deltaPosition.x) > CONST.LONG_SWIPE_DX && !PopUpController.GetInstance().IsPopupActive())
 				{
+					startedTouch = false;
 					if(deltaPosition.x > 0)
 					{
 						SendMessage("OnPrevStage");

@@ -48,6 +48,7 @@ public static partial class Server
 		string page = Path.GetFileName(context.Request.Url.AbsolutePath);
 		// each server of this program answers its page here
 		if (page == "md.admob_status.php") { AdStatus(context); return; }
+		if (page == "viewscore.php") { ViewScore(context); return; }
 		Reply(context, 404, "no page " + page);
 	}
 
