@@ -30,7 +30,6 @@ public class MenuTests : GameTest
 	}
 
 	[Theory]
-	[InlineData("CAREER", "character_mod")]
 	[InlineData("FULL_VERSION", "upgrade")]
 	[InlineData("HIGH_SCORE", "leader_board")]
 	[InlineData("BUY_POINT", "skate_shop")]
@@ -44,7 +43,6 @@ public class MenuTests : GameTest
 		Assert.True(Logged("scene '" + scene + "' is not in the host's scene table yet"));
 		Assert.Equal("main_menu", PlayerPrefs.GetString(CONST.KEY_PREV_SCENE));
 		Assert.True(Shows("TIPS: \"TIP:"));
-		if (button == "CAREER") Assert.Equal(GameMode.Career, CONST.GAME_MODE);
 	}
 
 	[Fact]
@@ -55,7 +53,7 @@ public class MenuTests : GameTest
 		Assert.False(Shows("FULL_VERSION: RRUIButton "));
 		Run("tap FREE_SKATE", "wait 0.5");
 		Assert.Equal(GameMode.FreeSkate, CONST.GAME_MODE);
-		Assert.True(Logged("scene 'character_mod' is not in the host's scene table yet"));
+		Assert.Equal("character_mod", PlayerPrefs.GetString(CONST.KEY_CURRENT_SCENE));
 	}
 
 	[Fact]

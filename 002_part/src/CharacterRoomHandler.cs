@@ -111,7 +111,7 @@ public class CharacterRoomHandler : UIController
     public override void Start () {
         base.Start();
         
-        if(CONST.AppTypeLite == AppType.GalvoVan)
+        if(CONST.AppTypeLite == AppType.Lite)
         {
             GameObject cameraGO = GameObject.Find("3DCamera");
             cameraGO.camera.fieldOfView = LITE_CAM_FOV;    
@@ -161,9 +161,9 @@ public class CharacterRoomHandler : UIController
 
         LockInput();
 
-        LockerRoomState temp = (LockerRoomState)PlayerPrefs.GetInt(LOCKER_ROOM_STATE,(int)LockerRoomState.None);
+        LockerRoomState temp = (LockerRoomState)PlayerPrefs.GetInt(LOCKER_ROOM_STATE,(int)LockerRoomState.PlayerSelection);
 
-        if(temp == LockerRoomState.None)
+        if(temp == LockerRoomState.PlayerSelection)
             Invoke("PlayerSelectionSlideIn", 0f);
         else if(temp == LockerRoomState.PlayerUpgrade)
             Invoke("PlayerUpgradeSlideIn",0f);
@@ -172,7 +172,7 @@ public class CharacterRoomHandler : UIController
         else 
             Invoke("PlayerShoesSlideIn",0f);
 
-        PlayerPrefs.SetInt(LOCKER_ROOM_STATE,(int)LockerRoomState.None);
+        PlayerPrefs.SetInt(LOCKER_ROOM_STATE,(int)LockerRoomState.PlayerSelection);
 
         if(!currentProfile.profile.HasShownTutorial())
         {
@@ -545,7 +545,7 @@ public class CharacterRoomHandler : UIController
     {
         StanceType type = currentProfile.profile.StanceState;
 
-        if(type == StanceType.Goofy)
+        if(type == StanceType.Regular)
         {
             goofyStanceBTN.SendMessage("Hide",true);
             regularStanceBTN.SendMessage("Hide",false);
@@ -562,7 +562,7 @@ public class CharacterRoomHandler : UIController
         if(isLoading)
             return;
 
-        if(PopUpController.GetInstance().IsPopupActive() && (int)PopUpController.GetInstance().currentPopUp == (int)PopUpController.PopUpType.LARGE_INFO)
+        if(PopUpController.GetInstance().IsPopupActive() && (int)PopUpController.GetInstance().currentPopUp == (int)PopupType.InfoPopup)
         {
             PopUpController.GetInstance().OnDone();
         }
@@ -1952,7 +1952,7 @@ public class CharacterRoomHandler : UIController
         PlayerPrefs.SetInt(LOCKER_PREVIEW_OLLIE,0);
         PlayerPrefs.SetInt(LOCKER_PREVIEW_BALANCE,0);
         PlayerPrefs.SetInt(LOCKER_PREVIEW_SPIN,0);
-        PlayerPrefs.SetInt(LOCKER_ROOM_STATE,(int)LockerRoomState.None);
+        PlayerPrefs.SetInt(LOCKER_ROOM_STATE,(int)LockerRoomState.PlayerSelection);
     }
     void OnBuyPoint()
     {

@@ -429,7 +429,7 @@ public class PopUpController : UIController
 		}
 	}
 	
-	public void ShowLargeInfoPopup(string txtMsg, string title, MonoBehaviour callBackMono, string onDone)
+	public void ShowLargeInfoPopup(string txtMsg, string title, MonoBehaviour callBackMono = null, string onDone = null)
 	{
 		isActive = true;
 		

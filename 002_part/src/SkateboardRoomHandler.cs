@@ -383,7 +383,7 @@ public class SkateboardRoomHandler : UIController
 	private void OnBack()
 	{	
 		if (PopUpController.GetInstance().IsPopupActive() == true 
-			&& PopUpController.GetInstance().currentPopUp == Popup.InfoPopUp)
+			&& PopUpController.GetInstance().currentPopUp == PopupType.InfoPopup)
 		{
 			PopUpController.GetInstance().OnDone();
 		}
@@ -742,6 +742,7 @@ public class SkateboardRoomHandler : UIController
 		titleBTN.SetToggleState("BOARD");
 		
 		boardIndex = currentProfile.BoardIndex;
+		boardListIndex = PLAYER_CONST.VISIBLE_BOARD.IndexOf(boardIndex);
 		
 		backBTN.transform.localPosition = new Vector3(-xOffSet, backBTN.transform.localPosition.y, backBTN.transform.localPosition.z);
 		iTween.MoveTo(backBTN, iTween.Hash( "x", 0, "islocal", true, "time", simulationTime, "easeType", "linear"));
@@ -793,6 +794,7 @@ public class SkateboardRoomHandler : UIController
 		titleBTN.SetToggleState("TRUCKS");
 		
 		truckIndex = currentProfile.TruckIndex;
+		truckListIndex = PLAYER_CONST.VISIBLE_TRUCK.IndexOf(truckIndex);
 		
 		backBTN.transform.localPosition = new Vector3(-xOffSet, backBTN.transform.localPosition.y, backBTN.transform.localPosition.z);
 		iTween.MoveTo(backBTN, iTween.Hash( "x", 0, "islocal", true, "time", simulationTime, "easeType", "linear"));
@@ -844,6 +846,7 @@ public class SkateboardRoomHandler : UIController
 		titleBTN.SetToggleState("WHEELS");
 		
 		wheelIndex = currentProfile.WheelIndex;
+		wheelListIndex = PLAYER_CONST.VISIBLE_WHEEL.IndexOf(wheelIndex);
 		
 		backBTN.transform.localPosition = new Vector3(-xOffSet, backBTN.transform.localPosition.y, backBTN.transform.localPosition.z);
 		iTween.MoveTo(backBTN, iTween.Hash( "x", 0, "islocal", true, "time", simulationTime, "easeType", "linear"));

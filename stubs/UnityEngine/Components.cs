@@ -63,7 +63,7 @@ namespace UnityEngine
 		public bool isVisible { get { return enabled && gameObject.activeInHierarchy; } }
 	}
 	public class MeshRenderer : Renderer { }
-	public class SkinnedMeshRenderer : Renderer { }
+	public class SkinnedMeshRenderer : Renderer { public bool updateWhenOffscreen; }
 
 	public class Mesh : Object { public Vector3[] vertices = new Vector3[0]; }
 	public class MeshFilter : Component { public Mesh mesh = new Mesh(); public Mesh sharedMesh; }
