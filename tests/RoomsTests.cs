@@ -187,7 +187,7 @@ public class RoomsTests : GameTest
 	}
 
 	[Fact]
-	public void ContinuePlaysTheConfirmationAsTheCommentarySettingSaysAndGoesToTrackSelection()
+	public void ContinuePlaysTheConfirmationAndGoesOnAndTheShopReturnsToTheSameTab()
 	{
 		EnterSkateboardRoom();
 		PlayerPrefs.SetInt(CONST.KEY_COMMENTARY, 0);
@@ -197,7 +197,9 @@ public class RoomsTests : GameTest
 		Assert.Equal(CONST.VO_VOL_FACTOR, voice.volume);
 		Run("wait 0.5");
 		Assert.Equal(CONST.LEVEL_SELECTION, PlayerPrefs.GetString(CONST.KEY_CURRENT_SCENE));
-		Run("scene skateboard_mod", "wait 0.1", "tap BTN_BUY_PTS", "wait 0.5");
+		Run("scene skateboard_mod", "wait 0.1", "tap TRUCKS_BTN", "wait 1", "tap BTN_BUY_PTS", "wait 0.5");
 		Assert.Equal(CONST.SKATE_SHOP, PlayerPrefs.GetString(CONST.KEY_CURRENT_SCENE));
+		Run("scene skateboard_mod", "wait 0.1");
+		Assert.True(Shows("TITLES: UIStateToggleBtn TRUCKS"));
 	}
 }
