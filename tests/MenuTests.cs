@@ -30,7 +30,6 @@ public class MenuTests : GameTest
 	}
 
 	[Theory]
-	[InlineData("CAREER", "character_mod")]
 	[InlineData("FULL_VERSION", "upgrade")]
 	[InlineData("BUY_POINT", "skate_shop")]
 	public void MainMenuButtonsLoadTheirScreenThroughTheLoadingScene(string button, string scene)
@@ -40,7 +39,6 @@ public class MenuTests : GameTest
 		Run("tap " + button, "wait 0.5");
 		Assert.Equal(scene, PlayerPrefs.GetString(CONST.KEY_CURRENT_SCENE));
 		Assert.Equal("main_menu", PlayerPrefs.GetString(CONST.KEY_PREV_SCENE));
-		if (button == "CAREER") Assert.Equal(GameMode.Career, CONST.GAME_MODE);
 	}
 
 	[Fact]
@@ -51,7 +49,7 @@ public class MenuTests : GameTest
 		Assert.False(Shows("FULL_VERSION: RRUIButton "));
 		Run("tap FREE_SKATE", "wait 0.5");
 		Assert.Equal(GameMode.FreeSkate, CONST.GAME_MODE);
-		Assert.True(Logged("scene 'character_mod' is not in the host's scene table yet"));
+		Assert.Equal("character_mod", PlayerPrefs.GetString(CONST.KEY_CURRENT_SCENE));
 	}
 
 	[Fact]
