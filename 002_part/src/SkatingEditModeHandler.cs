@@ -110,7 +110,7 @@ public class SkatingEditModeHandler : MonoBehaviour {
 	public void UpdateEditMode()
 	{
 		CONST.PLAYING_HAND = GetHandSettings();
-		if (CONST.PLAYING_HAND == PlayingHand.RIGHT_HAND) {
+		if (CONST.PLAYING_HAND == PlayingHand.RightHanded) {
 			ButtonUIBlock = new Rect(344, 0, 482, 480);
 			ButtonEditBlock = new Rect(482, 0, 344, 480);
 			SideUIBlock = new Rect(0, 0, 100, 480);
@@ -138,7 +138,7 @@ public class SkatingEditModeHandler : MonoBehaviour {
 	public void resetToDefaultHandPosition(PlayingHand hand)
 	{
 		CONST.PLAYING_HAND = hand;
-		if (CONST.PLAYING_HAND == PlayingHand.RIGHT_HAND) {
+		if (CONST.PLAYING_HAND == PlayingHand.RightHanded) {
 			grabButtonInfo.element.SetOffset(Vector3.zero);
 			grindButtonInfo.element.SetOffset(Vector3.zero);
 			kickButtonInfo.element.SetOffset(Vector3.zero);
@@ -190,7 +190,7 @@ public class SkatingEditModeHandler : MonoBehaviour {
 	public void setHandPosition(PlayingHand hand)
 	{
 		CONST.PLAYING_HAND = hand;
-		if (CONST.PLAYING_HAND == PlayingHand.RIGHT_HAND) {
+		if (CONST.PLAYING_HAND == PlayingHand.RightHanded) {
 			grabButtonObject.localScale = new Vector3(1, 1, 1);
 			grindButtonObject.localScale = new Vector3(1, 1, 1);
 			kickButtonObject.localScale = new Vector3(1, 1, 1);
@@ -211,7 +211,7 @@ public class SkatingEditModeHandler : MonoBehaviour {
 	
 	public void SyncStickWithHand(PlayingHand hand)
 	{
-		if (hand == PlayingHand.RIGHT_HAND) {
+		if (hand == PlayingHand.RightHanded) {
 			SaveUIData(CONST.KEY_STICK_BASE_OFFSET, Vector3.zero);
 			SaveUIData(CONST.KEY_STICK_OFFSET, Vector3.zero);
 			stickBaseGuiInfo.element.SetOffset(GetUIData(CONST.KEY_STICK_BASE_OFFSET));
@@ -274,7 +274,7 @@ public class SkatingEditModeHandler : MonoBehaviour {
 			if (ButtonEditBlock.Contains(inputPos)) {
 				if (isGrabTouched) {
 					Vector3 mousePos = grabButtonInfo.element.renderCamera.ScreenToWorldPoint(new Vector3(inputPos.x, inputPos.y, 10));
-					if (CONST.PLAYING_HAND == PlayingHand.RIGHT_HAND) {
+					if (CONST.PLAYING_HAND == PlayingHand.RightHanded) {
 						grabButtonInfo.element.SetOffset(mousePos - grabButtonInfo.centerPos);
 						SaveUIData(CONST.KEY_GRAB_BUTTON, mousePos - grabButtonInfo.centerPos);
 					} else {
@@ -285,7 +285,7 @@ public class SkatingEditModeHandler : MonoBehaviour {
 				} else {
 					if (isGrindTouched) {
 						Vector3 mousePos = grindButtonInfo.element.renderCamera.ScreenToWorldPoint(new Vector3(inputPos.x, inputPos.y, 10));
-						if (CONST.PLAYING_HAND == PlayingHand.RIGHT_HAND) {
+						if (CONST.PLAYING_HAND == PlayingHand.RightHanded) {
 							grindButtonInfo.element.SetOffset(mousePos - grindButtonInfo.centerPos);
 							SaveUIData(CONST.KEY_GRIND_BUTTON, mousePos - grindButtonInfo.centerPos);
 						} else {
@@ -296,7 +296,7 @@ public class SkatingEditModeHandler : MonoBehaviour {
 					} else {
 						if (isKickTouched) {
 							Vector3 mousePos = kickButtonInfo.element.renderCamera.ScreenToWorldPoint(new Vector3(inputPos.x, inputPos.y, 10));
-							if (CONST.PLAYING_HAND == PlayingHand.RIGHT_HAND) {
+							if (CONST.PLAYING_HAND == PlayingHand.RightHanded) {
 								kickButtonInfo.element.SetOffset(mousePos - kickButtonInfo.centerPos);
 								SaveUIData(CONST.KEY_KICK_BUTTON, mousePos - kickButtonInfo.centerPos);
 							} else {
@@ -307,7 +307,7 @@ public class SkatingEditModeHandler : MonoBehaviour {
 						} else {
 							if (isOllieTouched) {
 								Vector3 mousePos = ollieButtonInfo.element.renderCamera.ScreenToWorldPoint(new Vector3(inputPos.x, inputPos.y, 10));
-								if (CONST.PLAYING_HAND == PlayingHand.RIGHT_HAND) {
+								if (CONST.PLAYING_HAND == PlayingHand.RightHanded) {
 									ollieButtonInfo.element.SetOffset(mousePos - ollieButtonInfo.centerPos);
 									SaveUIData(CONST.KEY_OLLIE_BUTTON, mousePos - ollieButtonInfo.centerPos);
 								} else {
@@ -396,16 +396,16 @@ public class SkatingEditModeHandler : MonoBehaviour {
 	public static void SaveHandSettings(PlayingHand value)
 	{
 		RRDebug.Log("save settings " + value);
-		if (value == PlayingHand.RIGHT_HAND) {
-			PlayerPrefs.SetInt(CONST.KEY_UI_PLAYING_HAND, (int)PlayingHand.RIGHT_HAND);
+		if (value == PlayingHand.RightHanded) {
+			PlayerPrefs.SetInt(CONST.KEY_UI_PLAYING_HAND, (int)PlayingHand.RightHanded);
 		} else {
-			PlayerPrefs.SetInt(CONST.KEY_UI_PLAYING_HAND, (int)PlayingHand.LEFT_HAND);
+			PlayerPrefs.SetInt(CONST.KEY_UI_PLAYING_HAND, (int)PlayingHand.LeftHanded);
 		}
 	}
 	
 	public static PlayingHand GetHandSettings()
 	{
-		return (PlayingHand)PlayerPrefs.GetInt(CONST.KEY_UI_PLAYING_HAND, (int)PlayingHand.RIGHT_HAND);
+		return (PlayingHand)PlayerPrefs.GetInt(CONST.KEY_UI_PLAYING_HAND, (int)PlayingHand.RightHanded);
 	}
 	
 	void GrabButtonDelegate(ref POINTER_INFO ptr)

@@ -63,7 +63,7 @@ public class SkatingGUIHandler : MonoBehaviour
 		GameObject go = null;
 		
 		#region load_UI_elements
-		if (CONST.GAME_UI == UIType.UI480)
+		if (CONST.GAME_UI == UIType.UIIphone)
 			{
 				UI_ELEMENTS_GO = Instantiate(Resources.Load("Prefabs/UI/UI_elements_480")) as GameObject;
 				UI_TEXT_GO = Instantiate(Resources.Load("Prefabs/UI/UI_text_480")) as GameObject;
@@ -170,7 +170,7 @@ public class SkatingGUIHandler : MonoBehaviour
 			
 						
 			
-			if (CONST.GAME_MODE != GameMode.EVENT_MODE)
+			if (CONST.GAME_MODE != GameMode.Career)
 			{
 				//hide pickup item 
 				hide_pickup_item();		
@@ -378,7 +378,7 @@ public class SkatingGUIHandler : MonoBehaviour
 		
 		if (MODE == CONST.NORMAL_MODE)
 		{
-			if (CONST.PLAYING_HAND == ControlRegion.RIGHT_HAND)
+			if (CONST.PLAYING_HAND == PlayingHand.RightHanded)
 				ButtonUIBlock = new Rect (344, 0, 482, 480);
 			else
 				ButtonUIBlock = new Rect (0, 0, 482, 480);
@@ -423,7 +423,7 @@ public class SkatingGUIHandler : MonoBehaviour
 
 		}
 						
-		if (MODE == CONST.EDIT_MODE && CONST.GAME_STATE == GameState.GameStart)
+		if (MODE == CONST.EDIT_MODE && CONST.GAME_STATE == GameState.PAUSED)
 		{
 			editModeHandler.UpdateUIForEditMode();
 		}
@@ -741,7 +741,7 @@ private void stickBaseButtonDelegate(ref POINTER_INFO ptr)
 		}
 		else analogY = 0;
 		
-		if (CONST.STERRING_TYPE == SteeringSystem.TOUCH) {
+		if (CONST.STERRING_TYPE == SteeringSystem.STICK) {
 			gScript.pressureX = analogX;
 			gScript.pressureY = analogY;
 		}
@@ -761,7 +761,7 @@ private void stickBaseButtonDelegate(ref POINTER_INFO ptr)
 		else
 			canRotate = false;
 			
-		switch (canRotate && CONST.STERRING_TYPE == SteeringSystem.TOUCH && gScript.myStat != "bail" && !gScript.isMoveingLock ? 1 : 0)
+		switch (canRotate && CONST.STERRING_TYPE == SteeringSystem.STICK && gScript.myStat != "bail" && !gScript.isMoveingLock ? 1 : 0)
 		{
 			case 1:
 				float sAngle = Mathf.Clamp(angle/135, 0, 135);
@@ -1091,7 +1091,7 @@ private void stickBaseButtonDelegate(ref POINTER_INFO ptr)
 	{
 		// LOCK THE STICK 
 		ToggleValue toggleStatus = (ToggleValue)PlayerPrefs.GetInt(CONST.KEY_STICK_LOCK, 0);
-		if (toggleStatus == ToggleValue.NO) {
+		if (toggleStatus == ToggleValue.ON) {
 			
 			isStickLock = false;
 		

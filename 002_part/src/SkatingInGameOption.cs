@@ -108,7 +108,7 @@ public class SkatingInGameOption : UIController {
 		
 		if(CONST.GAME_MODE == GameMode.FreeSkate){
 			
-			if(CONST.AppTypeLite == LiteType.Yes){
+			if(CONST.AppTypeLite == AppType.Lite){
 				Application.LoadLevel(CONST.UPGRADE_LITE);
 			}else{
 				Application.LoadLevel(CONST.LEVEL_SELECTION);

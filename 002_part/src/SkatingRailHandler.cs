@@ -123,7 +123,7 @@ public class SkatingRailHandler : MonoBehaviour
 
     private void config_secret(Transform t)
     {
-        if (CONST.GAME_MODE == GameMode.CAREER){
+        if (CONST.GAME_MODE == GameMode.Career){
             BoxCollider bx = t.gameObject.AddComponent(typeof(BoxCollider)) as BoxCollider;
             bx.isTrigger = true;
             t.gameObject.tag = AchievementTag.SecretArea.ToString();
@@ -134,7 +134,7 @@ public class SkatingRailHandler : MonoBehaviour
     private void pickup_item(Transform t)
     { 
         bool hasPickedup = profile.HasPickedup(t.name);
-        if (CONST.GAME_MODE == GameMode.CAREER && !hasPickedup)
+        if (CONST.GAME_MODE == GameMode.Career && !hasPickedup)
         {
             t.gameObject.AddComponent(typeof(Spin));
             BoxCollider bx = t.gameObject.AddComponent(typeof(BoxCollider)) as BoxCollider;
@@ -145,7 +145,7 @@ public class SkatingRailHandler : MonoBehaviour
         {
             t.gameObject.renderer.enabled = false;
 
-            if (CONST.GAME_MODE == GameMode.CAREER && hasPickedup)
+            if (CONST.GAME_MODE == GameMode.Career && hasPickedup)
             {
                 SkatingGUIHandler.INSTANCE.pickup_item(pickedItem);
                 pickedItem++;
@@ -156,7 +156,7 @@ public class SkatingRailHandler : MonoBehaviour
 
     private void special_trick(Transform t)
     {
-        if (CONST.GAME_MODE == GameMode.CAREER)
+        if (CONST.GAME_MODE == GameMode.Career)
         {
             BoxCollider bx = t.gameObject.AddComponent(typeof(BoxCollider)) as BoxCollider;
             bx.isTrigger = true;

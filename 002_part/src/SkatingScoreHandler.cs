@@ -600,7 +600,7 @@ public class SkatingScoreHandler : MonoBehaviour
 				gBaseScore = 0;
 				gBaseMultiplier = 0;
 				
-				if (gTotalScore >= PLAYER_CONST.MIN_ACHI_SCORE && CONST.GAME_MODE == GAME_MODE.VIRTUAL_SKATER
+				if (gTotalScore >= PLAYER_CONST.MIN_ACHI_SCORE && CONST.GAME_MODE == GameMode.Career
 				    && !currentProfile.HasAchievedByLevel(UnlockKey.Achievement_MinScore, currentProfile.LevelIndex)) {
 					add_to_msgQ(new MSGPack("minScore", UIMSGPriority.P8, string.Empty));
 					add_to_msgQ(new MSGPack("Achievement", UIMSGPriority.P7, string.Empty));
@@ -734,7 +734,7 @@ public class SkatingScoreHandler : MonoBehaviour
 			}
 			
 			
-			if (gTempScore >= PLAYER_CONST.MIN_COMBO_ACHI_SCORE && CONST.GAME_MODE == GAME_MODE.VIRTUAL_SKATER &&
+			if (gTempScore >= PLAYER_CONST.MIN_COMBO_ACHI_SCORE && CONST.GAME_MODE == GameMode.Career &&
 			    !currentProfile.HasAchievedByLevel(UnlockKey.Achievement_MinCombo, currentProfile.LevelIndex))
 			{
 				add_to_msgQ(new MSGPack("minCombo", UIMSGPriority.P8, string.Empty));

@@ -29,6 +29,10 @@ public class SpriteRoot : MonoBehaviour
 	public void TruncateRight(float pct) { truncateRight = 1f - pct; }
 	public void TruncateLeft(float pct) { truncateLeft = 1f - pct; }
 	public virtual void Copy(SpriteRoot s) { m_hidden = s.m_hidden; color = s.color; }
+	/// <summary>The sprite's offset from its transform; its centre is drawn there.</summary>
+	public Vector3 offset;
+	public void SetOffset(Vector3 o) { offset = o; }
+	public Vector3 GetCenterPoint() { return transform.position + offset; }
 }
 
 public class AutoSpriteControlBase : SpriteRoot

@@ -1,0 +1,3 @@
+// The data a lightmap source hands to its listeners (LightMapShaderEventHandler).
+public class ShaderLMDataStructure {
+}
