@@ -3986,7 +3986,7 @@ public class SkatingEngine : MonoBehaviour {
 		
 		Invoke("start_game", skater_mesh.animation["air_idle2"].length);
 		
-		UIManager.instance.UnlockInput();
+		RRUIManager.instance.UnlockInput();
 		
 		kickHold = false;
 		jumpHold = false;

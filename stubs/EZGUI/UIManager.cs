@@ -13,6 +13,4 @@ public class UIManager : MonoBehaviour
 	public RAY_ACTIVE_STATE RayActive;
 
 	void Awake() { s_Instance = this; }
-	int inputLocks;
-	public void UnlockInput() { if (inputLocks > 0) inputLocks--; }
 }

@@ -396,6 +396,7 @@ namespace UnityEngine
 				fixedAccumulator -= Time.fixedDeltaTime;
 				Each(running, "FixedUpdate", true);
 			}
+			Triggers.Run();
 			Each(running, "Update", true);
 			foreach (GameObject g in LiveObjects())
 				foreach (MonoBehaviour b in g.components.OfType<MonoBehaviour>().ToList())

@@ -4,7 +4,7 @@
 //
 // A description holds one object a line; two spaces of indent make a child; after a colon, the
 // components by type name; a component's public field or property is set with Type.field=value
-// (a number, a string, or the name of another object in the same prefab).
+// (a number, a string, the name of another object in the same prefab, or else the path of an asset).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -135,6 +135,8 @@ namespace UnityEngine
 			if (typeof(Object).IsAssignableFrom(type))
 			{
 				Transform t = top.transform.SelfAndDescendants().FirstOrDefault(x => x.name == text);
+				// a name that is no object of the prefab is an asset (a material, a texture ...) by its path
+				if (t == null && !typeof(Component).IsAssignableFrom(type) && type != typeof(GameObject)) return Load(text, type);
 				if (t == null) throw new InvalidDataException("no object named " + text + " in the prefab");
 				return type == typeof(GameObject) ? (object)t.gameObject : t.gameObject.GetComponent(type);
 			}
