@@ -1970,7 +1970,7 @@ public class SkatingEngine : MonoBehaviour {
 				// bump
 				if(ts < 25 | ts > 150 && isBalance){
 					release_balance_grind("balance", 1);
-					score_script.check_tricklist("bail");
+					score_script.check_tricklist("fail");
 				}
 				
 				switch(tiltDir){

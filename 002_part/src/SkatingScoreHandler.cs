@@ -378,13 +378,13 @@ public class SkatingScoreHandler : MonoBehaviour
 			break;
 		case "trickBL":
 			tempPoints = 20;
-			gCurrentTrick = "EGG PLANT";
+			gCurrentTrick = "HAND PLANT";
 			increase_multiplier(2.0f);
 			add_to_msgQ(new MSGPack("Balance", UIMSGPriority.P3, string.Empty));
 			break;
 		case "trickBR":
 			tempPoints = 20;
-			gCurrentTrick = "HAND PLANT";
+			gCurrentTrick = "EGG PLANT";
 			increase_multiplier(1.5f);
 			add_to_msgQ(new MSGPack("Balance", UIMSGPriority.P3, string.Empty));
 			break;
