@@ -50,16 +50,16 @@ public static partial class Scenes
 		Node("startPosition01", null, LevelStart);
 		Transform respawn = new GameObject("restart").transform;
 		Node("respawn01", respawn, LevelStart);
-		Node("floor", new GameObject("collision").transform, new Vector3(0, -0.5f, 0)).transform.localScale = new Vector3(2000, 1, 2000);
+		Node("floor", new GameObject("collision").transform, new Vector3(0, -0.5f, 0)).transform.localScale = new Vector3(20000, 1, 20000);
 		// one straight rail, to the right of the start, running forward
 		Transform rail = new GameObject("raildata").transform;
-		for (int i = 0; i < 6; i++) Node("node" + (i + 1), rail, new Vector3(3, 0.5f, LevelStart.z + 30 + 10 * i));
+		for (int i = 0; i < 8; i++) Node("node" + (i + 1), rail, new Vector3(3, 0.5f, LevelStart.z + 100 + 30 * i));
 
 		// the pick-ups and areas lie ahead on the skater's way; raycasts pass through them
 		Transform environment = new GameObject("environment").transform;
-		for (int i = 1; i <= 4; i++) Area("pickup_000" + i + "_mesh", environment, new Vector3(0, 1, LevelStart.z + 100 + 20 * i));
-		Area("secret_area", environment, new Vector3(0, 1, LevelStart.z + 200));
-		Area("special_trick_area", environment, new Vector3(0, 1, LevelStart.z + 220));
+		for (int i = 1; i <= 4; i++) Area("pickup_000" + i + "_mesh", environment, new Vector3(0, 1, LevelStart.z + 300 + 40 * i));
+		Area("secret_area", environment, new Vector3(0, 1, LevelStart.z + 500));
+		Area("special_trick_area", environment, new Vector3(0, 1, LevelStart.z + 540));
 
 		new GameObject("GameController", typeof(GameController));
 		new GameObject("SkatingGUIHandler", typeof(SkatingGUIHandler));
