@@ -16,8 +16,9 @@ public static partial class Program
 		AutoSpriteControlBase control = named.FirstOrDefault(c => c.controlIsEnabled && !c.IsHidden());
 		if (control == null) { Console.Error.WriteLine("host: " + name + " is hidden or disabled; tap ignored"); return; }
 		if (UIManager.instance != null && UIManager.instance.blockInput) { Console.Error.WriteLine("host: input is blocked; tap ignored"); return; }
+		// the press reaches the control at the start of the next frame, as the input manager delivers it
 		POINTER_INFO ptr = new POINTER_INFO { evt = POINTER_INFO.INPUT_EVENT.PRESS };
-		control.OnInput(ref ptr);
+		Engine.NextFrame(delegate { control.OnInput(ref ptr); });
 		Engine.RunFrame();
 		ptr.evt = POINTER_INFO.INPUT_EVENT.TAP;
 		if (control != null) control.OnInput(ref ptr);

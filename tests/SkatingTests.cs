@@ -90,6 +90,16 @@ public class SkatingTests : GameTest
 	}
 
 	[Fact]
+	public void TheOnScreenStickPushesAndTheHudButtonsDoTheTricks()
+	{
+		EnterLevel(GameMode.FreeSkate);
+		Run("touch 500 500", "wait 1", "swipe 150 100 150 200 2");
+		Assert.True(Skater.mySpeed > 1.5f);
+		Run("tap UI_hud_ollie", "wait 2", "tap UI_hud_kick", "wait 2");
+		Assert.Equal(30, SkatingScore.TOTAL_SCORE);
+	}
+
+	[Fact]
 	public void SteeringTurnsTheSkaterAndHoldingDownBrakes()
 	{
 		StartRun(GameMode.FreeSkate);
