@@ -22,12 +22,14 @@ public class SkatingTests : GameTest
 	static string Message() { return Find<UIStateToggleBtn>("UI_message_system").StateName; }
 	static string Clip(string source) { return Find<AudioSource>(source).clip.name; }
 
-	// Through the intro, which makes the profile, to the level; the first key starts the run.
+	// Through the intro, which makes the profile, and the loading scene, as track selection leaves it,
+	// to the level; the first key starts the run.
 	static void EnterLevel(GameMode mode)
 	{
 		Run("scene RR_Intro", "wait 1");
 		CONST.GAME_MODE = mode;
-		Run("scene " + CONST.LEVEL_1, "wait 0.5");
+		PlayerPrefs.SetString(CONST.KEY_CURRENT_SCENE, CONST.LEVEL_1);
+		Run("scene dummy_scene", "wait 0.5");
 	}
 	static void StartRun(GameMode mode) { EnterLevel(mode); Run("key UpArrow", "wait 1"); }
 	static void Push(float seconds) { Run("axis Vertical 1", "wait " + seconds, "axis Vertical 0"); }
@@ -53,6 +55,8 @@ public class SkatingTests : GameTest
 		Profile.SetOutFitByCharacter(3, 1);
 		Profile.BoardIndex = 1;
 		EnterLevel(GameMode.Career);
+		Assert.Equal(CONST.LEVEL_1, Application.loadedLevelName);
+		Assert.Empty(Object.FindObjectsOfType<LoadingScreenHandler>());
 		Assert.Contains("CINEMATIC", Program.Show());
 		Assert.Equal(GameState.STARTING, CONST.GAME_STATE);
 
