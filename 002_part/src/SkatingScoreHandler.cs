@@ -378,13 +378,13 @@ public class SkatingScoreHandler : MonoBehaviour
 			break;
 		case "trickBL":
 			tempPoints = 20;
-			gCurrentTrick = "EGG PLANT";
+			gCurrentTrick = "HAND PLANT";
 			increase_multiplier(2.0f);
 			add_to_msgQ(new MSGPack("Balance", UIMSGPriority.P3, string.Empty));
 			break;
 		case "trickBR":
 			tempPoints = 20;
-			gCurrentTrick = "HAND PLANT";
+			gCurrentTrick = "EGG PLANT";
 			increase_multiplier(1.5f);
 			add_to_msgQ(new MSGPack("Balance", UIMSGPriority.P3, string.Empty));
 			break;
@@ -600,7 +600,7 @@ public class SkatingScoreHandler : MonoBehaviour
 				gBaseScore = 0;
 				gBaseMultiplier = 0;
 				
-				if (gTotalScore >= PLAYER_CONST.MIN_ACHI_SCORE && CONST.GAME_MODE == GAME_MODE.VIRTUAL_SKATER
+				if (gTotalScore >= PLAYER_CONST.MIN_ACHI_SCORE && CONST.GAME_MODE == GameMode.Career
 				    && !currentProfile.HasAchievedByLevel(UnlockKey.Achievement_MinScore, currentProfile.LevelIndex)) {
 					add_to_msgQ(new MSGPack("minScore", UIMSGPriority.P8, string.Empty));
 					add_to_msgQ(new MSGPack("Achievement", UIMSGPriority.P7, string.Empty));
@@ -734,7 +734,7 @@ public class SkatingScoreHandler : MonoBehaviour
 			}
 			
 			
-			if (gTempScore >= PLAYER_CONST.MIN_COMBO_ACHI_SCORE && CONST.GAME_MODE == GAME_MODE.VIRTUAL_SKATER &&
+			if (gTempScore >= PLAYER_CONST.MIN_COMBO_ACHI_SCORE && CONST.GAME_MODE == GameMode.Career &&
 			    !currentProfile.HasAchievedByLevel(UnlockKey.Achievement_MinCombo, currentProfile.LevelIndex))
 			{
 				add_to_msgQ(new MSGPack("minCombo", UIMSGPriority.P8, string.Empty));
