@@ -3,6 +3,8 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -36,6 +38,16 @@ public abstract class GameTest : IDisposable
 	}
 
 	protected static void Run(params string[] commands) { foreach (string c in commands) Program.Execute(c); }
+
+	/// <summary>A loopback port no one listens on, for a server a test starts.</summary>
+	protected static int FreePort()
+	{
+		TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+		probe.Start();
+		int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+		probe.Stop();
+		return port;
+	}
 
 	protected static bool Logged(string text) { return Engine.Log.Any(l => l.Contains(text)); }
 

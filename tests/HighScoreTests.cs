@@ -29,15 +29,6 @@ public class HighScoreTests : GameTest, IDisposable
 		Dispose();
 	}
 
-	static int FreePort()
-	{
-		TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-		probe.Start();
-		int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-		probe.Stop();
-		return port;
-	}
-
 	// The requests go to a free loopback port: the leaderboard stand-in, or (reply given) a server that
 	// answers that body, or (reply "") one that holds every request, or (no server) nothing.
 	int Serve(bool leaderBoard, string reply = null)

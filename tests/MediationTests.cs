@@ -26,15 +26,6 @@ public class MediationTests : GameTest, IDisposable
 		base.Dispose();
 	}
 
-	static int FreePort()
-	{
-		TcpListener l = new TcpListener(IPAddress.Loopback, 0);
-		l.Start();
-		int port = ((IPEndPoint)l.LocalEndpoint).Port;
-		l.Stop();
-		return port;
-	}
-
 	static void Set(string name, string value) { Environment.SetEnvironmentVariable(name, value); }
 	static void Redirect(int port) { Set("WWW_REDIRECT", "http://127.0.0.1:" + port); }
 	static RRAdSystem AdSystem { get { return RRAdSystem.INSTANCE; } }
