@@ -55,6 +55,7 @@ public static partial class Program
 			case "axis": Input.SetAxis(w[1], Seconds(w, 2)); break;
 			case "touch": Swipe(Seconds(w, 1), Seconds(w, 2), Seconds(w, 1), Seconds(w, 2), Seconds(w, 3)); break;
 			case "swipe": Swipe(Seconds(w, 1), Seconds(w, 2), Seconds(w, 3), Seconds(w, 4), Seconds(w, 5)); break;
+			case "drag": Drag(w[1], Seconds(w, 2), Seconds(w, 3), Seconds(w, 4)); break;
 			case "type":
 				if (!iPhoneKeyboard.Type(rest)) Console.Error.WriteLine("host: no on-screen keyboard is open");
 				Engine.RunFrame();
@@ -71,7 +72,8 @@ public static partial class Program
 
 	// A touch that moves from one screen point to another over the time given (one frame when none);
 	// the finger lifts while still moving, so the ending touch keeps the last step's movement.
-	static void Swipe(float x1, float y1, float x2, float y2, float seconds)
+	// A control given gets the finger's pointer events too (see `drag`).
+	static void Swipe(float x1, float y1, float x2, float y2, float seconds, AutoSpriteControlBase control = null)
 	{
 		int frames = Math.Max(1, (int)Math.Round(seconds / Engine.Step));
 		Vector2 last = new Vector2(x1, y1);
@@ -83,6 +85,7 @@ public static partial class Program
 			TouchPhase phase = i == 0 ? TouchPhase.Began : i == frames + 1 ? TouchPhase.Ended : p == last ? TouchPhase.Stationary : TouchPhase.Moved;
 			if (phase != TouchPhase.Ended) step = p - last;
 			Input.SetTouches(new Touch { fingerId = 0, position = p, deltaPosition = step, phase = phase, tapCount = 1, deltaTime = Engine.Step });
+			if (control != null) Point(control, phase);
 			last = p;
 			Engine.RunFrame();
 		}

@@ -51,3 +51,25 @@ public static partial class Program
 		return false;
 	}
 }
+
+public static partial class Program
+{
+	// `drag NAME X Y [SEC]`: a finger on the first shown, enabled control NAME, from its centre on screen to
+	// the point X Y over the time given (one frame when none), then lifted.
+	static void Drag(string name, float x, float y, float seconds)
+	{
+		AutoSpriteControlBase control = UnityEngine.Object.FindObjectsOfType<AutoSpriteControlBase>().FirstOrDefault(c => IsNamed(c.transform, name) && c.controlIsEnabled && !c.IsHidden());
+		if (control == null) { Console.Error.WriteLine("host: no shown control to drag named " + name); return; }
+		Camera camera = control.renderCamera != null ? control.renderCamera : Camera.main;
+		Vector3 start = camera.WorldToScreenPoint(control.GetCenterPoint());
+		Swipe(start.x, start.y, x, y, seconds, control);
+	}
+
+	// The input manager's pointer event for the finger's phase, at the start of the frame: a press, a drag
+	// while it moves or rests, a release when it lifts.
+	static void Point(AutoSpriteControlBase control, TouchPhase phase)
+	{
+		POINTER_INFO ptr = new POINTER_INFO { evt = phase == TouchPhase.Began ? POINTER_INFO.INPUT_EVENT.PRESS : phase == TouchPhase.Ended ? POINTER_INFO.INPUT_EVENT.RELEASE : POINTER_INFO.INPUT_EVENT.DRAG };
+		Engine.NextFrame(delegate { control.OnInput(ref ptr); });
+	}
+}

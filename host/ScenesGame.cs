@@ -2,8 +2,9 @@
 // find by name (the proxies the engine moves, the start and respawn nodes, one rail's nodes, the pick-ups
 // and the areas as boxes, one flat floor box under `collision`), the main camera, the scene's components
 // (GameController, SkatingGUIHandler, SkatingScoreHandler, the level's UI manager, the voice-over handler
-// when none is kept from before) and the touch-to-skip object, which starts the run on the first touch
-// or key and then goes, as the level's cinematic does.
+// when none is kept from before), the cinematic bars (they slide in as the level opens) and the
+// touch-to-skip object, which starts the run on the first touch or key, slides the bars out and goes,
+// as the level's cinematic does.
 using UnityEngine;
 
 public static partial class Scenes
@@ -64,7 +65,12 @@ public static partial class Scenes
 		new GameObject("GameController", typeof(GameController));
 		new GameObject("SkatingGUIHandler", typeof(SkatingGUIHandler));
 		new GameObject("SkatingScoreHandler", typeof(SkatingScoreHandler));
+		GameObject bars = new GameObject("CINEMATIC_BARS");
+		Node("CINEMATIC_TOP", bars.transform, Vector3.zero);
+		Node("CINEMATIC_BOTTOM", bars.transform, Vector3.zero);
+		bars.AddComponent<ShowCinematic>();
 		GameObject skip = new GameObject("TouchToSkip", typeof(LevelStarter));
+		skip.GetComponent<LevelStarter>().bars = bars;
 		TouchToSkip touch = skip.AddComponent<TouchToSkip>();
 		touch.targetListener = skip;
 		touch.targetMessage = "StartGame";
@@ -78,12 +84,16 @@ public static partial class Scenes
 	}
 }
 
-/// <summary>The level's cinematic: the touch-to-skip object's target, which starts the run once and goes.</summary>
+/// <summary>The level's cinematic: the touch-to-skip object's target, which starts the run once, hides the
+/// bars and goes.</summary>
 public class LevelStarter : MonoBehaviour
 {
+	public GameObject bars;
+
 	void StartGame()
 	{
 		GameController.INSTANCE.StartGame();
+		bars.AddComponent<HideCinematic>();
 		Destroy(gameObject);
 	}
 }

@@ -11,6 +11,8 @@ public class SkatingTests : GameTest
 	{
 		RRXperiaController.KeypadVisible = false;
 		CONST.GAME_TIME = 180;
+		// the level goals track selection may have raised in an earlier test
+		PLAYER_CONST.MIN_ACHI_SCORE = PLAYER_CONST.MIN_COMBO_ACHI_SCORE = 60;
 		// the screens a run ends in come with other parts; an empty scene stands where none is yet
 		foreach (string next in new[] { CONST.UPGRADE_LITE, CONST.CONGRATS, CONST.SESSION_RESULT })
 			if (!Engine.Scenes.ContainsKey(next)) Engine.Scenes[next] = delegate { };
@@ -24,7 +26,7 @@ public class SkatingTests : GameTest
 
 	// Through the intro, which makes the profile, and the loading scene, as track selection leaves it,
 	// to the level; the first key starts the run.
-	static void EnterLevel(GameMode mode)
+	internal static void EnterLevel(GameMode mode)
 	{
 		Run("scene RR_Intro", "wait 1");
 		CONST.GAME_MODE = mode;

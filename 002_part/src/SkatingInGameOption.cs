@@ -106,7 +106,7 @@ public class SkatingInGameOption : UIController {
 	void ExitGame(){
 		PlayerPrefs.SetString(CONST.KEY_GAME_STATE,"quited");
 		
-		if(CONST.GAME_MODE == GameMode.FreeSkate){
+		if(CONST.GAME_MODE == GameMode.Career){
 			
 			if(CONST.AppTypeLite == AppType.Lite){
 				Application.LoadLevel(CONST.UPGRADE_LITE);

@@ -34,7 +34,7 @@ namespace UnityEngine
 			time += deltaTime;
 			realtimeSinceStartup += step;
 		}
-		internal static void Reset() { time = 0; deltaTime = 0; timeScale = 1; frameCount = 0; realtimeSinceStartup = 0; }
+		internal static void Reset() { time = 0; deltaTime = 0; timeScale = 1; fixedDeltaTime = 0.02f; frameCount = 0; realtimeSinceStartup = 0; }
 	}
 
 	public static class Debug
