@@ -265,7 +265,7 @@ public class TrackSelectionHandler : UIController
 		if(isLocked)
 		{
 			PlaySoundById(UISound.LOCKED_SOUND);
-			PopUpController.GetInstance().ShowLargeInfoPopup( EN_LANG.LOCKED_INFO, EN_LANG.LOCK_TEXT, this, null );
+			PopUpController.GetInstance().ShowLargeInfoPopup( EN_LANG.LOCKED_INFO, EN_LANG.LOCK_TEXT, this );
 			return true;
 		}
 		return false;
@@ -398,7 +398,7 @@ public class TrackSelectionHandler : UIController
 	void OnHowUnlock()
 	{
 		PlaySoundById(UISound.CLICK_SOUND);
-		PopUpController.GetInstance().ShowLargeInfoPopup( PLAYER_CONST.GetTrackHowTo(levelIndex) , EN_LANG.TIPS_TITLE, null, null);
+		PopUpController.GetInstance().ShowLargeInfoPopup( PLAYER_CONST.GetTrackHowTo(levelIndex) , EN_LANG.TIPS_TITLE);
 	}
 	
 	void OnPurchase()
