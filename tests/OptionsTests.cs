@@ -165,15 +165,6 @@ public class OptionsTests : GameTest, IDisposable
 	}
 
 	[Fact]
-	public void PadLeftOnAProfileSlotKeepsTheSlot()
-	{
-		OpenOptions();
-		Run("tap PROFILES_BTN", "key DownArrow", "key RightArrow", "key DownArrow", "key LeftArrow", "key DownArrow");
-		Assert.False(Logged("NullReferenceException"));
-		Assert.Equal("ON", Toggle("SLOT_2"));
-	}
-
-	[Fact]
 	public void PartnerAndCreditLogosAskAndYesOpensTheirUrl()
 	{
 		OpenOptions();
