@@ -50,10 +50,7 @@ public static partial class Program
 			if (IsNamed(p, path.Substring(0, slash))) return true;
 		return false;
 	}
-}
 
-public static partial class Program
-{
 	// `drag NAME X Y [SEC]`: a finger on the first shown, enabled control NAME, from its centre on screen to
 	// the point X Y over the time given (one frame when none), then lifted.
 	static void Drag(string name, float x, float y, float seconds)
