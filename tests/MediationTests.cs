@@ -40,6 +40,12 @@ public class MediationTests : GameTest, IDisposable
 		Run("scene AdMediationDemo", "wait 0.1", "click Set Test Devices");
 		Assert.True(Logged("mediation plug-in: init YOUR_AD_UNIT_ID"));
 		Assert.Equal(8, Android.RRAdNetworkMediation.Current.TestDevices.Length);
+		global::RRAdNetworkMediation.setTagForChildDirectedTreatment(true);
+		global::RRAdNetworkMediation.setBirthday(31, 12, 2001);
+		global::RRAdNetworkMediation.setGender(eGenderType.Female);
+		Assert.True(Android.RRAdNetworkMediation.Current.ChildDirected);
+		Assert.Equal("31/12/2001", Android.RRAdNetworkMediation.Current.Birthday);
+		Assert.Equal((int)eGenderType.Female, Android.RRAdNetworkMediation.Current.Gender);
 		foreach (string[] b in banners.Split(';').Select(b => b.Split('=')))
 		{
 			Run("click Create " + b[0], "wait 0.05");

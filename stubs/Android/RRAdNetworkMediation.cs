@@ -1,6 +1,6 @@
 // Stand-in for the mediation plug-in's Java side (com.obrito.adnetworkmediation.RRAdNetworkMediation):
 // banners and interstitials as AdPlugin keeps them (network "mediation"), answering
-// RRAdNetworkMediationManager. The back button closes a showing interstitial.
+// RRAdNetworkMediationManager. It keeps the targeting it is given; the back button closes a showing interstitial.
 namespace Android
 {
 	[UnityEngine.JavaClass("com.obrito.adnetworkmediation.RRAdNetworkMediation")]
@@ -10,6 +10,9 @@ namespace Android
 		static readonly string[] Sizes = { "320x50", "320x100", "300x250", "468x60", "728x90", "160x600", "smart" };
 		static readonly string[] Places = { "top-left", "top-center", "top-right", "centered", "bottom-left", "bottom-center", "bottom-right" };
 		public string[] TestDevices;
+		public bool ChildDirected;
+		public string Birthday;
+		public int Gender;
 
 		RRAdNetworkMediation() : base("mediation", "RRAdNetworkMediationManager") { }
 
@@ -22,6 +25,12 @@ namespace Android
 			TestDevices = ids;
 			Log("test devices " + string.Join(",", ids));
 		}
+
+		public void setTagForChildDirectedTreatment(bool shouldTag) { ChildDirected = shouldTag; Log("child-directed " + shouldTag); }
+
+		public void setBirthday(int day, int month, int year) { Birthday = day + "/" + month + "/" + year; Log("birthday " + Birthday); }
+
+		public void setGender(int gender) { Gender = gender; Log("gender " + gender); }
 
 		public void createBanner(string adUnitId, int size, int placement, int splash)
 		{
