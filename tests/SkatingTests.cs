@@ -13,9 +13,7 @@ public class SkatingTests : GameTest
 		CONST.GAME_TIME = 180;
 		// the level goals track selection may have raised in an earlier test
 		PLAYER_CONST.MIN_ACHI_SCORE = PLAYER_CONST.MIN_COMBO_ACHI_SCORE = 60;
-		// the screens a run ends in come with other parts; an empty scene stands where none is yet
-		foreach (string next in new[] { CONST.UPGRADE_LITE, CONST.CONGRATS, CONST.SESSION_RESULT })
-			if (!Engine.Scenes.ContainsKey(next)) Engine.Scenes[next] = delegate { };
+		PLAYER_CONST.EXP_GAIN_PER = 1;
 	}
 
 	static SkatingEngine Skater { get { return Object.FindObjectOfType<SkatingEngine>(); } }
@@ -215,11 +213,14 @@ public class SkatingTests : GameTest
 	[Theory]
 	[InlineData(AppType.Lite, "upgrade")]
 	[InlineData(AppType.Paid, "session_results")]
-	public void ACareerRunEndsWhenTheTimeIsUpAndSavesTheRecordsBeforeTheNextScreen(AppType app, string next)
+	public void ACareerRunEndsWhenTheTimeIsUpAndSavesTheRecordsAndCreditsTheProfileBeforeTheNextScreen(AppType app, string next)
 	{
 		PlayerPrefsExt.SetInt(CONST.KEY_APP_TYPE, (int)app);
 		CONST.GAME_TIME = 3;
+		// a whole point of experience a point of score, so that this short run's gain shows
+		PLAYER_CONST.EXP_GAIN_PER = 100;
 		StartRun(GameMode.Career);
+		Profile.CareerPTS = 1000;
 		Push(1);
 		Kickflip();
 		Run("wait 3");
@@ -233,7 +234,9 @@ public class SkatingTests : GameTest
 		Assert.Equal("PLAYER", best.name);
 		Assert.Equal(25, best.score);
 		Assert.Equal(25, ((RecordTemplate)SkatingScore.GetLocalCombo()[0]).score);
-		Assert.Equal(Profile.CareerPTS + 25, ((RecordTemplate)SkatingScore.GetLocalCareer()[0]).score);
+		Assert.Equal(1025, ((RecordTemplate)SkatingScore.GetLocalCareer()[0]).score);
+		Assert.Equal(1025, Profile.CareerPTS);
+		Assert.Equal(PLAYER_CONST.DEFAULT_EXP_PTS + 25, Profile.ExpPoint);
 	}
 
 	[Fact]

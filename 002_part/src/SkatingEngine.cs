@@ -4178,6 +4178,8 @@ public class SkatingEngine : MonoBehaviour {
 		SkatingScore.SaveLocalScore(currentProfile.Name, currentProfile.LevelIndex, SkatingScore.TOTAL_SCORE);
 		SkatingScore.SaveLocalCombo(currentProfile.Name, SkatingScore.BEST_COMBO);
 		SkatingScore.SaveLocalCareerScore(currentProfile.Name, currentProfile.CareerPTS + SkatingScore.CAREER_TOTAL);
+		currentProfile.CareerPTS += SkatingScore.CAREER_TOTAL;
+		currentProfile.ExpPoint += SkatingScore.EXP_GAIN;
 		
 		
 		if(CONST.GAME_MODE == GameMode.Career && currentProfile.CanShowCongrats() && CONST.AppTypeLite == AppType.Paid){

@@ -1,7 +1,8 @@
 // Stand-in for the engine's WWW: real HTTP in the background (GET, or POST with a WWWForm). The setting
 // WWW_REDIRECT (e.g. http://127.0.0.1:8088) replaces the scheme and host of every http(s) URL, so the
 // scripts reach stubs/Servers on this machine. file:// URLs read the file. Frames run faster than real time,
-// so a frame that asks isDone waits up to its own length (1/60 s) for the reply.
+// so a frame that asks isDone waits up to its own length (1/60 s) for the reply. Like the engine's, a request
+// has no time-out of its own: the caller ends one that hangs.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -21,7 +22,7 @@ namespace UnityEngine
 
 	public class WWW : IDisposable
 	{
-		static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(20) };
+		static readonly HttpClient client = new HttpClient { Timeout = System.Threading.Timeout.InfiniteTimeSpan };
 		readonly Task task;
 		byte[] body;
 		string errorText;
