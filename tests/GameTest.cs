@@ -20,6 +20,8 @@ public abstract class GameTest : IDisposable
 		Directory.CreateDirectory(Folder);
 		Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", Path.Combine(Folder, "playerprefs.txt"));
 		Environment.SetEnvironmentVariable("OBB_PATH", Path.Combine(Folder, "obb"));
+		// the game's requests reach no outside host: a test that wants a server points them at its own
+		Environment.SetEnvironmentVariable("WWW_REDIRECT", "http://127.0.0.1:" + FreePort());
 		Engine.Reset();
 		// as in a fresh program, no handler of an earlier test's screens hangs on the pad's events
 		foreach (FieldInfo f in typeof(RRXperiaController).GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))

@@ -175,11 +175,11 @@ public class HighScoreTests : GameTest, IDisposable
 		try
 		{
 			OpenFromMainMenu();
-			Assert.True(WaitFor(() => { lock (held) return held.Count == 1; }));
+			Assert.True(WaitFor(() => { lock (held) return held.Exists(c => c.Request.Url.AbsolutePath.EndsWith("viewscore.php")); }));
 			Run("wait " + (CONST.TIME_OUT + 0.5f));
 		}
 		finally { CONST.TIME_OUT = timeOut; }
-		lock (held) held[0].Response.Abort();
+		lock (held) held.ForEach(c => c.Response.Abort());
 		WaitFor(() => false, 1);
 		Assert.False(SkatingScore.HAS_SUBMITTED);
 		Assert.False(PopUpController.GetInstance().IsPopupActive());

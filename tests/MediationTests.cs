@@ -133,4 +133,21 @@ public class MediationTests : GameTest, IDisposable
 		Assert.True(AdSystem.IsUsingOldSystem);
 		Assert.Equal("YOUR_ADSERVE_ID_320x50 320x50 top-left", MAdServe.Current.Banner);
 	}
+
+	// ---- the game's own banners, through the ad object the intro makes ----
+
+	[Theory]
+	[InlineData(AppType.Lite, "ID_AdSize_320x50 320x50 top-left")]
+	[InlineData(AppType.Paid, null)]
+	public void TheLiteGameShowsTheBannerOutOfTheMainMenuUntilARunStartsAndTheFullVersionAsksForNone(AppType app, string banner)
+	{
+		PlayerPrefsExt.SetInt(CONST.KEY_APP_TYPE, (int)app);
+		Run("scene RR_Intro", "wait 2", "tap OPTIONS", "wait 0.1");
+		Assert.Equal(banner, Android.RRAdNetworkMediation.Current.Banner);
+		PlayerPrefs.SetString(CONST.KEY_CURRENT_SCENE, CONST.LEVEL_1);
+		Run("scene dummy_scene", "wait 0.5");
+		Assert.Equal(banner, Android.RRAdNetworkMediation.Current.Banner);
+		Run("key UpArrow", "wait 0.1");
+		Assert.Null(Android.RRAdNetworkMediation.Current.Banner);
+	}
 }

@@ -1,8 +1,8 @@
 // Stand-in for the engine's WWW: real HTTP in the background (GET, or POST with a WWWForm). The setting
 // WWW_REDIRECT (e.g. http://127.0.0.1:8088) replaces the scheme and host of every http(s) URL, so the
-// scripts reach stubs/Servers on this machine. file:// URLs read the file. Frames run faster than real time,
-// so a frame that asks isDone waits up to its own length (1/60 s) for the reply. Like the engine's, a request
-// has no time-out of its own: the caller ends one that hangs.
+// scripts reach stubs/Servers on this machine; with NETWORK=off every http(s) request fails. file:// URLs
+// read the file. Frames run faster than real time, so a frame that asks isDone waits up to its own length
+// (1/60 s) for the reply. Like the engine's, a request has no time-out of its own: the caller ends one that hangs.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -38,6 +38,7 @@ namespace UnityEngine
 				try
 				{
 					if (target.StartsWith("file://")) { body = File.ReadAllBytes(target.Substring(7)); return; }
+					if (Application.internetReachability == NetworkReachability.NotReachable) throw new HttpRequestException("network unreachable");
 					HttpResponseMessage r = form == null ? await client.GetAsync(target) : await client.PostAsync(target, new FormUrlEncodedContent(form.fields));
 					body = await r.Content.ReadAsByteArrayAsync();
 					if (!r.IsSuccessStatusCode) errorText = ((int)r.StatusCode) + " " + r.ReasonPhrase;
