@@ -61,6 +61,8 @@ public static partial class Scenes
 		for (int i = 1; i <= 4; i++) Area("pickup_000" + i + "_mesh", environment, new Vector3(0, 1, LevelStart.z + 300 + 40 * i));
 		Area("secret_area", environment, new Vector3(0, 1, LevelStart.z + 500));
 		Area("special_trick_area", environment, new Vector3(0, 1, LevelStart.z + 540));
+		// the levels track selection marks for two areas hold a second one just after the first
+		if (CONST.TRICK_TYPE == SpecialTrickType.DoubleArea) Area("special_trick_area2", environment, new Vector3(0, 1, LevelStart.z + 570));
 
 		new GameObject("GameController", typeof(GameController));
 		new GameObject("SkatingGUIHandler", typeof(SkatingGUIHandler));

@@ -13,6 +13,7 @@ public class SkatingTests : GameTest
 		CONST.GAME_TIME = 180;
 		// the level goals track selection may have raised in an earlier test
 		PLAYER_CONST.MIN_ACHI_SCORE = PLAYER_CONST.MIN_COMBO_ACHI_SCORE = 60;
+		CONST.TRICK_TYPE = SpecialTrickType.SingleArea;
 		PLAYER_CONST.EXP_GAIN_PER = 1;
 	}
 
@@ -208,6 +209,26 @@ public class SkatingTests : GameTest
 		foreach (UnlockKey goal in new[] { UnlockKey.Achievement_All_Item, UnlockKey.Achievement_MinScore, UnlockKey.Achievement_MinCombo, UnlockKey.Achievement_Secret_Area })
 			Assert.True(Profile.HasAchievedByLevel(goal, 0));
 		Assert.Equal(4, Profile.GetAchievementCount(0));
+	}
+
+	// Level 1, as track selection opens it, wants its special trick landed after two areas passed in a row:
+	// an ollie taken before the first flies over it.
+	[Theory]
+	[InlineData(3.5, true)]
+	[InlineData(2.3, false)]
+	public void ThroughTrackSelectionLevelOnesSpecialTrickWantsBothAreas(float coast, bool earned)
+	{
+		Run("scene RR_Intro", "wait 1");
+		CONST.GAME_MODE = GameMode.Career;
+		Run("scene track_selection", "wait 1", "tap BTN_CONTINUE", "wait 1.5");
+		Assert.Equal(CONST.LEVEL_1, Application.loadedLevelName);
+		Run("key UpArrow", "wait 1");
+		Push(2);
+		Run("wait " + coast);
+		Ollie();
+		Run("wait 1.5");
+		Assert.True(Logged("Special Trick Area: special_trick_area2"));
+		Assert.Equal(earned, Profile.HasAchievedByLevel(UnlockKey.Achievement_Sp_Trick, 0));
 	}
 
 	[Theory]
