@@ -38,9 +38,16 @@ public class InGameOptionTests : GameTest
 		Assert.Equal(1f, Time.timeScale);
 		Assert.Equal(GameState.PLAYING, CONST.GAME_STATE);
 		Assert.Null(GameObject.Find("UI_INGAME_OPTION_960(Clone)"));
-		// the device's back key pauses too
-		Run("key Escape");
+	}
+
+	[Fact]
+	public void TheDeviceBackKeyPausesAndResumes()
+	{
+		SkatingTests.EnterLevel(GameMode.FreeSkate);
+		Run("touch 500 500", "wait 1", "key Escape", "wait 0.1");
 		Assert.Equal(GameState.PAUSED, CONST.GAME_STATE);
+		Run("key Escape");
+		Assert.Equal(GameState.PLAYING, CONST.GAME_STATE);
 	}
 
 	[Theory]

@@ -2,7 +2,7 @@ using UnityEngine;
 
 // The Xperia Play pad: turns the pad's keys into events. The pad counts as slid open from its first key.
 // Arrows navigate, Return or the X button (JoystickButton0) selects, the circle button (JoystickButton1)
-// returns, Escape is the device's back key and Menu its menu key.
+// returns, Escape is the device's back key and Menu its menu key, raised on the key's release.
 public class RRXperiaController : MonoBehaviour {
 
 	public delegate void XperiaNavigationHandler(XperiaNavDirection direction);
@@ -38,9 +38,9 @@ public class RRXperiaController : MonoBehaviour {
 			return;
 		}
 
-		if (Input.GetKeyDown(KeyCode.Escape))
+		if (Input.GetKeyUp(KeyCode.Escape))
 			Raise(xperiaDeviceBack);
-		if (Input.GetKeyDown(KeyCode.Menu))
+		if (Input.GetKeyUp(KeyCode.Menu))
 			Raise(xperiaDeviceMenu);
 
 		if (KeypadVisible)
