@@ -106,6 +106,16 @@ public class InGameOptionTests : GameTest
 	}
 
 	[Fact]
+	public void LeftHandedTheStickOnTheRightSteersAndPushes()
+	{
+		Pause(GameMode.FreeSkate);
+		Run("tap BTN_ADJUST_CONTROL", "tap RIGHT_BTN", "tap ADJUST_CONTROL/BTN_RESUME", "tap BTN_RESUME");
+		Run("swipe 822 100 900 200 1");
+		Assert.True(Skater.mySpeed > 0.5f);
+		Assert.InRange(Skater.m_trans.eulerAngles.y, 5f, 180f);
+	}
+
+	[Fact]
 	public void TheNavigationAndPositionPagesSaveTheirSettings()
 	{
 		Pause(GameMode.FreeSkate);

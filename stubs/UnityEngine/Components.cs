@@ -211,9 +211,11 @@ namespace UnityEngine
 		public Rect rect = new Rect(0, 0, 1, 1);
 		public static Camera main { get { GameObject g = GameObject.FindWithTag("MainCamera"); return g == null ? null : g.GetComponent<Camera>(); } }
 		public static Camera[] allCameras { get { return FindObjectsOfType<Camera>(); } }
-		// A plain orthographic mapping: one world unit a pixel, centred on the camera.
-		public Vector3 ScreenToWorldPoint(Vector3 p) { return transform.position + new Vector3(p.x - Screen.width / 2f, p.y - Screen.height / 2f, p.z); }
-		public Vector3 WorldToScreenPoint(Vector3 p) { Vector3 d = p - transform.position; return new Vector3(d.x + Screen.width / 2f, d.y + Screen.height / 2f, d.z); }
+		// A plain orthographic mapping centred on the camera: an orthographic camera shows orthographicSize world
+		// units above and below its centre (Screen.height / (2 × size) pixels a unit), any other one world unit a pixel.
+		float PixelsPerUnit { get { return orthographic ? Screen.height / (2f * orthographicSize) : 1f; } }
+		public Vector3 ScreenToWorldPoint(Vector3 p) { float k = PixelsPerUnit; return transform.position + new Vector3((p.x - Screen.width / 2f) / k, (p.y - Screen.height / 2f) / k, p.z); }
+		public Vector3 WorldToScreenPoint(Vector3 p) { Vector3 d = p - transform.position; float k = PixelsPerUnit; return new Vector3(d.x * k + Screen.width / 2f, d.y * k + Screen.height / 2f, d.z); }
 		public Vector3 ScreenToViewportPoint(Vector3 p) { return new Vector3(p.x / Screen.width, p.y / Screen.height, p.z); }
 		public Ray ScreenPointToRay(Vector3 p) { return new Ray(ScreenToWorldPoint(p), transform.forward); }
 	}
