@@ -38,9 +38,16 @@ public class InGameOptionTests : GameTest
 		Assert.Equal(1f, Time.timeScale);
 		Assert.Equal(GameState.PLAYING, CONST.GAME_STATE);
 		Assert.Null(GameObject.Find("UI_INGAME_OPTION_960(Clone)"));
-		// the device's back key pauses too
-		Run("key Escape");
+	}
+
+	[Fact]
+	public void TheDeviceBackKeyPausesAndResumes()
+	{
+		SkatingTests.EnterLevel(GameMode.FreeSkate);
+		Run("touch 500 500", "wait 1", "key Escape", "wait 0.1");
 		Assert.Equal(GameState.PAUSED, CONST.GAME_STATE);
+		Run("key Escape");
+		Assert.Equal(GameState.PLAYING, CONST.GAME_STATE);
 	}
 
 	[Theory]
@@ -96,6 +103,16 @@ public class InGameOptionTests : GameTest
 		Run("tap ADJUST_CONTROL/BTN_RESUME");
 		Assert.True(Shown("BTN_MAIN_MENU"));
 		Assert.Equal(0f, Time.timeScale);
+	}
+
+	[Fact]
+	public void LeftHandedTheStickOnTheRightSteersAndPushes()
+	{
+		Pause(GameMode.FreeSkate);
+		Run("tap BTN_ADJUST_CONTROL", "tap RIGHT_BTN", "tap ADJUST_CONTROL/BTN_RESUME", "tap BTN_RESUME");
+		Run("swipe 822 100 900 200 1");
+		Assert.True(Skater.mySpeed > 0.5f);
+		Assert.InRange(Skater.m_trans.eulerAngles.y, 5f, 180f);
 	}
 
 	[Fact]
