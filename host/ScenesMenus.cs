@@ -1,7 +1,7 @@
 // The menu scenes: the intro (with the objects kept for the whole run: UI sounds, the pad, the loading
-// screen shown until the main menu is up, the ad system), the main menu (where the licence check starts) and the dummy
-// scene that shows the loading screen while it loads the scene named in KEY_CURRENT_SCENE. The setting
-// CHECK_LICENSE=on turns on the game's licence switch (CONST.CHECK_LICENSE, off as declared).
+// screen shown until the main menu is up, the ad system), the main menu (where the licence check starts)
+// and the dummy scene that shows the loading screen while it loads the scene named in KEY_CURRENT_SCENE.
+// The setting CHECK_LICENSE=on turns on the game's licence switch (CONST.CHECK_LICENSE, off as declared).
 using System;
 using System.Collections.Generic;
 using UnityEngine;
