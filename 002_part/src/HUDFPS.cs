@@ -12,6 +12,7 @@ public class HUDFPS : MonoBehaviour {
     }
 
     void Update() {
+        if (Time.deltaTime == 0f) return;
         this.timeleft -= Time.deltaTime;
         this.accum += Time.timeScale / Time.deltaTime;
         ++this.frames;

@@ -710,7 +710,7 @@ public class SkatingEngine : MonoBehaviour {
 			if(!isSwitched){
 				desiredPos.localPosition = new Vector3(Mathf.Min(desiredPos.localPosition.x+(12*Time.deltaTime), 5), desiredPos.localPosition.y, desiredPos.localPosition.z);
 			} else if(isSwitched == en){
-				desiredPos.localPosition = new Vector3(Mathf.Max(desiredPos.localPosition.x-(0.12f*Time.deltaTime), -5), desiredPos.localPosition.y, desiredPos.localPosition.z);
+				desiredPos.localPosition = new Vector3(Mathf.Max(desiredPos.localPosition.x-(12*Time.deltaTime), -5), desiredPos.localPosition.y, desiredPos.localPosition.z);
 			}
 		
 		} else if(isSwitchJump){
@@ -1638,6 +1638,7 @@ public class SkatingEngine : MonoBehaviour {
 
 								isRestarting = true;
 								restart();
+								return;
 
 							}
 							break;

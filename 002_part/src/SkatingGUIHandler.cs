@@ -255,6 +255,8 @@ public class SkatingGUIHandler : MonoBehaviour
 			
 			RRXperiaController.xperiaDeviceMenu -= pasue_game;		
 			RRXperiaController.xperiaDeviceBack -= pasue_game;	
+			RRXperiaController.xperiaReturn -= resume_game;
+			RRXperiaController.xperiaDeviceMenu -= resume_game;
 	}
 
 	private void OnGamePadOpen(){
