@@ -19,6 +19,14 @@ public class RoomsTests : GameTest
 		Run("tap CAREER", "wait 1", "tap BTN_NO");
 	}
 
+	// The first visit's tutorial question, accepted.
+	static void OpenTutorial() { Run("scene RR_Intro", "wait 1", "tap CAREER", "wait 1", "tap BTN_YES", "wait 0.1"); }
+
+	static string TutorialPage()
+	{
+		return Object.FindObjectsOfType<UIStateToggleBtn>().Single(t => !t.IsHidden() && t.transform.parent.name == "PAGES").name;
+	}
+
 	static void EnterSkateboardRoom() { Run("scene RR_Intro", "wait 1", "scene skateboard_mod", "wait 0.1"); }
 
 	[Fact]
@@ -126,6 +134,34 @@ public class RoomsTests : GameTest
 		Assert.Equal(StanceType.Goofy, Profile.StanceState);
 		Run("tap BTN_STANCE_GOOFY");
 		Assert.Equal(StanceType.Regular, Profile.StanceState);
+	}
+
+	[Fact]
+	public void TheTutorialClosesAfterItsLastUnseenPageNotAfterSevenTurns()
+	{
+		OpenTutorial();
+		Run("tap BTN_NEXT_ARROW", "tap BTN_PREV_ARROW", "tap BTN_NEXT_ARROW", "tap BTN_PREV_ARROW", "tap BTN_NEXT_ARROW", "tap BTN_PREV_ARROW");
+		Run("tap BTN_NEXT_ARROW", "tap BTN_NEXT_ARROW", "tap BTN_NEXT_ARROW", "tap BTN_NEXT_ARROW", "tap BTN_NEXT_ARROW", "tap BTN_NEXT_ARROW", "wait 0.1");
+		Assert.Equal("7", TutorialPage());
+		Run("tap BTN_NEXT_ARROW", "wait 0.1");
+		Assert.Null(GameObject.Find("PAGES"));
+	}
+
+	[Fact]
+	public void ATutorialSwipeToTheRightTurnsBackThoughTheFingerDriftsLeftAsItLifts()
+	{
+		OpenTutorial();
+		foreach (Touch t in new[] {
+			new Touch { position = new Vector2(100, 300), phase = TouchPhase.Began },
+			new Touch { position = new Vector2(700, 300), deltaPosition = new Vector2(600, 0), phase = TouchPhase.Moved },
+			new Touch { position = new Vector2(690, 300), deltaPosition = new Vector2(-10, 0), phase = TouchPhase.Ended } })
+		{
+			Input.SetTouches(t);
+			Engine.RunFrame();
+		}
+		Input.SetTouches();
+		Engine.RunFrame();
+		Assert.Equal("7", TutorialPage());
 	}
 
 	[Fact]

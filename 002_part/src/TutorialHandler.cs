@@ -4,6 +4,7 @@ public class TutorialHandler : UIController
 {
     private int pageIndex = 0;
 	private int pageCount = 0;
+	private bool[] seenPages = new bool[7];
     private GameObject pagesGO;
     private bool startedTouch = false;
     private Rect swipeArea = new Rect(0f, 0f, 827f, 480f);
@@ -176,7 +177,11 @@ public class TutorialHandler : UIController
 		btn = visiblePage.GetComponent<UIStateToggleBtn>();
 		btn.scriptWithMethodToInvoke = this;
 		btn.methodToInvoke = "OnRight";
-		pageCount++;
+		if(!seenPages[pageIndex])
+		{
+			seenPages[pageIndex] = true;
+			pageCount++;
+		}
 	}
 	
 	public void Update()
@@ -197,7 +202,7 @@ public class TutorialHandler : UIController
             if (touch.phase == TouchPhase.Ended) {
                 Vector2 offset = touch.position - touchStartPoint;
                 if (swipeArea.Contains(touch.position) && Mathf.Abs(offset.x) > CONST.LONG_SWIPE_DX) {
-                    if(touch.deltaPosition.x > 0f) {
+                    if(offset.x > 0f) {
                         SendMessage ("OnLeft");
 					} else {
 						SendMessage ("OnRight");
