@@ -339,6 +339,11 @@ public class MainMenuHandler : UIController
 	
 	private void OnFulllversion()
 	{
+		if (isLoading ==  true)
+		{
+			return;
+		}
+		
 		if(!CONST.IS_FULL_VERSION && RRAdSystem.INSTANCE != null)
 		{
 			RRAdSystem.INSTANCE.ShowBannerAd(false);

@@ -591,6 +591,12 @@ public class SkateShopHandler : UIController
         #endregion
     }
 
+    void OnDestroy()
+    {
+        RRXperiaController.xperiaReturn -= HideDetailView;
+        RRXperiaController.xperiaDeviceBack -= HideDetailView;
+    }
+
     #region Sony
     //handle game pad
     void OnGamePadOpen()

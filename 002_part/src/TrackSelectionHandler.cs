@@ -201,6 +201,12 @@ public class TrackSelectionHandler : UIController
 		RRXperiaController.xperiaDeviceBack 					-= OnBack;
 	}
 	
+	void OnDestroy()
+	{
+		RRXperiaController.xperiaReturn 						-= OnAchievementClose;
+		RRXperiaController.xperiaDeviceBack 					-= OnAchievementClose;
+	}
+	
 	void OnGamePadOpen()
 	{
 		if(navButtonList.Count > 0 && !PopUpController.GetInstance().IsPopupActive()) {
