@@ -11,7 +11,7 @@ public class BehaviourTests : GameTest
 		Cinematic bars = new GameObject("CINEMATIC").AddComponent<Cinematic>();
 		Run("wait 0.1");
 		float early = bars.transform.localScale.y;
-		Assert.InRange(early, 0.4f, 0.5f);
+		Assert.InRange(early, 0.95f, 1f);
 		Run("wait 3");
 		Assert.Equal(0f, bars.transform.localScale.y);
 		bars.DoWideOut();

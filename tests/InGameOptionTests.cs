@@ -166,6 +166,17 @@ public class InGameOptionTests : GameTest
 		Assert.Equal(stick, Button("UI_analog_stick_base").offset);
 	}
 
+	// the top and bottom bands, 100 of the reference 480 pixels high, are 133 of this screen's 640
+	[Fact]
+	public void TheDraggedStickStaysOutOfTheTopAndBottomBandsAsTheScreenScalesThem()
+	{
+		Pause(GameMode.FreeSkate);
+		Run("drag UI_analog_stick_base 250 450");
+		Assert.Equal(new Vector2(250, 450), OnScreen("UI_analog_stick_base"));
+		Run("drag UI_analog_stick_base 250 120", "drag UI_analog_stick_base 250 600");
+		Assert.Equal(new Vector2(250, 450), OnScreen("UI_analog_stick_base"));
+	}
+
 	[Fact]
 	public void ViewTricksOpensTheTrickListWhichPagesAndClosesBackToThePauseMenu()
 	{

@@ -37,6 +37,7 @@ public class SkatingTests : GameTest
 	static void Ollie() { Run("key JoystickButton0 0.1"); }
 	static void Kickflip() { Run("key JoystickButton1 0.1"); }
 	static void TakeOff(GameMode mode) { StartRun(mode); Push(2); Ollie(); }
+	static void SpinBail() { Push(1); Ollie(); Hold(KeyCode.LeftArrow, "wait 0.4"); Run("wait 3"); }
 
 	// Holds a direction on the pad with the stick pushed that way, running the commands meanwhile.
 	static void Hold(KeyCode direction, params string[] commands)
@@ -274,6 +275,21 @@ public class SkatingTests : GameTest
 		Assert.DoesNotContain(Engine.Log, l => l.Contains("Exception"));
 	}
 
+	// The career goals' voice-overs follow one another after the first combo: a bail meanwhile stays
+	// silent, and the next bail, once they are over, plays its own.
+	[Fact]
+	public void ABailDuringAnotherVoiceOverLeavesTheNextBailsVoiceOverToPlay()
+	{
+		TakeOff(GameMode.Career);
+		Run("wait 0.1", "key JoystickButton2 0.15", "wait 1");
+		SpinBail();
+		Assert.True(Logged("PlayBailingSFX : True Count: 5"));
+		Run("wait 10");
+		SpinBail();
+		SpinBail();
+		Assert.True(Logged("PlayBailingSFX : False Count: 0"));
+	}
+
 	[Fact]
 	public void ASlowTrickScoresLessAndTheSameTrickAgainPaysLess()
 	{
@@ -293,5 +309,16 @@ public class SkatingTests : GameTest
 		Run("wait 1.5");
 		// 25, then three quarters of it
 		Assert.Equal(before + 25 + 18, SkatingScore.TOTAL_SCORE);
+	}
+
+	[Fact]
+	public void TheSameTrickFourTimesInOneAirPaysLessEachTimeDownToNothing()
+	{
+		StartRun(GameMode.FreeSkate);
+		Push(2);
+		for (int i = 0; i < 4; i++) Run("key JoystickButton1 0.05", "wait 0.15");
+		Run("wait 1");
+		// 25, 18.75, 6.25, then nothing
+		Assert.Equal(49, SkatingScore.TOTAL_SCORE);
 	}
 }

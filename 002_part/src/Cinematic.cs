@@ -25,7 +25,7 @@ public class Cinematic : MonoBehaviour {
 				if (wideIn) {
 					deltaY = (timeLeft / actionTime);
 					deltaY = Mathf.Clamp01(deltaY);
-					transform.localScale = new Vector3(0, deltaY/2, 0);
+					transform.localScale = new Vector3(0, deltaY, 0);
 				} else {
 					deltaY = (timeLeft / actionTime);
 					deltaY = Mathf.Clamp01(deltaY);

@@ -104,6 +104,10 @@ public class SkatingEditModeHandler : MonoBehaviour {
 		stickGuiInfo.element = stick.GetComponent<UIButton>();
 		stickGuiInfo.centerPos = Vector3.zero;
 		stickGuiInfo.element.AddInputDelegate(stickButtonDelegate);
+		UpperUIBlock.x *= CONST.WIDTH_RATIO;
+		UpperUIBlock.y *= CONST.HEIGHT_RATIO;
+		UpperUIBlock.width *= CONST.WIDTH_RATIO;
+		UpperUIBlock.height *= CONST.HEIGHT_RATIO;
 		UpdateEditMode();
 	}
 	
@@ -132,6 +136,10 @@ public class SkatingEditModeHandler : MonoBehaviour {
 		SideUIBlock.y *= CONST.HEIGHT_RATIO;
 		SideUIBlock.width *= CONST.WIDTH_RATIO;
 		SideUIBlock.height *= CONST.HEIGHT_RATIO;
+		BottomUIBlock.x *= CONST.WIDTH_RATIO;
+		BottomUIBlock.y *= CONST.HEIGHT_RATIO;
+		BottomUIBlock.width *= CONST.WIDTH_RATIO;
+		BottomUIBlock.height *= CONST.HEIGHT_RATIO;
 		uiInitialized = false;
 	}
 	

@@ -211,13 +211,15 @@ public class SkatingRailHandler : MonoBehaviour
         isNode = false;
         iCount = 0;
         Vector3 sST1 = gScript.bf_trans.position;
+        float sD = 8f;
         for (int i = 0; i < railList.Count; i++)
         {
             Vector3 sST2 = (Vector3)railList[i];
             float ss = Vector3.Distance(sST1, sST2);
-            if (ss <= 8f)
+            if (ss <= sD)
             {
-                nearNodes.Add(i);
+                sD = ss;
+                nearNodes.Insert(0, i);
             }
         }
 

@@ -406,7 +406,7 @@ public class SkatingScoreHandler : MonoBehaviour
 		for (int i = 0; i < trickPoolIndex; i++){
 			if (trickPool[i] == gTrickString){ //match
 				isRepeating = true;
-				trick_repeat++; //reduces score
+				trick_repeat = Mathf.Min(trick_repeat + 1, 4); //reduces score
 			}
 		}	
 		

@@ -122,7 +122,7 @@ public class SkatingVoiceOverHandler : MonoBehaviour {
 	
 	public void PlayBailingSFX() {
 		RRDebug.Log("PlayBailingSFX : " + isPlaying + " Count: " + bailFXCount);
-		if(!isPlaying && bailFXCount == CONST.BAIL_FX_COUNT) {
+		if(!isPlaying && bailFXCount >= CONST.BAIL_FX_COUNT) {
 			isPlaying = true;
 			
 			Random.seed = Time.frameCount;
@@ -147,7 +147,7 @@ public class SkatingVoiceOverHandler : MonoBehaviour {
 	
 	public void PlayTrickSFX() {
 		RRDebug.Log("PlayTrickSFX : " + isPlaying + " Count: " + trickFXCount);
-		if(!isPlaying && trickFXCount == CONST.TRICK_FX_COUNT) {
+		if(!isPlaying && trickFXCount >= CONST.TRICK_FX_COUNT) {
 			isPlaying = true;
 			
 			Random.seed = Time.frameCount;
@@ -192,7 +192,7 @@ public class SkatingVoiceOverHandler : MonoBehaviour {
 	
 	public void PlayNoActivitySFX() {
 		RRDebug.Log("PlayNoActivitySFX : " + isPlaying + " Count: " + inactiveFXCount);
-		if(!isPlaying && inactiveFXCount == CONST.INACTIVE_FX_COUNT) {
+		if(!isPlaying && inactiveFXCount >= CONST.INACTIVE_FX_COUNT) {
 			isPlaying = true;
 			
 			Random.seed = Time.frameCount;
