@@ -152,6 +152,18 @@ public class HighScoreTests : GameTest, IDisposable
 	}
 
 	[Fact]
+	public void WithAutoSubmitOffTheOnlineBoardLoadsWithoutSendingTheScore()
+	{
+		Submit(Serve(true), "rival", "RIVAL", 5000);
+		SkatingScore.TOTAL_SCORE = 1200;
+		PlayerPrefs.SetInt(CONST.KEY_INTERNET_PERMISSION, 1);
+		PlayerPrefs.SetInt(CONST.KEY_AUTO_SUBMIT, 0);
+		OpenFromMainMenu();
+		Assert.True(WaitFor(() => Row(1) != ""));
+		Assert.Equal(new[] { "0", "RIVAL 5000 PTS", "" }, new[] { Text("TEXT_RANK"), Row(1), Row(2) });
+	}
+
+	[Fact]
 	public void WithoutAServerTheConnectionErrorShowsAndBackClosesItFirst()
 	{
 		Serve(false);

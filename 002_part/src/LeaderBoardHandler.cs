@@ -170,7 +170,7 @@ public class LeaderBoardHandler : UIController
 		AddNavButton(localBTNGO,null,onlineBTNGO,null,btnRightArrow,"OnLocal");
 		
 		AddNavButton(btnBack,null,btnContinue,btnLeftArrow,null,"OnBack");
-		AddNavButton(btnContinue,null,btnContinue,btnRightArrow,null,"OnContinue");
+		AddNavButton(btnContinue,btnBack,null,btnRightArrow,null,"OnContinue");
 		AddNavButton(btnLeftArrow,null,btnRightArrow,onlineBTNGO,btnBack,"OnPrevStage");
 		AddNavButton(btnRightArrow,btnLeftArrow,null,onlineBTNGO,btnContinue,"OnNextStage");
 		AddNavButton(btnRightArrow,btnLeftArrow,null,onlineBTNGO,btnBack,"OnNextStage");			
@@ -199,6 +199,8 @@ public class LeaderBoardHandler : UIController
 		RRXperiaController.xperiaSelect -= OnItemSelect;
 		RRXperiaController.xperiaReturn -= OnBack;
 		RRXperiaController.xperiaDeviceBack -= OnBack;
+		RRXperiaController.xperiaReturn -= OnConnectionError;
+		RRXperiaController.xperiaDeviceBack -= OnConnectionError;
 		
 		SkatingScore.HAS_SUBMITTED = true;
 	}
@@ -533,9 +535,8 @@ public class LeaderBoardHandler : UIController
 	{
 		SyncWithIndex();
 		int hasPermission = PlayerPrefs.GetInt(CONST.KEY_INTERNET_PERMISSION,0);
-		ToggleValue isAutoSubmit = (ToggleValue)(PlayerPrefs.GetInt(CONST.KEY_AUTO_SUBMIT,1));
 		
-		if(hasPermission == 1 && isAutoSubmit == ToggleValue.ON)
+		if(hasPermission == 1)
 		{
 			PullServerData();
 		}
@@ -658,11 +659,11 @@ public class LeaderBoardHandler : UIController
 	
 	void Callback(WWW www)
 	{
-		hasSubmitted = true;
-		SkatingScore.HAS_SUBMITTED = true;
 		CancelInvoke("CancelRequest");
 		if(www.error == null)
 		{
+			hasSubmitted = true;
+			SkatingScore.HAS_SUBMITTED = true;
 			RRDebug.Log(www.text);
 			try
 			{
