@@ -535,6 +535,7 @@ public class LeaderBoardHandler : UIController
 	{
 		SyncWithIndex();
 		int hasPermission = PlayerPrefs.GetInt(CONST.KEY_INTERNET_PERMISSION,0);
+		ToggleValue isAutoSubmit = (ToggleValue)(PlayerPrefs.GetInt(CONST.KEY_AUTO_SUBMIT,1));
 		
 		if(hasPermission == 1)
 		{
