@@ -476,6 +476,7 @@ public class OptionMenuHandler : UIController{
 			{
 				
 				UIButtonNavigation tmpButton=GetNavigationObject(currentNav.owner,direction);
+				if(tmpButton==null) return;
 				
 				UIStateToggleBtn tmpToggle=currentNav.owner.GetComponent<UIStateToggleBtn>();
 				UIStateToggleBtn newTmpToggle=tmpButton.owner.GetComponent<UIStateToggleBtn>();

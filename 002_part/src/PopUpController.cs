@@ -85,6 +85,7 @@ public class PopUpController : UIController
         else
         {
             Destroy(gameObject);
+            return;
         }
 		
 		prefab480 =  "POPUP_480";
@@ -386,6 +387,10 @@ public class PopUpController : UIController
 			sBGLayer.scriptWithMethodToInvoke = this;
 			sBGLayer.methodToInvoke 		  = "OnDone";
 		}
+		else
+		{
+			sBGLayer.methodToInvoke 		  = "";
+		}
 		
 		currentPopUp = PopupType.InfoPopup;
 
@@ -407,6 +412,7 @@ public class PopUpController : UIController
 		targetCancelFunc    = onCancel;
 		
 		currentPopUp = PopupType.QueryPopUp;
+		sBGLayer.methodToInvoke = "";
 	
 		prefabGO.BroadcastMessage("Hide", false, SendMessageOptions.DontRequireReceiver);
 		
@@ -467,6 +473,7 @@ public class PopUpController : UIController
 		targetCancelFunc    = onCancel;
 		
 		currentPopUp = PopupType.QueryPopUp;
+		lBGLayer.methodToInvoke = "";
         
 		prefabGO.BroadcastMessage("Hide", false, SendMessageOptions.DontRequireReceiver);	
 		buttonGO.BroadcastMessage("Hide", true, SendMessageOptions.DontRequireReceiver);
@@ -501,6 +508,7 @@ public class PopUpController : UIController
 		targetNoFunc    	= onNo;
 		
         currentPopUp = PopupType.QueryPopUp;
+		lBGLayer.methodToInvoke = "";
         
 		prefabGO.BroadcastMessage("Hide", false, SendMessageOptions.DontRequireReceiver);	
 		buttonGO.BroadcastMessage("Hide", true, SendMessageOptions.DontRequireReceiver);

@@ -107,7 +107,7 @@ public class TrickListHandler : UIController
             if (touch.phase == TouchPhase.Ended) {
                 Vector2 offset = touch.position - touchStartPoint;
                 if (swipeArea.Contains(touch.position) && Mathf.Abs(offset.x) > CONST.LONG_SWIPE_DX) {
-                    if(touch.deltaPosition.x > 0f) {
+                    if(offset.x > 0f) {
                         SendMessage ("OnLeft");
 					} else {
 						SendMessage ("OnRight");
