@@ -165,6 +165,16 @@ public class OptionsTests : GameTest, IDisposable
 	}
 
 	[Fact]
+	public void PadLeftOrRightOnAProfileSlotKeepsTheFocusThere()
+	{
+		OpenOptions();
+		Run("tap PROFILES_BTN", "key DownArrow", "key RightArrow", "key DownArrow", "key LeftArrow", "key RightArrow");
+		Assert.False(Logged("NullReferenceException"));
+		Run("key DownArrow", "key Return", "wait 0.1");
+		Assert.Equal(PopupType.InputPopup, PopUpController.GetInstance().currentPopUp);
+	}
+
+	[Fact]
 	public void PartnerAndCreditLogosAskAndYesOpensTheirUrl()
 	{
 		OpenOptions();
@@ -194,5 +204,24 @@ public class OptionsTests : GameTest, IDisposable
 		Run("tap BTN_CLOSE", "wait 0.1", "tap BTN_BACK");
 		Assert.Null(GameObject.Find("PAGES"));
 		Assert.True(Asks(EN_LANG.OPTION_CANCEL));
+	}
+
+	// The finger stops and drifts back a little before it lifts: the page turns by the swipe's whole travel.
+	[Fact]
+	public void TrickListSwipeThatDriftsBackBeforeLiftingTurnsByItsTravel()
+	{
+		OpenOptions();
+		Run("tap BTN_TRICK_LIST", "wait 0.1");
+		Finger(TouchPhase.Began, 100, 0);
+		Finger(TouchPhase.Moved, 700, 600);
+		Finger(TouchPhase.Ended, 690, -10);
+		Assert.Equal("4", ShownPage());
+	}
+
+	static void Finger(TouchPhase phase, float x, float dx)
+	{
+		Input.SetTouches(new Touch { fingerId = 0, position = new Vector2(x, 300), deltaPosition = new Vector2(dx, 0), phase = phase, tapCount = 1 });
+		Engine.RunFrame();
+		if (phase == TouchPhase.Ended) { Input.SetTouches(); Engine.RunFrame(); }
 	}
 }

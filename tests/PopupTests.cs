@@ -46,12 +46,30 @@ public class PopupTests : GameTest
 		Run("tap BG_LAYER");
 		Assert.Equal(new[] { "done" }, receiver.Calls);
 
-		GameObject.Find("POPUP_SMALL").transform.Find("BG_LAYER").GetComponent<UIButton>().methodToInvoke = "";
 		popup.ShowSmallInfoPopup("second", "note", receiver, "Done", true);
 		Run("tap BG_LAYER");
 		Assert.True(popup.IsPopupActive());
 		Run("tap BTN_CLOSE");
 		Assert.Equal(new[] { "done", "done" }, receiver.Calls);
+	}
+
+	// A query popup's background is no button: after an info popup it neither closes nor sends that popup's callback.
+	[Fact]
+	public void QueryPopupBackgroundSendsNothingAfterAnInfoPopup()
+	{
+		popup.ShowLargeInfoPopup("note", "note", receiver, "Done");
+		Run("tap BTN_CLOSE");
+		popup.ShowLargeConfirmPopup("sure?", "warning", receiver, "Confirm", "Cancel");
+		Run("tap POPUP_LARGE/BG_LAYER", "tap BTN_CANCEL");
+		popup.ShowLargeInfoPopup("note", "note", receiver, "Done");
+		Run("tap BTN_CLOSE");
+		popup.ShowLargeYesNoPopup("sure?", "warning", receiver, "Yes", "No");
+		Run("tap POPUP_LARGE/BG_LAYER", "tap BTN_NO");
+		popup.ShowSmallInfoPopup("note", "note", receiver, "Done");
+		Run("tap BTN_CLOSE");
+		popup.ShowSmallConfirmPopup("buy?", "shop", receiver, "Confirm", "Cancel");
+		Run("tap POPUP_SMALL/BG_LAYER", "tap BTN_SMALL_CANCEL");
+		Assert.Equal(new[] { "done", "cancel", "done", "no", "done", "cancel" }, receiver.Calls);
 	}
 
 	[Theory]
