@@ -118,6 +118,15 @@ public class AdTests : GameTest, IDisposable
 	}
 
 	[Fact]
+	public void AnAmazonInterstitialThatOpensRaisesTheOpenEvent()
+	{
+		int opened = 0;
+		RRAmazonAdManager.interstitialOpenEvent += () => opened++;
+		Run("scene AmazonAdDemoTestApp", "click Initialize", "click Reuest Intrestitial", "click Display Intrestitial", "wait 0.05");
+		Assert.Equal(1, opened);
+	}
+
+	[Fact]
 	public void DeviceIdentifierComesFromTheDeviceInfoPlugin()
 	{
 		Set("DEVICE_IMEI", "490154203237518");
@@ -170,6 +179,29 @@ public class AdTests : GameTest, IDisposable
 		Assert.Null(Android.RRAmazonAd.Current.Banner);
 	}
 
+	[Theory]
+	[InlineData("adserve", "admob plug-in: banner tablet300x250 TopLeft")]
+	[InlineData("adserve,admob", "amazon plug-in: banner 300x250 top-left")]
+	public void AMediumRectangleAfterABannerFallsBackToMediumRectangles(string failing, string medium)
+	{
+		Set("ADS_FAIL", failing);
+		Run("scene AdServeDemo", "click DMC1", "click Simulate Banner", "wait 0.1");
+		RRAdSystemOld.INSTANCE.RequestFullScreenAd(true);
+		Run("wait 0.2");
+		Assert.True(Logged(medium));
+	}
+
+	[Fact]
+	public void AnAdMobDelegationWithoutAUnitIdTakesTheDefaultForItsOwnKindOfAd()
+	{
+		Run("scene AdServeDemo", "click DMC1", "click Simulate Banner", "wait 0.1");
+		UnityPlayer.UnitySendMessage("AdServeAndroidManager", "adOtherAdNetwork", "admob");
+		Run("wait 0.05", "click Request Full Screen", "wait 0.05");
+		UnityPlayer.UnitySendMessage("AdServeAndroidManager", "adOtherAdNetwork", "admob");
+		Run("wait 0.05");
+		Assert.True(Logged("admob plug-in: interstitial loaded for YOUR_ADMOB_INTERSTITIAL_UNIT_ID"));
+	}
+
 	[Fact]
 	public void WhenAdServeHasNoFullScreenAdAdMobsIsShown()
 	{
@@ -211,14 +243,17 @@ public class AdTests : GameTest, IDisposable
 		Assert.Equal("YOUR_AMAZON_APP_KEY", Android.RRAmazonAd.Current.Key);
 	}
 
-	[Fact]
-	public void TheAmazonControllerRetriesAFailedBannerOnceSmaller()
+	[Theory]
+	[InlineData("phone", "320x50", "300x50")]
+	[InlineData("tablet", "728x90", "600x90")]
+	public void TheAmazonControllerRetriesAFailedBannerOnceSmaller(string device, string size, string smaller)
 	{
+		Set("DEVICE_SIZE", device);
 		Set("ADS_FAIL", "amazon");
 		AmazonController().ShowAd();
 		Run("wait 0.2");
-		Assert.Equal(1, Count("amazon plug-in: no banner for 320x50 above-gui"));
-		Assert.Equal(1, Count("amazon plug-in: no banner for 300x50 above-gui"));
+		Assert.Equal(1, Count("amazon plug-in: no banner for " + size + " above-gui"));
+		Assert.Equal(1, Count("amazon plug-in: no banner for " + smaller + " above-gui"));
 	}
 
 	[Fact]
@@ -231,6 +266,19 @@ public class AdTests : GameTest, IDisposable
 		Assert.NotNull(Find<AmazonFullScreenBG>("AMAZON_AD_BG(Clone)"));
 		Run("tap BTN_CLOSE", "wait 0.05");
 		Assert.Null(GameObject.Find("AMAZON_AD_BG(Clone)"));
+	}
+
+	[Fact]
+	public void TheAmazonControllerShowsAFullScreenAdWithItsBackdropAfterTheBannerWasHidden()
+	{
+		RRAmazonAdController controller = AmazonController();
+		controller.ShowAd();
+		Run("wait 0.05");
+		controller.HideAd();
+		controller.ShowFullScreenAd();
+		Run("wait 0.1");
+		Assert.Equal("480x320 interstitial", Android.RRAmazonAd.Current.Banner);
+		Assert.NotNull(GameObject.Find("AMAZON_AD_BG(Clone)"));
 	}
 
 	[Fact]

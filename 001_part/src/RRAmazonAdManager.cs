@@ -74,13 +74,14 @@ public class RRAmazonAdManager : AbstractManager
 
     public void onInterstitialOpen()
     {
-        if (interstitialCollapsedEvent != null)
-            interstitialCollapsedEvent();
+        if (interstitialOpenEvent != null)
+            interstitialOpenEvent();
     }
 
     public void onInterstitialCollapsed()
     {
-
+        if (interstitialCollapsedEvent != null)
+            interstitialCollapsedEvent();
     }
 
 }

@@ -126,12 +126,12 @@ public class RRAndroidAdSystemOld : RRAdSystemOld
 			return;
 		
 		m_useFallBack = false;
+		currentType = eAdTypeOld.InterstitialType;
 		
 		if(forceMedium)
 			ShowAdServeMediumAd();
 		else
 		{
-			currentType = eAdTypeOld.InterstitialType;
 			ShowAdServeInterstitial();
 		}
 	}
@@ -308,14 +308,15 @@ public class RRAndroidAdSystemOld : RRAdSystemOld
 	void adLoadSucceeded()
 	{
 		Debug.Log ("adLoadSucceeded");
-		m_anyBannerShowing = true;
+		if(currentPlacement != ePlacementIdOld.AdServeInterstitial)
+			m_anyBannerShowing = true;
 		
 		if(currentPlacement == ePlacementIdOld.AdServeInterstitial && m_fullscreenActive)
 		{
 			AdServeAndroid.displayInterstital();
 		}
 		
-		if(onInterstitialReceivedEvent != null)
+		if(currentPlacement == ePlacementIdOld.AdServeInterstitial && onInterstitialReceivedEvent != null)
 			onInterstitialReceivedEvent();
 	}
 
@@ -364,6 +365,7 @@ public class RRAndroidAdSystemOld : RRAdSystemOld
 	{
 		Debug.Log ("otherNetworkAd : "+info);
 		string[] values	= info.Split(',');
+		m_nativePubId = m_nativeReportId = m_nativeClickURL = m_nativeAdUnitId = m_eCPM = string.Empty;
 		
 		if(values.Length > 0)
 			m_nativeAdProvider = values[0];		
@@ -383,7 +385,10 @@ public class RRAndroidAdSystemOld : RRAdSystemOld
 		if(m_nativeAdProvider == "admob")
 		{
 			if(m_nativePubId != string.Empty)
+			{
+				m_adMobInitialized = true;
 				AdMobAndroid.init(m_nativePubId);
+			}
 			
 			if(currentType == eAdTypeOld.InterstitialType)
 			{
@@ -404,7 +409,10 @@ public class RRAndroidAdSystemOld : RRAdSystemOld
 		else // Its Amazon
 		{
 			if(m_nativePubId != string.Empty)
+			{
+				m_amazonInitialized = true;
 				RRAmazonAd.setPubliserKey(m_nativePubId);
+			}
 			
 			if(values.Length > 6)
 				m_eCPM = values[6];
@@ -535,7 +543,7 @@ public class RRAndroidAdSystemOld : RRAdSystemOld
 		Debug.Log("failedToReceiveAdEvent: "+error);
 		AdServeAndroid.setNativeReportId(string.Empty, m_nativeReportId);
 		
-		if(m_useFallBack)
+		if(m_useFallBack && currentPlacement != ePlacementIdOld.AdSize_Tablet_320x250)
 		{
 			ShowAmazonBanner();
 		}

@@ -1,7 +1,7 @@
 /*
  * Ad sizes of the Amazon ad plugin, sent to Java as their numbers. The test screens and the older
- * ad system name the banners SIZE_..., RRAmazonAdController BANNER_... (the same numbers); NONE is
- * the controller's state with no ad and is never sent.
+ * ad system name the banners SIZE_..., RRAmazonAdController BANNER_... (the same numbers; its large
+ * device fallback is SIZE_600x90); NONE is the controller's state with no ad and is never sent.
  */
 public enum eAmazonAdSize
 {

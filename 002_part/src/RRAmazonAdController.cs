@@ -82,7 +82,7 @@ public class RRAmazonAdController : MonoBehaviour
         }
         if(m_currentAd == eAmazonAdSize.BANNER_728x90)
         {
-            m_currentAd = eAmazonAdSize.INTERSTITIAL_320_480;
+            m_currentAd = eAmazonAdSize.SIZE_600x90;
             RRAmazonAd.createBanner (m_currentAd, eAmazonAdPlacement.ABOVE_GUI, false, string.Empty);
         }
     }
@@ -125,6 +125,7 @@ public class RRAmazonAdController : MonoBehaviour
 
     public void ShowFullScreenAd()
     {
+        m_isPaused = false;
         m_currentAd = eAmazonAdSize.INTERSTITIAL_480x320;
         RRAmazonAd.createBanner (m_currentAd, eAmazonAdPlacement.INTERSTITIAL, false, string.Empty);
     }
