@@ -1,16 +1,15 @@
 /*
- * Logs every banner and interstitial event that the mediation manager raises. Start subscribes to
- * all of its static events, and OnDisable removes the same handlers. Because the events are
- * static, removal is what stops them from holding this component after it is disabled. Unity calls
- * Start only once, so a component that is disabled and then re-enabled stays unsubscribed. If
- * OnDisable runs before Start, the removals do nothing.
+ * Logs every banner and interstitial event that the mediation manager raises. OnEnable subscribes
+ * to all of its static events, and OnDisable removes the same handlers. Because the events are
+ * static, removal is what stops them from holding this component after it is disabled; a component
+ * enabled again subscribes again.
  */
 using UnityEngine;
 
 public class RRAdNetworkMediationEventListener : MonoBehaviour {
 	
 	
-	void Start() {
+	void OnEnable() {
 		// Listen to all events for illustration purposes
 		RRAdNetworkMediationManager.adClosedEvent += adClosed;
 		RRAdNetworkMediationManager.adFailedEvent += adFailed;

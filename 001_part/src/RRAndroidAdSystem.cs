@@ -4,7 +4,8 @@
  * the failure handlers read it to step down to a smaller size or hand off to RRAdSystemOld. A
  * server config, fetched on start and on every resume, sets m_useOldSyetem; while it is set, the
  * public methods forward to RRAdSystemOld.INSTANCE. Initialize must succeed before ShowBannerAd
- * does anything, and the mediation paths index m_adPlacementIds.
+ * or RequestFullScreenAd's mediation path does anything, since the mediation paths index
+ * m_adPlacementIds.
  */
 using UnityEngine;
 using System;
@@ -120,7 +121,7 @@ public class RRAndroidAdSystem : RRAdSystem
 	public override void Initialize(string publisherid, Dictionary<ePlacementId, string> adPlacementIds)
 	{
 		// Exactly eight ids are required. Otherwise m_adMobInitialized stays false and
-		// ShowBannerAd returns early.
+		// ShowBannerAd and RequestFullScreenAd's mediation path return early.
 		if (adPlacementIds == null || adPlacementIds.Count != 8)
 		{
 			Debug.LogError("Placement ids are incomplete!!!");
@@ -201,6 +202,10 @@ public class RRAndroidAdSystem : RRAdSystem
 		if (m_useOldSyetem && RRAdSystemOld.INSTANCE != null)
 		{
 			RRAdSystemOld.INSTANCE.RequestFullScreenAd(forceMedum);
+			return;
+		}
+		if (!m_adMobInitialized)
+		{
 			return;
 		}
 		// forceMedum shows a centered 300x250 banner instead of requesting an interstitial.

@@ -47,7 +47,7 @@ public class testSceneUIManager : MonoBehaviourGUI
 
 	private void Update ()
 	{
-		if (Application.platform == RuntimePlatform.Android && Input.GetKey (KeyCode.Escape)) {
+		if (Application.platform == RuntimePlatform.Android && Input.GetKeyUp (KeyCode.Escape)) {
 			RRAdNetworkMediation.backButtonPressed ();
 			return;
 		}
