@@ -51,6 +51,21 @@ public abstract class GameTest : IDisposable
 		return port;
 	}
 
+	/// <summary>A long swipe to the right whose finger drifts back a little as it lifts (the host's swipe can't).</summary>
+	protected static void SwipeRightDriftingBack()
+	{
+		foreach (Touch t in new[] {
+			new Touch { position = new Vector2(100, 300), phase = TouchPhase.Began },
+			new Touch { position = new Vector2(700, 300), deltaPosition = new Vector2(600, 0), phase = TouchPhase.Moved },
+			new Touch { position = new Vector2(690, 300), deltaPosition = new Vector2(-10, 0), phase = TouchPhase.Ended } })
+		{
+			Input.SetTouches(t);
+			Engine.RunFrame();
+		}
+		Input.SetTouches();
+		Engine.RunFrame();
+	}
+
 	protected static bool Logged(string text) { return Engine.Log.Any(l => l.Contains(text)); }
 
 	protected static T Find<T>(string name) where T : Component

@@ -212,16 +212,7 @@ public class OptionsTests : GameTest, IDisposable
 	{
 		OpenOptions();
 		Run("tap BTN_TRICK_LIST", "wait 0.1");
-		Finger(TouchPhase.Began, 100, 0);
-		Finger(TouchPhase.Moved, 700, 600);
-		Finger(TouchPhase.Ended, 690, -10);
+		SwipeRightDriftingBack();
 		Assert.Equal("4", ShownPage());
-	}
-
-	static void Finger(TouchPhase phase, float x, float dx)
-	{
-		Input.SetTouches(new Touch { fingerId = 0, position = new Vector2(x, 300), deltaPosition = new Vector2(dx, 0), phase = phase, tapCount = 1 });
-		Engine.RunFrame();
-		if (phase == TouchPhase.Ended) { Input.SetTouches(); Engine.RunFrame(); }
 	}
 }

@@ -151,16 +151,7 @@ public class RoomsTests : GameTest
 	public void ATutorialSwipeToTheRightTurnsBackThoughTheFingerDriftsLeftAsItLifts()
 	{
 		OpenTutorial();
-		foreach (Touch t in new[] {
-			new Touch { position = new Vector2(100, 300), phase = TouchPhase.Began },
-			new Touch { position = new Vector2(700, 300), deltaPosition = new Vector2(600, 0), phase = TouchPhase.Moved },
-			new Touch { position = new Vector2(690, 300), deltaPosition = new Vector2(-10, 0), phase = TouchPhase.Ended } })
-		{
-			Input.SetTouches(t);
-			Engine.RunFrame();
-		}
-		Input.SetTouches();
-		Engine.RunFrame();
+		SwipeRightDriftingBack();
 		Assert.Equal("7", TutorialPage());
 	}
 
