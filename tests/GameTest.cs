@@ -66,6 +66,12 @@ public abstract class GameTest : IDisposable
 		Engine.RunFrame();
 	}
 
+	/// <summary>The name of the page shown in an open trick list or tutorial.</summary>
+	protected static string ShownPage()
+	{
+		return UnityEngine.Object.FindObjectsOfType<UIStateToggleBtn>().Single(t => !t.IsHidden() && t.transform.parent.name == "PAGES").name;
+	}
+
 	protected static bool Logged(string text) { return Engine.Log.Any(l => l.Contains(text)); }
 
 	protected static T Find<T>(string name) where T : Component

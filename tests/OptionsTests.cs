@@ -36,10 +36,6 @@ public class OptionsTests : GameTest, IDisposable
 	static bool Asks(string message) { return Shows("BODY_TEXT: \"" + message.Trim().Replace("\n", " ").ToUpper() + "\""); }
 	static string Toggle(string row) { return Utils.FindChildByName(GameObject.Find(row), "TOGGLE").GetComponent<UIStateToggleBtn>().StateName; }
 	static PlayerProfile Current() { return PlayerProfileManager.GetInstance().GetCurrentProfile(); }
-	static string ShownPage()
-	{
-		return UnityEngine.Object.FindObjectsOfType<UIStateToggleBtn>().Single(t => !t.IsHidden() && t.transform.parent.name == "PAGES").name;
-	}
 
 	[Fact]
 	public void SettingsChangeWithTheirButtonsShowTheirValueAndContinueKeepsThem()

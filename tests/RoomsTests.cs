@@ -22,11 +22,6 @@ public class RoomsTests : GameTest
 	// The first visit's tutorial question, accepted.
 	static void OpenTutorial() { Run("scene RR_Intro", "wait 1", "tap CAREER", "wait 1", "tap BTN_YES", "wait 0.1"); }
 
-	static string TutorialPage()
-	{
-		return Object.FindObjectsOfType<UIStateToggleBtn>().Single(t => !t.IsHidden() && t.transform.parent.name == "PAGES").name;
-	}
-
 	static void EnterSkateboardRoom() { Run("scene RR_Intro", "wait 1", "scene skateboard_mod", "wait 0.1"); }
 
 	[Fact]
@@ -142,7 +137,7 @@ public class RoomsTests : GameTest
 		OpenTutorial();
 		Run("tap BTN_NEXT_ARROW", "tap BTN_PREV_ARROW", "tap BTN_NEXT_ARROW", "tap BTN_PREV_ARROW", "tap BTN_NEXT_ARROW", "tap BTN_PREV_ARROW");
 		Run("tap BTN_NEXT_ARROW", "tap BTN_NEXT_ARROW", "tap BTN_NEXT_ARROW", "tap BTN_NEXT_ARROW", "tap BTN_NEXT_ARROW", "tap BTN_NEXT_ARROW", "wait 0.1");
-		Assert.Equal("7", TutorialPage());
+		Assert.Equal("7", ShownPage());
 		Run("tap BTN_NEXT_ARROW", "wait 0.1");
 		Assert.Null(GameObject.Find("PAGES"));
 	}
@@ -152,7 +147,7 @@ public class RoomsTests : GameTest
 	{
 		OpenTutorial();
 		SwipeRightDriftingBack();
-		Assert.Equal("7", TutorialPage());
+		Assert.Equal("7", ShownPage());
 	}
 
 	[Fact]
