@@ -562,7 +562,7 @@ public class CharacterRoomHandler : UIController
         if(isLoading)
             return;
 
-        if(PopUpController.GetInstance().IsPopupActive() && (int)PopUpController.GetInstance().currentPopUp == (int)PopupType.InfoPopup)
+        if(PopUpController.GetInstance().IsPopupActive() && PopUpController.GetInstance().currentPopUp == PopupType.InfoPopup)
         {
             PopUpController.GetInstance().OnDone();
         }
@@ -929,40 +929,40 @@ public class CharacterRoomHandler : UIController
         fullGO = Utils.FindChildByName(tempGO,"FULL");
         emptyGO = Utils.FindChildByName(tempGO,"EMPTY");
         textGO = Utils.FindChildByName(tempGO,"TEXT");
-        balanceBar[0] =  (RRUIButton)previewGO.GetComponent<RRUIButton>();
-        balanceBar[1] = (RRUIButton)fullGO.GetComponent<RRUIButton>();
-        balanceBar[2] = (RRUIButton)emptyGO.GetComponent<RRUIButton>();
-        balanceText = (SpriteText)textGO.GetComponent<SpriteText>();
+        balanceBar[0] =  previewGO.GetComponent<RRUIButton>();
+        balanceBar[1] = fullGO.GetComponent<RRUIButton>();
+        balanceBar[2] = emptyGO.GetComponent<RRUIButton>();
+        balanceText = textGO.GetComponent<SpriteText>();
 
         tempGO = Utils.FindChildByName(upgradePanel,"SPEED");   
         previewGO = Utils.FindChildByName(tempGO,"PREVIEW");
         fullGO = Utils.FindChildByName(tempGO,"FULL");
         emptyGO = Utils.FindChildByName(tempGO,"EMPTY");
         textGO = Utils.FindChildByName(tempGO,"TEXT");
-        speedBar[0] =  (RRUIButton)previewGO.GetComponent<RRUIButton>();
-        speedBar[1] = (RRUIButton)fullGO.GetComponent<RRUIButton>();
-        speedBar[2] = (RRUIButton)emptyGO.GetComponent<RRUIButton>();
-        speedText = (SpriteText)textGO.GetComponent<SpriteText>();
+        speedBar[0] =  previewGO.GetComponent<RRUIButton>();
+        speedBar[1] = fullGO.GetComponent<RRUIButton>();
+        speedBar[2] = emptyGO.GetComponent<RRUIButton>();
+        speedText = textGO.GetComponent<SpriteText>();
 
         tempGO = Utils.FindChildByName(upgradePanel,"SPIN");   
         previewGO = Utils.FindChildByName(tempGO,"PREVIEW");
         fullGO = Utils.FindChildByName(tempGO,"FULL");
         emptyGO = Utils.FindChildByName(tempGO,"EMPTY");
         textGO = Utils.FindChildByName(tempGO,"TEXT");
-        spinBar[0] =  (RRUIButton)previewGO.GetComponent<RRUIButton>();
-        spinBar[1] = (RRUIButton)fullGO.GetComponent<RRUIButton>();
-        spinBar[2] = (RRUIButton)emptyGO.GetComponent<RRUIButton>();
-        spinText = (SpriteText)textGO.GetComponent<SpriteText>();
+        spinBar[0] =  previewGO.GetComponent<RRUIButton>();
+        spinBar[1] = fullGO.GetComponent<RRUIButton>();
+        spinBar[2] = emptyGO.GetComponent<RRUIButton>();
+        spinText = textGO.GetComponent<SpriteText>();
 
         tempGO = Utils.FindChildByName(upgradePanel,"OLLIE");   
         previewGO = Utils.FindChildByName(tempGO,"PREVIEW");
         fullGO = Utils.FindChildByName(tempGO,"FULL");
         emptyGO = Utils.FindChildByName(tempGO,"EMPTY");
         textGO = Utils.FindChildByName(tempGO,"TEXT");
-        ollieBar[0] =  (RRUIButton)previewGO.GetComponent<RRUIButton>();
-        ollieBar[1] = (RRUIButton)fullGO.GetComponent<RRUIButton>();
-        ollieBar[2] = (RRUIButton)emptyGO.GetComponent<RRUIButton>();
-        ollieText = (SpriteText)textGO.GetComponent<SpriteText>();
+        ollieBar[0] =  previewGO.GetComponent<RRUIButton>();
+        ollieBar[1] = fullGO.GetComponent<RRUIButton>();
+        ollieBar[2] = emptyGO.GetComponent<RRUIButton>();
+        ollieText = textGO.GetComponent<SpriteText>();
         
     }
 
@@ -1528,7 +1528,7 @@ public class CharacterRoomHandler : UIController
     void NextOutFit()
     {
         PlaySoundById(UISound.CHANGE_SELECTION_SOUND);
-        CharacterProfile cProfile = (CharacterProfile)CharacterProfile.ALL_PROFILES[characterIndex];
+        CharacterProfile cProfile = CharacterProfile.ALL_PROFILES[characterIndex];
         characterOutFit = (characterOutFit + 1) % cProfile.MAX_OUTFIT;
         AdjustOutFit();
     }
@@ -1536,7 +1536,7 @@ public class CharacterRoomHandler : UIController
     void PrevOutFit()
     {
         PlaySoundById(UISound.CHANGE_SELECTION_SOUND);
-        CharacterProfile cProfile = (CharacterProfile)CharacterProfile.ALL_PROFILES[characterIndex];
+        CharacterProfile cProfile = CharacterProfile.ALL_PROFILES[characterIndex];
         characterOutFit = (characterOutFit - 1 + cProfile.MAX_OUTFIT) % cProfile.MAX_OUTFIT;
         AdjustOutFit();
 
@@ -1545,7 +1545,7 @@ public class CharacterRoomHandler : UIController
     void NextShoes()
     {
         PlaySoundById(UISound.CHANGE_SELECTION_SOUND);
-        CharacterProfile cProfile = (CharacterProfile)CharacterProfile.ALL_PROFILES[characterIndex];
+        CharacterProfile cProfile = CharacterProfile.ALL_PROFILES[characterIndex];
         characterShoes = (characterShoes + 1) % cProfile.MAX_SHOE;
         ChangeShoes();
     }
@@ -1553,7 +1553,7 @@ public class CharacterRoomHandler : UIController
     void PrevShoes()
     {
         PlaySoundById(UISound.CHANGE_SELECTION_SOUND);
-        CharacterProfile cProfile = (CharacterProfile)CharacterProfile.ALL_PROFILES[characterIndex];
+        CharacterProfile cProfile = CharacterProfile.ALL_PROFILES[characterIndex];
         characterShoes = (characterShoes - 1 + cProfile.MAX_SHOE) % cProfile.MAX_SHOE;
         ChangeShoes();
 
@@ -1771,7 +1771,7 @@ public class CharacterRoomHandler : UIController
 
         }
 
-        CharacterProfile cProfile = (CharacterProfile)CharacterProfile.ALL_PROFILES[characterIndex];
+        CharacterProfile cProfile = CharacterProfile.ALL_PROFILES[characterIndex];
         RRDebug.Log(cProfile.PREFAB_NAME);
 
         int boardIndex = currentProfile.profile.BoardIndex;
@@ -1823,7 +1823,7 @@ public class CharacterRoomHandler : UIController
 
     void AdjustUpgradeBars()
     {
-        CharacterProfile charProfile = (CharacterProfile)CharacterProfile.ALL_PROFILES[characterIndex];
+        CharacterProfile charProfile = CharacterProfile.ALL_PROFILES[characterIndex];
 
         UpdateSpeedBar(charProfile.SPEED + currentProfile.profile.GetSpeedByCharacter(characterIndex), false);
         UpdateSpinBar(charProfile.SPIN + currentProfile.profile.GetSpinByCharacter(characterIndex), false);
@@ -1835,7 +1835,7 @@ public class CharacterRoomHandler : UIController
 
     public void PreviewSpinAddOn(int amnt)
     {
-        CharacterProfile charProfile = (CharacterProfile)CharacterProfile.ALL_PROFILES[characterIndex];
+        CharacterProfile charProfile = CharacterProfile.ALL_PROFILES[characterIndex];
         float spin = charProfile.SPIN + currentProfile.profile.GetSpinByCharacter(characterIndex) + currentProfile.charactersAddOn[characterIndex].spinAddOn + amnt;
         if(spin > 100)
         {
@@ -1862,7 +1862,7 @@ public class CharacterRoomHandler : UIController
 
     public void PreviewSpeedAddOn(int amnt)
     {
-        CharacterProfile charProfile = (CharacterProfile)CharacterProfile.ALL_PROFILES[characterIndex];
+        CharacterProfile charProfile = CharacterProfile.ALL_PROFILES[characterIndex];
         float speed = charProfile.SPEED + currentProfile.profile.GetSpeedByCharacter(characterIndex) + currentProfile.charactersAddOn[characterIndex].speedAddOn + amnt;
         if(speed > 100)
         {
@@ -1892,7 +1892,7 @@ public class CharacterRoomHandler : UIController
 
     public void PreviewOllieAddOn(int amnt)
     {
-        CharacterProfile charProfile = (CharacterProfile)CharacterProfile.ALL_PROFILES[characterIndex];
+        CharacterProfile charProfile = CharacterProfile.ALL_PROFILES[characterIndex];
         float ollie = charProfile.OLLIE + currentProfile.profile.GetOllieByCharacter(characterIndex) + currentProfile.charactersAddOn[characterIndex].ollieAddOn + amnt;
         if(ollie > 100)
         {
@@ -1919,7 +1919,7 @@ public class CharacterRoomHandler : UIController
     }
     public void PreviewBalanceAddOn(int amnt)
     {
-        CharacterProfile charProfile = (CharacterProfile)CharacterProfile.ALL_PROFILES[characterIndex];
+        CharacterProfile charProfile = CharacterProfile.ALL_PROFILES[characterIndex];
 
         float balance = charProfile.BALANCE + currentProfile.profile.GetBalanceByCharacter(characterIndex) + currentProfile.charactersAddOn[characterIndex].balanceAddOn + amnt;
         if(balance > 100)
@@ -1982,7 +1982,7 @@ public class CharacterRoomHandler : UIController
         int ollieAdd = PlayerPrefs.GetInt(LOCKER_PREVIEW_OLLIE,0);
         int balanceAdd = PlayerPrefs.GetInt(LOCKER_PREVIEW_BALANCE,0);
         int spinAdd = PlayerPrefs.GetInt(LOCKER_PREVIEW_SPIN,0);
-        CharacterProfile charProfile = (CharacterProfile)CharacterProfile.ALL_PROFILES[characterIndex];
+        CharacterProfile charProfile = CharacterProfile.ALL_PROFILES[characterIndex];
         currentProfile.charactersAddOn[characterIndex].speedAddOn = speedAdd;
         currentProfile.charactersAddOn[characterIndex].ollieAddOn = ollieAdd;
         currentProfile.charactersAddOn[characterIndex].balanceAddOn = balanceAdd;
