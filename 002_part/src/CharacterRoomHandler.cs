@@ -714,10 +714,10 @@ public class CharacterRoomHandler : UIController
             if(currentTouch.phase == TouchPhase.Ended)
             {
 
-                Vector2 releasedPoint = currentTouch.position - touchStartPoint;
+                Vector2 swipeDelta = currentTouch.position - touchStartPoint;
 
-                if(swipeArea.Contains(currentTouch.position) && Mathf.Abs(releasedPoint.x) > CONST.LONG_SWIPE_DX && lockerState != LockerRoomState.PlayerUpgrade && !PopUpController.GetInstance().IsPopupActive()){
-                    if(releasedPoint.x > 0)
+                if(swipeArea.Contains(currentTouch.position) && Mathf.Abs(swipeDelta.x) > CONST.LONG_SWIPE_DX && lockerState != LockerRoomState.PlayerUpgrade && !PopUpController.GetInstance().IsPopupActive()){
+                    if(swipeDelta.x > 0)
                         this.SendMessage("OnLeftArrow");
                     else
                         this.SendMessage("OnRightArrow");
@@ -1582,8 +1582,8 @@ public class CharacterRoomHandler : UIController
         GameObject tGO = null;
         GameObject shoeGO = null;
         //product - desc parent
-        char outfitChar = (char)(65 + characterShoes);
-        string shoeName = (characterIndex + 1).ToString()  + outfitChar.ToString();
+        char shoeChar = (char)(65 + characterShoes);
+        string shoeName = (characterIndex + 1).ToString()  + shoeChar.ToString();
         
         shoesTitle.Text = PLAYER_CONST.GetShoeTitle(characterIndex, characterShoes);
         shoesDescGO.BroadcastMessage("Hide",true,SendMessageOptions.DontRequireReceiver);
