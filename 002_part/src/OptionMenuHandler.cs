@@ -117,19 +117,19 @@ public class OptionMenuHandler : UIController{
 	void ConfigUserInfo()
 	{ 
 		
-		GameObject tftGO=null;
-        GameObject tftpts=null;
+		GameObject nameGO=null;
+        GameObject ptsGO=null;
 		SpriteText sptext=null;
 		
 		PlayerProfile currentProfile=PlayerProfileManager.GetInstance().GetCurrentProfile();
 		
-		tftGO=Utils.FindChildByName(userProfileGO,"NAME");
-		tftpts=Utils.FindChildByName(userProfileGO,"PTS");
+		nameGO=Utils.FindChildByName(userProfileGO,"NAME");
+		ptsGO=Utils.FindChildByName(userProfileGO,"PTS");
 		
-		sptext=tftGO.GetComponent<SpriteText>();
+		sptext=nameGO.GetComponent<SpriteText>();
 		sptext.Text="NAME: "+currentProfile.Name.ToUpper();
 		
-		sptext=tftpts.GetComponent<SpriteText>();
+		sptext=ptsGO.GetComponent<SpriteText>();
 		sptext.Text=currentProfile.ExpPoint.ToString()+" EXP";
 	}
 	
