@@ -715,7 +715,7 @@ public class OptionMenuHandler : UIController{
 	public void Slot1()
 	{
 		PlaySoundById(UISound.CHANGE_SELECTION_SOUND);
-		bool b=DisplayProfileDetail(0);
+		DisplayProfileDetail(0);
 		
 		ForceForProfile(0);
 	}
@@ -723,7 +723,7 @@ public class OptionMenuHandler : UIController{
 	public void Slot2()
 	{
 		PlaySoundById(UISound.CHANGE_SELECTION_SOUND);
-		bool b=DisplayProfileDetail(1);
+		DisplayProfileDetail(1);
 
 		ForceForProfile(1);
 	}
@@ -731,7 +731,7 @@ public class OptionMenuHandler : UIController{
 	public void Slot3()
 	{
 		PlaySoundById(UISound.CHANGE_SELECTION_SOUND);
-		bool b=DisplayProfileDetail(2);
+		DisplayProfileDetail(2);
 		
 		ForceForProfile(2);
 	}
@@ -739,7 +739,7 @@ public class OptionMenuHandler : UIController{
 	public void Slot4()
 	{
 		PlaySoundById(UISound.CHANGE_SELECTION_SOUND);
-		bool b=DisplayProfileDetail(3);
+		DisplayProfileDetail(3);
 		
 		ForceForProfile(3);
 	}
@@ -747,7 +747,7 @@ public class OptionMenuHandler : UIController{
 	public void Slot5()
 	{
 		PlaySoundById(UISound.CHANGE_SELECTION_SOUND);
-		bool b=DisplayProfileDetail(4);
+		DisplayProfileDetail(4);
 		
 		ForceForProfile(4);
 	}
@@ -1071,7 +1071,7 @@ public class OptionMenuHandler : UIController{
 		}
 
 		
-		bool isEmpty=DisplayProfileDetail(pIndex);
+		DisplayProfileDetail(pIndex);
 		
 	}
 	
