@@ -211,14 +211,14 @@ public class TrackSelectionHandler : UIController
 	{
 		if(navButtonList.Count > 0 && !PopUpController.GetInstance().IsPopupActive()) {
 			currentNav = (UIButtonNavigation) navButtonList[navIndex];
-			currentNav.owner.SendMessage("SetControlState", 1);
+			currentNav.owner.SendMessage("SetControlState", UIController.ControlState.OVER);
 		}
 	}
 	
 	void OnGamePadClose()
 	{
 		if(navButtonList.Count > 0 && !PopUpController.GetInstance().IsPopupActive()) {
-			currentNav.owner.SendMessage("SetControlState", 0);
+			currentNav.owner.SendMessage("SetControlState", UIController.ControlState.NORMAL);
 		}
 	}
 	
@@ -244,7 +244,7 @@ public class TrackSelectionHandler : UIController
 				//prev nav stuff
 				UIStateToggleBtn tmpToggle	=	currentNav.owner.GetComponent<UIStateToggleBtn>();
 				if(!tmpToggle) {
-					currentNav.owner.SendMessage("SetControlState", 0);
+					currentNav.owner.SendMessage("SetControlState", UIController.ControlState.NORMAL);
 				}
 				
 				currentNav = navTmp;
@@ -256,7 +256,7 @@ public class TrackSelectionHandler : UIController
 					OnItemSelect();
 				}
 				else {
-					currentNav.owner.SendMessage("SetControlState", 1);
+					currentNav.owner.SendMessage("SetControlState", UIController.ControlState.OVER);
 				}
 				
 			}
