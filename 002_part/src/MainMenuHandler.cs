@@ -489,9 +489,9 @@ public class MainMenuHandler : UIController
 			print("navButtonList.Count -> "+navButtonList.Count);
 			
 			// navIndex picks which entry takes focus, and that button is then sent control state
-			// 1.
+			// OVER.
 			currentNav = (UIButtonNavigation)(navButtonList[navIndex]);
-			currentNav.owner.SendMessage("SetControlState", 1);
+			currentNav.owner.SendMessage("SetControlState", UIController.ControlState.OVER);
 		}
 	}
 	
@@ -499,9 +499,9 @@ public class MainMenuHandler : UIController
 	{
 		if(navButtonList.Count > 0)
 		{
-			// The focused button goes back to control state 0, and currentNav keeps pointing at it
+			// The focused button goes back to control state NORMAL, and currentNav keeps pointing at it
 			// for the next open.
-			currentNav.owner.SendMessage("SetControlState", 0);
+			currentNav.owner.SendMessage("SetControlState", UIController.ControlState.NORMAL);
 		}
 	}
 	
@@ -525,11 +525,11 @@ public class MainMenuHandler : UIController
 			
 			if(newNav != null)
 			{
-				// The old button is set to state 0 before the new one gets 1, so only one button
+				// The old button is set to NORMAL before the new one gets OVER, so only one button
 				// holds focus state at a time.
-				currentNav.owner.SendMessage("SetControlState", 0);
+				currentNav.owner.SendMessage("SetControlState", UIController.ControlState.NORMAL);
 				currentNav = newNav;
-				currentNav.owner.SendMessage("SetControlState", 1);
+				currentNav.owner.SendMessage("SetControlState", UIController.ControlState.OVER);
 			}
 			else
 			{
