@@ -571,8 +571,8 @@ public class CONST
 		else
 			GAME_UI = UIType.UIIpad;
 		GAME_UI = UIType.UIRetina;
-		float srcWidth = 827f;
-		float srcHeight = 480f;
+		float srcWidth = BASED_WIDTH;
+		float srcHeight = BASED_HEIGHT;
 		float srcRatio = srcWidth/srcHeight;
 		float devRatio = (float)Screen.width/(float)Screen.height;
 		DELTA_RATIO = devRatio/srcRatio;
