@@ -602,10 +602,10 @@ public class PLAYER_CONST : object {
 		}
 	}
 
-		public static string GetShoeTitle(int charaIndex,int outfitIndex){
+		public static string GetShoeTitle(int charaIndex,int shoeIndex){
 		//MIKE
 		if (charaIndex == 0) {
-			if (outfitIndex == 0) {
+			if (shoeIndex == 0) {
 				return EN_LANG.SHOES_1A_TITLE.ToUpper();
 			}
 			else{
@@ -614,7 +614,7 @@ public class PLAYER_CONST : object {
 		}
 		//MIKE CURRENT
 		else if (charaIndex == 1) {
-			if (outfitIndex == 0) {
+			if (shoeIndex == 0) {
 				return EN_LANG.SHOES_2A_TITLE.ToUpper();
 			}
 			else{
@@ -623,7 +623,7 @@ public class PLAYER_CONST : object {
 		}
 		//MIKE LONGHAIR
 		else if (charaIndex == 2) {
-			if (outfitIndex == 0) {
+			if (shoeIndex == 0) {
 				return EN_LANG.SHOES_3A_TITLE.ToUpper();
 			}
 			else{
@@ -632,7 +632,7 @@ public class PLAYER_CONST : object {
 		}
 		//ZOEY
 		else if (charaIndex == 3) {
-			if (outfitIndex == 0) {
+			if (shoeIndex == 0) {
 				return EN_LANG.SHOES_4A_TITLE.ToUpper();
 			}
 			else{
@@ -641,7 +641,7 @@ public class PLAYER_CONST : object {
 		}
 		//DARRYL
 		else if (charaIndex == 4) {
-			if (outfitIndex == 0) {
+			if (shoeIndex == 0) {
 				return EN_LANG.SHOES_5A_TITLE.ToUpper();
 			}
 			else {
@@ -650,7 +650,7 @@ public class PLAYER_CONST : object {
 		}
 		//LUCAS
 		else if (charaIndex == 5) {
-			if (outfitIndex == 0) {
+			if (shoeIndex == 0) {
 				return EN_LANG.SHOES_6A_TITLE.ToUpper();
 			}
 			else{
@@ -659,7 +659,7 @@ public class PLAYER_CONST : object {
 		}
 		//RACHEL
 		else if (charaIndex == 6) {
-			if (outfitIndex == 0) {
+			if (shoeIndex == 0) {
 				return EN_LANG.SHOES_7A_TITLE.ToUpper();
 			}
 			else{
@@ -668,7 +668,7 @@ public class PLAYER_CONST : object {
 		}
 		//TYLER
 		else {
-			if (outfitIndex == 0) {
+			if (shoeIndex == 0) {
 				return EN_LANG.SHOES_8A_TITLE.ToUpper();
 			}
 			else {
