@@ -20,10 +20,9 @@ public class HUDFPS : MonoBehaviour {
         if (this.timeleft <= 0) {
             float fps = this.accum / this.frames;
 
-            base.guiText.material.color = Color.yellow;
+            guiText.material.color = Color.yellow;
 
-            string text = string.Format(" FPS {0:F2}", fps);
-            base.guiText.text = text;
+            guiText.text = string.Format(" FPS {0:F2}", fps);
 
             this.timeleft = this.updateInterval;
             this.accum = 0f;

@@ -32,7 +32,7 @@ public class LoadingScreenHandler : MonoBehaviour
 		}
 		
 		
-		obj.transform.parent = base.transform;
+		obj.transform.parent = transform;
 		
 		PlayerPrefs.SetInt(CONST.KEY_LOADING_INDEX, index);
 	}
@@ -41,8 +41,8 @@ public class LoadingScreenHandler : MonoBehaviour
 	void Start ()
 	{
 		UnityEngine.Random.seed = Time.frameCount;
-		GameObject obj = Utils.FindChildByName(gameObject, "TIPS");
-		SpriteText text = obj.GetComponent<SpriteText>();
-		text.Text = EN_LANG.TIPS_STRING[ UnityEngine.Random.Range(0, EN_LANG.TIPS_STRING.Length) ].ToUpper();
+		GameObject tipsGO = Utils.FindChildByName(gameObject, "TIPS");
+		SpriteText tipsText = tipsGO.GetComponent<SpriteText>();
+		tipsText.Text = EN_LANG.TIPS_STRING[ UnityEngine.Random.Range(0, EN_LANG.TIPS_STRING.Length) ].ToUpper();
 	}
 }
