@@ -151,7 +151,7 @@ public class TrickListHandler : UIController
 			if (sprite != null && ! sprite.IsHidden())
 			{
 				currentNav = btnNav;
-				currentNav.owner.SendMessage("SetControlState", 1);
+				currentNav.owner.SendMessage("SetControlState", ControlState.OVER);
 				break;
 			}
 		}
@@ -169,7 +169,7 @@ public class TrickListHandler : UIController
 	{
 		if (navButtonList.Count > 0 && currentNav != null && ! PopUpController.GetInstance().IsPopupActive())
 		{
-			currentNav.owner.SendMessage("SetControlState", 0);
+			currentNav.owner.SendMessage("SetControlState", ControlState.NORMAL);
 			currentNav = null;
         }
 	}
@@ -191,9 +191,9 @@ public class TrickListHandler : UIController
 		
 			if (nav != null)
 			{
-				currentNav.owner.SendMessage("SetControlState", 0);
+				currentNav.owner.SendMessage("SetControlState", ControlState.NORMAL);
 		    	currentNav = nav;
-	 			currentNav.owner.SendMessage("SetControlState", 1);
+	 			currentNav.owner.SendMessage("SetControlState", ControlState.OVER);
 			}
 			else
 			{

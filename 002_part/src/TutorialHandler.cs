@@ -89,7 +89,7 @@ public class TutorialHandler : UIController
 			if (sprite != null && ! sprite.IsHidden())
 			{
 				currentNav = btnNav;
-				currentNav.owner.SendMessage("SetControlState", 1);
+				currentNav.owner.SendMessage("SetControlState", ControlState.OVER);
 				break;
 			}
 		}
@@ -107,7 +107,7 @@ public class TutorialHandler : UIController
 	{
 		if (navButtonList.Count > 0 && currentNav != null && ! PopUpController.GetInstance().IsPopupActive())
 		{
-			currentNav.owner.SendMessage("SetControlState", 0);
+			currentNav.owner.SendMessage("SetControlState", ControlState.NORMAL);
 			currentNav = null;
         }
 	}
@@ -129,9 +129,9 @@ public class TutorialHandler : UIController
 		
 			if (nav != null)
 			{
-				currentNav.owner.SendMessage("SetControlState", 0);
+				currentNav.owner.SendMessage("SetControlState", ControlState.NORMAL);
 		    	currentNav = nav;
-	 			currentNav.owner.SendMessage("SetControlState", 1);
+	 			currentNav.owner.SendMessage("SetControlState", ControlState.OVER);
 			}
 			else
 			{
