@@ -52,7 +52,7 @@ public class UpgradeHandler : UIController {
 		else 
 		{
 			string gameState = PlayerPrefs.GetString(CONST.KEY_GAME_STATE, "started");
-			if (CONST.GAME_MODE == 0 && gameState == "quited") 
+			if (CONST.GAME_MODE == GameMode.Career && gameState == "quited") 
 			{
 				StartCoroutine(LoadLevelByName(CONST.LEVEL_SELECTION));
 			} else {
@@ -122,7 +122,7 @@ public class UpgradeHandler : UIController {
 		else 
 		{
 			string gameState = PlayerPrefs.GetString(CONST.KEY_GAME_STATE, "started");
-			if (CONST.GAME_MODE == 0 && gameState == "quited") 
+			if (CONST.GAME_MODE == GameMode.Career && gameState == "quited") 
 			{
 				StartCoroutine(LoadLevelByName(CONST.LEVEL_SELECTION));
 			} else {
@@ -136,7 +136,7 @@ public class UpgradeHandler : UIController {
 		if (navButtonList.Count > 0 && ! PopUpController.GetInstance().IsPopupActive())
 		{
 			currentNav = (UIButtonNavigation) navButtonList[navIndex];
-			currentNav.owner.SendMessage("SetControlState", 1);
+			currentNav.owner.SendMessage("SetControlState", ControlState.OVER);
 		}
 	}
 	
@@ -144,7 +144,7 @@ public class UpgradeHandler : UIController {
 	{
 		if (navButtonList.Count > 0 && ! PopUpController.GetInstance().IsPopupActive())
 		{
-			currentNav.owner.SendMessage("SetControlState", 0);
+			currentNav.owner.SendMessage("SetControlState", ControlState.NORMAL);
 		}
 	}
 	
@@ -166,9 +166,9 @@ public class UpgradeHandler : UIController {
 		
 			if (nav != null)
 			{
-				currentNav.owner.SendMessage("SetControlState", 0);
+				currentNav.owner.SendMessage("SetControlState", ControlState.NORMAL);
 		    	currentNav = nav;
-	 			currentNav.owner.SendMessage("SetControlState", 1);
+	 			currentNav.owner.SendMessage("SetControlState", ControlState.OVER);
 			}
 			else
 			{
