@@ -11,7 +11,7 @@ public class SkatingVoiceOverHandler : MonoBehaviour {
 	private int trickFXCount = CONST.TRICK_FX_COUNT;
 	private int inactiveFXCount = CONST.INACTIVE_FX_COUNT;
 
-	private bool isVOActive = true;
+	private bool isVOMuted = true;
 	
 	private int lastBailIndex = -1; 
 	private int lastTrickIndex = -1;
@@ -266,8 +266,8 @@ public class SkatingVoiceOverHandler : MonoBehaviour {
 	public void PlayBoardConfirmSFX() 
 	{
 		int commentSetting = PlayerPrefs.GetInt(CONST.KEY_COMMENTARY, 1);
-		isVOActive = (commentSetting == 1) ? false : true;
-		audio.mute = isVOActive;
+		isVOMuted = (commentSetting == 1) ? false : true;
+		audio.mute = isVOMuted;
 		audio.volume = CONST.VO_VOL_FACTOR;
 		
 		AudioClip clip = GetClip(BOARD_SELECTION_CONFIRM[0]);
@@ -277,8 +277,8 @@ public class SkatingVoiceOverHandler : MonoBehaviour {
 	public void PlayBoardSelectionSFX() 
 	{		
 		int commentSetting = PlayerPrefs.GetInt(CONST.KEY_COMMENTARY, 1);
-		isVOActive = (commentSetting == 1) ? false : true;
-		audio.mute = isVOActive;
+		isVOMuted = (commentSetting == 1) ? false : true;
+		audio.mute = isVOMuted;
 		audio.volume = CONST.VO_VOL_FACTOR;
 		
 		int voSkipIndex = boardLastIndex % 2; // To iterate between 0 and n - 1
