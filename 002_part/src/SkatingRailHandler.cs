@@ -190,16 +190,16 @@ public class SkatingRailHandler : MonoBehaviour
 
     public void find_point()
     {
-        float sD = 100000f;
-        Vector3 sST1 = gScript.m_trans.position;
+        float nearestDistance = 100000f;
+        Vector3 playerPos = gScript.m_trans.position;
         for (int i = 0; i < respawnPoints.Count; i++)
         {
-            Vector3 sST2 = (Vector3)respawnPoints[i];
-            float ss = Vector3.Distance(sST1, sST2);
-            if (ss < sD)
+            Vector3 point = (Vector3)respawnPoints[i];
+            float distance = Vector3.Distance(playerPos, point);
+            if (distance < nearestDistance)
             {
-                sD = ss;
-                gScript.restartPos = sST2;
+                nearestDistance = distance;
+                gScript.restartPos = point;
                 gScript.restartRot = (Vector3)respawnEuler[i];
             }
         }
@@ -210,25 +210,25 @@ public class SkatingRailHandler : MonoBehaviour
         bool gT = true;
         isNode = false;
         iCount = 0;
-        Vector3 sST1 = gScript.bf_trans.position;
-        float sD = 8f;
+        Vector3 balancePos = gScript.bf_trans.position;
+        float nearestDistance = 8f;
         for (int i = 0; i < railList.Count; i++)
         {
-            Vector3 sST2 = (Vector3)railList[i];
-            float ss = Vector3.Distance(sST1, sST2);
-            if (ss <= sD)
+            Vector3 nodePos = (Vector3)railList[i];
+            float distance = Vector3.Distance(balancePos, nodePos);
+            if (distance <= nearestDistance)
             {
-                sD = ss;
+                nearestDistance = distance;
                 nearNodes.Insert(0, i);
             }
         }
 
         if (nearNodes.Count > 0)
         {
-            int nN = (int)nearNodes[0];				
-            Vector3 sV3 = (Vector3)railList[nN];
-            iCount = nN;
-            nearestNode = sV3;		
+            int nearestIndex = (int)nearNodes[0];				
+            Vector3 nearestPos = (Vector3)railList[nearestIndex];
+            iCount = nearestIndex;
+            nearestNode = nearestPos;		
             isNode = true;
 			gScript.isGrind = true;
 			gScript.switch_transition(0);	
@@ -238,7 +238,7 @@ public class SkatingRailHandler : MonoBehaviour
 			gScript.animOverride = 0;	
 
 
-            gScript.m_trans.position = sV3;
+            gScript.m_trans.position = nearestPos;
             gScript.sCommand = grindTrick;
 			gScript.push_command();
 			gScript.hold_2 = true;
