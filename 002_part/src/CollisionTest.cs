@@ -16,7 +16,7 @@ public class CollisionTest : MonoBehaviour {
 	
 	void OnCollisionEnter(Collision collision) 
 	{
-		print (("Collision Enter:" + collision.gameObject));
+		print ("Collision Enter:" + collision.gameObject);
 	}
 	
 	void OnTriggerEnter(Collider other) {

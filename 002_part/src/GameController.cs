@@ -105,7 +105,6 @@ public class GameController : MonoBehaviour {
 		}
 
 		// Set In Game Music
-		string fileName = string.Empty;
 		
 		string ogg = musicTrack[UnityEngine.Random.Range(0,3)];
 		int volume = PlayerPrefs.GetInt(CONST.KEY_MUSIC_LEVEL, 2);
