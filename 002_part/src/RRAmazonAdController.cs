@@ -96,8 +96,8 @@ public class RRAmazonAdController : MonoBehaviour
         // CONST.DELTA_RATIO.
         if (!m_isPaused && m_currentAd == eAmazonAdSize.INTERSTITIAL_480x320)
         {
-            GameObject obj = Instantiate (Resources.Load ("Prefabs/UI/AMAZON_AD_BG")) as GameObject;
-            obj.transform.localScale = new Vector3 (CONST.DELTA_RATIO, 1, 1);
+            GameObject backdropGO = Instantiate (Resources.Load ("Prefabs/UI/AMAZON_AD_BG")) as GameObject;
+            backdropGO.transform.localScale = new Vector3 (CONST.DELTA_RATIO, 1, 1);
         }
     }
 

@@ -5,8 +5,8 @@ public class RRIntroController : UIController {
 
 	
 	public override void Awake() {
-		GameObject obj = new GameObject ();
-		obj.AddComponent (typeof(PopUpController));
+		GameObject popUpGO = new GameObject ();
+		popUpGO.AddComponent (typeof(PopUpController));
 		prefab480 = "RR_INTRO_480";
 		prefab960 = "RR_INTRO_960";
 		prefab1024 = "RR_INTRO_1024";
