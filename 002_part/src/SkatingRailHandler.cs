@@ -207,7 +207,6 @@ public class SkatingRailHandler : MonoBehaviour
 
     public void find_node()
     {
-        bool gT = true;
         isNode = false;
         iCount = 0;
         Vector3 balancePos = gScript.bf_trans.position;
@@ -246,7 +245,7 @@ public class SkatingRailHandler : MonoBehaviour
 
         nearNodes.Clear();
 		
-        if (isNode == gT)
+        if (isNode)
 		{
 			int init_node = Mathf.Max(iCount - 1, 0);
 			int last_node = Mathf.Min(iCount + 1, railList.Count - 1);
@@ -310,7 +309,6 @@ public class SkatingRailHandler : MonoBehaviour
 
     public void follow_nodes()
     {
-        bool t = true;
         int now_node = 0;
         switch (nodeProgression)
         {
@@ -344,7 +342,7 @@ public class SkatingRailHandler : MonoBehaviour
                 if (balance < 50f)
                 {
                     gScript.isOkToInterrupt = true;
-                    if (resetTrick == t)
+                    if (resetTrick)
                     {
                         gScript.release_balance_grind("grind", 0);
                         gScript.score_script.check_tricklist("perfect");
@@ -360,7 +358,7 @@ public class SkatingRailHandler : MonoBehaviour
                 gScript.isOkToCast = true;
             }
         }
-        else if (isOnSlider == t)
+        else if (isOnSlider)
         {
 
 

@@ -45,7 +45,6 @@ public class SkatingSoundHandler : MonoBehaviour
 	
 	public virtual void Update()
 	{
-		bool ON = true;
 		if(!gScript.inAir)
 		{
 			if(!gScript.isGrind)
@@ -56,13 +55,13 @@ public class SkatingSoundHandler : MonoBehaviour
 				as_roll.volume = 0; 
 				as_grind.volume = 0;
 			}
-			else if (gScript.isGrind == ON)
+			else if (gScript.isGrind)
 			{
 				as_grind.volume = soundLevel;
 				as_roll.volume = 0;
 			}
 		}
-		else if (gScript.inAir == ON)
+		else if (gScript.inAir)
 		{
 			as_roll.volume = 0;	
 			as_grind.volume = 0;
