@@ -34,11 +34,11 @@ public class RRAndroidAdSystem : RRAdSystem
 
 	private void Start()
 	{
-		DontDestroyOnLoad(base.gameObject);
-		RRAdNetworkMediationManager.adFailedEvent += new Action<string>(adViewFailedToReceiveAdEvent);
-		RRAdNetworkMediationManager.adLoadSucceededEvent += new Action(adViewDidReceiveAdEvent);
-		RRAdNetworkMediationManager.interstitialFailedToReceiveAdEvent += new Action<string>(interstitialFailedToReceiveAdEvent);
-		RRAdNetworkMediationManager.interstitialReceivedAdEvent += new Action(interstitialDidReceiveAdEvent);
+		DontDestroyOnLoad(gameObject);
+		RRAdNetworkMediationManager.adFailedEvent += adViewFailedToReceiveAdEvent;
+		RRAdNetworkMediationManager.adLoadSucceededEvent += adViewDidReceiveAdEvent;
+		RRAdNetworkMediationManager.interstitialFailedToReceiveAdEvent += interstitialFailedToReceiveAdEvent;
+		RRAdNetworkMediationManager.interstitialReceivedAdEvent += interstitialDidReceiveAdEvent;
 		// Fetches the server config once here; OnApplicationPause repeats the fetch on resume.
 		CheckServerStat();
 	}
