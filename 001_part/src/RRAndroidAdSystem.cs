@@ -53,20 +53,20 @@ public class RRAndroidAdSystem : RRAdSystem
 	{
 		Debug.Log("adViewFailedToReceiveAdEvent: " + error);
 		m_isBannerShowing = false;
-		bool flag = false;
+		bool retrySmallerBanner = false;
 		// Steps one size down per failure: a failed 728x90 retries at 468x60, and a failed 468x60
 		// retries at 320x50. A failed 320x50 reaches the last branch and hands the banner to the
 		// old system.
 		if (currentPlacement == ePlacementId.AdSize_Tablet_468x60)
 		{
-			flag = true;
+			retrySmallerBanner = true;
 			currentAdType = eAdType.BannerType;
 			currentPlacement = ePlacementId.AdSize_Tablet_320x50;
 			currentBannerType = eGoogleMobileAdsSize.BANNER;
 		}
 		else if (currentPlacement == ePlacementId.AdSize_Tablet_728x90)
 		{
-			flag = true;
+			retrySmallerBanner = true;
 			currentAdType = eAdType.BannerType;
 			currentPlacement = ePlacementId.AdSize_Tablet_468x60;
 			currentBannerType = eGoogleMobileAdsSize.FULL_BANNER;
@@ -84,7 +84,7 @@ public class RRAndroidAdSystem : RRAdSystem
 		}
 		// The flag is set only when a smaller size exists; that size is then re-requested at
 		// TopLeft with its own placement id.
-		if (flag)
+		if (retrySmallerBanner)
 		{
 			RRAdNetworkMediation.createBanner(m_adPlacementIds[currentPlacement], currentBannerType, eGoogleMobileAdPlacement.eTopLeft);
 		}
