@@ -16,9 +16,8 @@ public class AdServeUIManager : MonoBehaviourGUI
 	/// </summary>
 	void Start () {
 		if( RRAdSystemOld.INSTANCE == null ){
-			RRAdSystemOld _rRAdSystem = null;
 			adGO = new GameObject("AdGo");
-			_rRAdSystem = adGO.AddComponent<RRAndroidAdSystemOld>();
+			adGO.AddComponent<RRAndroidAdSystemOld>();
 		}
 	}
 	
