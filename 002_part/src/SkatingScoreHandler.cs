@@ -54,7 +54,7 @@ public class SkatingScoreHandler : MonoBehaviour
 	private bool	isCount;
 	private string	knobDir;
 	public float	knobSpeed;
-	private float	bi;
+	private float	knobStep;
 	private string 	prevTrick = string.Empty;
 	private int 	repeatLimit = 3;
 	
@@ -131,7 +131,7 @@ public class SkatingScoreHandler : MonoBehaviour
 		trick_repeat = 0;
 		msgTimer = 0f;
 		isCount = false;
-		bi = 0.001f;
+		knobStep = 0.001f;
 		knobSpeed = 0f;
 
 	}
@@ -145,9 +145,8 @@ public class SkatingScoreHandler : MonoBehaviour
 	}
 	
 	void Update () {
-		Boolean t = true;
 		if (!gScript.gPause){
-			if (gScript.isGrind == t || gScript.isBalance == t){
+			if (gScript.isGrind || gScript.isBalance){
 				balance_skater();
 			}else{
 				UIknob.position = new Vector3(0,UIknob.position.y,UIknob.position.z);
@@ -437,7 +436,7 @@ public class SkatingScoreHandler : MonoBehaviour
 			trick_repeat_times = 0f;
 			break;
 		}
-		float tempScore = (float)(tempPoints * trick_repeat_times);
+		float tempScore = tempPoints * trick_repeat_times;
 		gBaseScore = (int)Mathf.Min(gBaseScore + tempScore, 999999);
 
 		//insert trick into pool
@@ -468,8 +467,7 @@ public class SkatingScoreHandler : MonoBehaviour
 	public void format_string (string whatString, string whichUI){
 		string UIstring = string.Empty;
 		string spinString = string.Empty;
-		int i = gScript.spinCount;
-		switch (i){
+		switch (gScript.spinCount){
 		case 1:
 			spinString = "180";
 			break;
@@ -582,7 +580,7 @@ public class SkatingScoreHandler : MonoBehaviour
 			break;
 		case "total":
 			if (gTempScore > 0){
-				gTotalScore = (int) Mathf.Min(gTotalScore + gTempScore, 999999);
+				gTotalScore = Mathf.Min(gTotalScore + gTempScore, 999999);
 				if (cCurrent > 0){
 					int tempTotal = gTotalScore - gTempScore;
 					format_string(tempTotal.ToString(), "totalscore");
@@ -647,10 +645,10 @@ public class SkatingScoreHandler : MonoBehaviour
 	}
 	
 	public void check_tricklist (string whatState){
-		int tempObj;
+		int comboScore;
 		switch (whatState){
 		case "perfect":
-			tempObj = (int)(gBaseMultiplier * gBaseScore);
+			comboScore = (int)(gBaseMultiplier * gBaseScore);
 			
 			if(gCurrentTrick.IndexOf("PLANT") > -1)
 			{
@@ -661,15 +659,15 @@ public class SkatingScoreHandler : MonoBehaviour
 				float scoreSpeed = Mathf.Lerp( CONST.SCORING_SPEED_MIN, CONST.SCORING_SPEED_MAX, gScript.mySpeed);
 				float scoreFactor = Mathf.Lerp( CONST.SPEED_SCORE_MIN, CONST.SPEED_SCORE_MAX, (scoreSpeed >= CONST.SCORING_SPEED_MAX ? 1 : scoreSpeed) );
 				
-				tempObj = (int)(tempObj * scoreFactor);
+				comboScore = (int)(comboScore * scoreFactor);
 				print("perfect->scoreFactor-> " + scoreFactor + " gCurrentTrick->" + gCurrentTrick);
 			}
 			
-			if (trick_count > 1 && tempObj > 0) {
+			if (trick_count > 1 && comboScore > 0) {
 				string dispString = string.Empty;
 				
-				if (tempObj > 0){
-					dispString = tempObj.ToString() + " PTS";
+				if (comboScore > 0){
+					dispString = comboScore.ToString() + " PTS";
 					
 					if(trick_count >= CONST.MONSTER_COMBO_BASE_MULTI)
 					{
@@ -693,10 +691,10 @@ public class SkatingScoreHandler : MonoBehaviour
 				SkatingVoiceOverHandler.Instance.PlayComboSFX();
 			}else if(trick_count > 0){
 				
-				bool flag = false;
+				bool praiseShown = false;
 				if (gTempScore >= CONST.MIN_SICK_SCORE && !lastInfoMsg.Contains("Sick"))
 				{
-					flag = true;
+					praiseShown = true;
 					lastInfoMsg = "Sick";
 					add_to_msgQ(new MSGPack("Sick", UIMSGPriority.P1, string.Empty));
 					
@@ -704,14 +702,14 @@ public class SkatingScoreHandler : MonoBehaviour
 				}
 				else if (gTempScore >= CONST.MIN_AWESOME_SCORE && !lastInfoMsg.Contains("Awesome"))
 				{
-					flag = true;
+					praiseShown = true;
 					lastInfoMsg = "Awesome";
 					add_to_msgQ(new MSGPack("Awesome", UIMSGPriority.P1, string.Empty));
 					
 					SkatingVoiceOverHandler.Instance.PlayTrickSFX();
 				}
 				
-				if(flag)
+				if(praiseShown)
 				{
 					isCount=true;
 					msgTimer = MSG_TIME_UP;
@@ -721,7 +719,7 @@ public class SkatingScoreHandler : MonoBehaviour
 				SkatingScore.TRICK_LANDED++;
 				
 				//do not play the repeat sfx if we already play other sfx
-				if(is_repeating_trick() && !flag)
+				if(is_repeating_trick() && !praiseShown)
 				{
 					SkatingVoiceOverHandler.Instance.PlaySameTrickSFX();	
 				}
@@ -854,8 +852,7 @@ public class SkatingScoreHandler : MonoBehaviour
 	}
 	
 	private void check_for_rolling(){
-		Boolean t = true;
-		if(isOkToRoll != t) {
+		if(!isOkToRoll) {
 		}else {
 			if (cCurrent > 0){
 				//if we are just rolling up the current score
@@ -873,17 +870,15 @@ public class SkatingScoreHandler : MonoBehaviour
 	}
 	
 	private void check_for_balance(){
-		Boolean t = true;
 		
-		if (gScript.isGrind == t || gScript.isBalance == t){
+		if (gScript.isGrind || gScript.isBalance){
 			add_to_msgQ(new MSGPack("Balance", UIMSGPriority.P3, string.Empty));
 		}
 	}
 	
 	private void balance_skater(){
-		Boolean t = true;
 		float balance_speed = Mathf.Lerp(CONST.MIN_BALANCE_SPEED, CONST.MAX_BALANCE_SPEED, knobSpeed * userProfileBalance * Time.deltaTime);
-		bi = balance_speed;
+		knobStep = balance_speed;
 		
 		Vector3 axis = Input.acceleration;
 		
@@ -911,13 +906,13 @@ public class SkatingScoreHandler : MonoBehaviour
 			knobDir = "right";
 		}
 		int rand = UnityEngine.Random.Range(-5,5);
-		if (gScript.isGrind == t || gScript.isBalance == t){
+		if (gScript.isGrind || gScript.isBalance){
 			if (UIknob.position.x == 0){
 				if (rand > 0){
-					UIknob.position = new Vector3(UIknob.position.x + bi, UIknob.position.y, UIknob.position.z);
+					UIknob.position = new Vector3(UIknob.position.x + knobStep, UIknob.position.y, UIknob.position.z);
 					knobDir = "right";
 				}else{
-					UIknob.position = new Vector3(UIknob.position.x - bi, UIknob.position.y, UIknob.position.z);
+					UIknob.position = new Vector3(UIknob.position.x - knobStep, UIknob.position.y, UIknob.position.z);
 					knobDir = "left";
 				}
 			}
@@ -925,10 +920,10 @@ public class SkatingScoreHandler : MonoBehaviour
 			if (Mathf.Abs(UIknob.position.x) < 4.3){
 				switch(knobDir){
 				case "left":
-					UIknob.position = new Vector3(UIknob.position.x - bi, UIknob.position.y, UIknob.position.z);
+					UIknob.position = new Vector3(UIknob.position.x - knobStep, UIknob.position.y, UIknob.position.z);
 					break;
 				case "right":
-					UIknob.position = new Vector3(UIknob.position.x + bi, UIknob.position.y, UIknob.position.z);
+					UIknob.position = new Vector3(UIknob.position.x + knobStep, UIknob.position.y, UIknob.position.z);
 					break;
 				}
 			}else{
@@ -976,6 +971,6 @@ public class SkatingScoreHandler : MonoBehaviour
 		trick_count = 0;
 		msgTimer = 0f;
 		isCount = false;
-		bi = 0.001f;
+		knobStep = 0.001f;
 	}
 }
