@@ -127,7 +127,6 @@ public class SkateboardRoomHandler : UIController
 	{
 		GameObject uiGO = null;
 		RRUIButton btnButton = null;
-		UIStateToggleBtn btnToggle = null;
 		
 		uiGO = Utils.FindChildByName(buttonsGO, "BTN_BACK");
 		GameObject backGO = uiGO;
@@ -212,12 +211,12 @@ public class SkateboardRoomHandler : UIController
 	
 	private void OnEnable()
 	{
-		RRXperiaController.xperiaNavigationChanged += new RRXperiaController.XperiaNavigationHandler(OnChangeNavigation);
-		RRXperiaController.xperiaPadOpened += new RRXperiaController.XperiaNavigationAction(OnGamePadOpen);
-		RRXperiaController.xperiaPadClosed += new RRXperiaController.XperiaNavigationAction(OnGamePadClose);
-		RRXperiaController.xperiaSelect += new RRXperiaController.XperiaNavigationAction(OnItemSelect);
-		RRXperiaController.xperiaReturn += new RRXperiaController.XperiaNavigationAction(OnBack);
-		RRXperiaController.xperiaDeviceBack += new RRXperiaController.XperiaNavigationAction(OnBack);
+		RRXperiaController.xperiaNavigationChanged += OnChangeNavigation;
+		RRXperiaController.xperiaPadOpened += OnGamePadOpen;
+		RRXperiaController.xperiaPadClosed += OnGamePadClose;
+		RRXperiaController.xperiaSelect += OnItemSelect;
+		RRXperiaController.xperiaReturn += OnBack;
+		RRXperiaController.xperiaDeviceBack += OnBack;
 		if (RRXperiaController.KeypadVisible)
 		{
 			Invoke("OnGamePadOpen", 0.5f);
@@ -226,12 +225,12 @@ public class SkateboardRoomHandler : UIController
 	
 	private void OnDisable() 
 	{
-		RRXperiaController.xperiaNavigationChanged -= new RRXperiaController.XperiaNavigationHandler(OnChangeNavigation);
-		RRXperiaController.xperiaPadOpened -= new RRXperiaController.XperiaNavigationAction(OnGamePadOpen);
-		RRXperiaController.xperiaPadClosed -= new RRXperiaController.XperiaNavigationAction(OnGamePadClose);
-		RRXperiaController.xperiaSelect -= new RRXperiaController.XperiaNavigationAction(OnItemSelect);
-		RRXperiaController.xperiaReturn -= new RRXperiaController.XperiaNavigationAction(OnBack);	
-		RRXperiaController.xperiaDeviceBack -= new RRXperiaController.XperiaNavigationAction(OnBack);	
+		RRXperiaController.xperiaNavigationChanged -= OnChangeNavigation;
+		RRXperiaController.xperiaPadOpened -= OnGamePadOpen;
+		RRXperiaController.xperiaPadClosed -= OnGamePadClose;
+		RRXperiaController.xperiaSelect -= OnItemSelect;
+		RRXperiaController.xperiaReturn -= OnBack;	
+		RRXperiaController.xperiaDeviceBack -= OnBack;	
 	}
 
 	
@@ -557,14 +556,14 @@ public class SkateboardRoomHandler : UIController
 			
 			if (ourFinger.phase == TouchPhase.Ended)
 			{
-				Vector2 tempVector2 = ourFinger.position - touchStartPoint;
+				Vector2 swipeDelta = ourFinger.position - touchStartPoint;
 				if (swipeArea.Contains(ourFinger.position))
 				{
-					if (Mathf.Abs(tempVector2.x) > CONST.LONG_SWIPE_DX)
+					if (Mathf.Abs(swipeDelta.x) > CONST.LONG_SWIPE_DX)
 					{
 						if (!PopUpController.GetInstance().IsPopupActive())
 						{
-							if (tempVector2.x > 0)
+							if (swipeDelta.x > 0)
 							{
 								SendMessage("OnLeftArrow");
 							}
@@ -629,7 +628,7 @@ public class SkateboardRoomHandler : UIController
 	{
 		GameObject uiGo = null;
 		RRUIButton btn = null;
-		UIStateToggleBtn ys = null;
+		UIStateToggleBtn tightnessBTN = null;
 		
 		tOwnedGO = Utils.FindChildByName(trucksGO, "OWNED");
 		
@@ -656,9 +655,9 @@ public class SkateboardRoomHandler : UIController
 		btn.scriptWithMethodToInvoke = this;
 		btn.methodToInvoke = "OnNextTightness";
 		
-		ys = trucksTightNessGO.GetComponent<UIStateToggleBtn>();
-		ys.scriptWithMethodToInvoke = this;
-		ys.methodToInvoke = "OnNextTightness";
+		tightnessBTN = trucksTightNessGO.GetComponent<UIStateToggleBtn>();
+		tightnessBTN.scriptWithMethodToInvoke = this;
+		tightnessBTN.methodToInvoke = "OnNextTightness";
 	}
 	
 	private void OnUnlockTrucks()
@@ -671,7 +670,7 @@ public class SkateboardRoomHandler : UIController
 	{
 		PlaySoundById(UISound.CHANGE_SELECTION_SOUND);
 		int level = PlayerPrefs.GetInt(CONST.KEY_TRUCKS_TYPE, 2);
-		int maxLevel = 5;
+		int maxLevel = (int)TruckLevel.MAX_LEVEL;
 		level = (level - 1 + maxLevel) % maxLevel;
 		
 		SetTrucks((TruckLevel)level);
@@ -681,7 +680,7 @@ public class SkateboardRoomHandler : UIController
 	{
 		PlaySoundById(UISound.CHANGE_SELECTION_SOUND);
 		int level = PlayerPrefs.GetInt(CONST.KEY_TRUCKS_TYPE, 2);
-		int maxLevel = 5;
+		int maxLevel = (int)TruckLevel.MAX_LEVEL;
 		level = (level + 1) % maxLevel;
 		
 		SetTrucks((TruckLevel)level);
