@@ -182,7 +182,7 @@ public class SkatingGUIHandler : MonoBehaviour
 			UpperUI.width *= CONST.WIDTH_RATIO;
 			UpperUI.height *= CONST.HEIGHT_RATIO;
 			
-			editModeHandler = base.gameObject.AddComponent(typeof(SkatingEditModeHandler)) as SkatingEditModeHandler;
+			editModeHandler = gameObject.AddComponent(typeof(SkatingEditModeHandler)) as SkatingEditModeHandler;
 			editModeHandler.InitializeEditMode();
 
 		  #endregion	
@@ -449,10 +449,10 @@ public class SkatingGUIHandler : MonoBehaviour
 				if (touch.phase == TouchPhase.Began || 
 					touch.phase == TouchPhase.Moved || touch.phase == TouchPhase.Stationary)
 				{
-					Vector3 touchPos = (Vector3)touch.position;
+					Vector3 touchPos = touch.position;
 					if (currentFingerId == -1)
 					{
-						if (UpperUI.Contains(touchPos) || ButtonUIBlock.Contains((Vector3)touchPos))
+						if (UpperUI.Contains(touchPos) || ButtonUIBlock.Contains(touchPos))
 						    currentFingerId = -1;
 						else currentFingerId = touch.fingerId;
 					}
@@ -460,7 +460,7 @@ public class SkatingGUIHandler : MonoBehaviour
 					{
 						if (currentFingerId == touch.fingerId)
 						{
-							inputPos = (Vector3)touch.position;
+							inputPos = touch.position;
 									
 							if (UpperUI.Contains(inputPos))
 							    isTouched = false;
@@ -815,8 +815,6 @@ private void stickBaseButtonDelegate(ref POINTER_INFO ptr)
 	
 	private void UpdateButtonControl ()
 	{
-		bool STATE = true;
-		
 		float time1 = Time.time - gScript.last_1;
 		float time2 = Time.time - gScript.last_2;
 		float time3 = Time.time - gScript.last_3;
@@ -831,28 +829,28 @@ private void stickBaseButtonDelegate(ref POINTER_INFO ptr)
 		if (time4 > CONST.OLLIE_HOLD_TIME)
 		    p4 = false;
 		
-		bool _1 = p1;
-		if (!_1)
+		bool pressed = p1;
+		if (!pressed)
 			gScript.button_2 = false;
-		else if (_1 == STATE)
+		else if (pressed)
 		    gScript.button_2 = true;
 		
-		_1 = p2;
-		if (!_1)
+		pressed = p2;
+		if (!pressed)
 			gScript.button_1 = false;
-		else if (_1 == STATE)
+		else if (pressed)
 		    gScript.button_1 = true;
 		
-		_1 = p3;
-		if (!_1)
+		pressed = p3;
+		if (!pressed)
 			gScript.button_3 = false;
-		else if (_1 == STATE)
+		else if (pressed)
 		    gScript.button_3 = true;
 		
-		_1 = p4;
-		if (!_1)
+		pressed = p4;
+		if (!pressed)
 			gScript.button_4 = false;
-		else if (_1 == STATE)
+		else if (pressed)
 		    gScript.button_4 = true;
 	}
 	
@@ -1124,7 +1122,7 @@ private void stickBaseButtonDelegate(ref POINTER_INFO ptr)
 		
 		if (ingameOption == null && CONST.GAME_STATE == GameState.PLAYING)
 		{
-			ingameOption = base.gameObject.AddComponent("SkatingInGameOption") as SkatingInGameOption;
+			ingameOption = gameObject.AddComponent("SkatingInGameOption") as SkatingInGameOption;
 			RRXperiaController.xperiaReturn += resume_game;
 			RRXperiaController.xperiaDeviceMenu += resume_game;
 		}
@@ -1166,17 +1164,17 @@ private void stickBaseButtonDelegate(ref POINTER_INFO ptr)
 		PlayerPrefs.SetInt(CONST.KEY_UI_OPACITY, (int)level);
 		int op = (int)level + 1;
 		
-		int total_level =  4;
-		float _op = (float)op/(float) total_level;
+		int total_level =  (int)OpacityLevel.TOTAL_OPACITY;
+		float alpha = (float)op/total_level;
 		
 		
-		RRDebug.Log("Op: "+ level.ToString() + " Al: "+ _op  );
+		RRDebug.Log("Op: "+ level.ToString() + " Al: "+ alpha  );
 	
-		grabBTN.SetColor(new Color(1,1,1,_op));
-		grindBTN.SetColor(new Color(1,1,1,_op));
-		kickBTN.SetColor(new Color(1,1,1,_op));
-		ollieBTN.SetColor(new Color(1,1,1,_op));
-		stickBaseBTN.SetColor(new Color(1,1,1,_op));
+		grabBTN.SetColor(new Color(1,1,1,alpha));
+		grindBTN.SetColor(new Color(1,1,1,alpha));
+		kickBTN.SetColor(new Color(1,1,1,alpha));
+		ollieBTN.SetColor(new Color(1,1,1,alpha));
+		stickBaseBTN.SetColor(new Color(1,1,1,alpha));
 		
 	}
 	
