@@ -692,11 +692,11 @@ public class PlayerProfile
 
     public bool CanShowCongrats()
     {
-        int canPlayTournament = PlayerPrefs.GetInt(CONST.KEY_PROFILE_CONGRATS + ProfileIndex, 0);
+        int congratsMarked = PlayerPrefs.GetInt(CONST.KEY_PROFILE_CONGRATS + ProfileIndex, 0);
         // True only while the congrats flag is still 0 and Progress is exactly 100. MarkCongrats
         // sets the flag, so the message shows once per slot until ResetProfile or DeleteProfile
         // removes it.
-        if (canPlayTournament == 0 && Progress == 100) return true;
+        if (congratsMarked == 0 && Progress == 100) return true;
 
         return false;
     }
