@@ -640,7 +640,6 @@ public class SkatingEngine : MonoBehaviour {
 	}
 	
 	public void pause_game () {
-		bool t = true;
 		
 		switch(gMode){
 		case "game":
@@ -653,7 +652,7 @@ public class SkatingEngine : MonoBehaviour {
 				shadow_mesh.animation[nextAnim].speed = 0;
 				
 				CancelInvoke("releaseLock");
-			} else if(gPause == t){
+			} else if(gPause){
 				gPause = false;
 				skater_mesh.animation[nextAnim].speed = gPauseFrame;
 				shadow_mesh.animation[nextAnim].speed = gPauseFrame;
@@ -670,7 +669,6 @@ public class SkatingEngine : MonoBehaviour {
 	private void LateUpdate(){
 		if(gPause){return;}
 		
-		bool en = true;
 		
 		if(colName != null && colName.IndexOf("ramps_") <= -1){
 			g_trans.position = new Vector3(r_trans.position.x, g_trans.position.y, r_trans.position.z );
@@ -709,7 +707,7 @@ public class SkatingEngine : MonoBehaviour {
 			
 			if(!isSwitched){
 				desiredPos.localPosition = new Vector3(Mathf.Min(desiredPos.localPosition.x+(12*Time.deltaTime), 5), desiredPos.localPosition.y, desiredPos.localPosition.z);
-			} else if(isSwitched == en){
+			} else if(isSwitched){
 				desiredPos.localPosition = new Vector3(Mathf.Max(desiredPos.localPosition.x-(12*Time.deltaTime), -5), desiredPos.localPosition.y, desiredPos.localPosition.z);
 			}
 		
@@ -725,7 +723,7 @@ public class SkatingEngine : MonoBehaviour {
 
 			if(!isSwitched){
 				campos_end.localPosition = new Vector3(20, campos_end.localPosition.y, campos_end.localPosition.z);
-			} else if(isSwitched == en){
+			} else if(isSwitched){
 				campos_end.localPosition = new Vector3(-20, campos_end.localPosition.y, campos_end.localPosition.z);
 			}
 			
@@ -784,13 +782,12 @@ public class SkatingEngine : MonoBehaviour {
 	}
 	
 	private void check_keys () {
-		bool cv = true;
 		float spinF;
 		
 		// up
 		if(!button_U){
 			hold_U = false;
-		} else if(button_U == cv){
+		} else if(button_U){
 			if(!hold_U){
 				// this is for implementing manual trick
 				timeDiff_U			= Mathf.Abs(Time.time - last_U);
@@ -813,7 +810,7 @@ public class SkatingEngine : MonoBehaviour {
 		if(!button_D){
 			brakeHold = 0;
 			hold_D = false;
-		} else if(button_D == cv){
+		} else if(button_D){
 			brakeHold += 1 * 60 * Time.deltaTime;
 			
 			if(!hold_D){
@@ -861,7 +858,7 @@ public class SkatingEngine : MonoBehaviour {
 				push_command();
 			}
 			
-		} else if(button_L == cv){
+		} else if(button_L){
 			
 			if(!hold_L){
 				timeDiff_L		= Mathf.Abs(Time.time - last_L);
@@ -912,7 +909,7 @@ public class SkatingEngine : MonoBehaviour {
 				push_command();
 			}
 			
-		} else if(button_R == cv) {
+		} else if(button_R) {
 			
 			if(!hold_R){
 				timeDiff_R = Mathf.Abs(Time.time - last_R);
@@ -959,7 +956,7 @@ public class SkatingEngine : MonoBehaviour {
 		// 2 -> grind tricks
 		if(!button_2){
 			hold_2 = false;
-		} else if(button_2 == cv) {
+		} else if(button_2) {
 			if(!hold_2){
 				timeDiff_U = 1000;
 				timeDiff_D = 1000;
@@ -1019,7 +1016,7 @@ public class SkatingEngine : MonoBehaviour {
 			
 			kickHold=false;
 			
-		} else if(button_3 == cv){
+		} else if(button_3){
 			if(!kickHold){
 				
 				timeDiff_U = 1000;
@@ -1031,12 +1028,12 @@ public class SkatingEngine : MonoBehaviour {
 				plantTrick = "none";
 				
 				if(!inAir){
-					if(myStat != "bail" && isOkToInterrupt == cv){
+					if(myStat != "bail" && isOkToInterrupt){
 						RRDebug.Log("isOkToInterrupt-> point2");
 						sCommand = "crouch";
 						push_command();
 					}
-				} else if(inAir == cv){
+				} else if(inAir){
 
 					if(mySpeed > 0){
 						RRDebug.Log("inAir-> point1");
@@ -1048,7 +1045,7 @@ public class SkatingEngine : MonoBehaviour {
 					}
 				}
 
-				if(isGrind == cv){
+				if(isGrind){
 					RRDebug.Log("isGrind-> point3");
 					isVertLocked = true;
 					CancelInvoke("UnlockVertLock");
@@ -1071,7 +1068,7 @@ public class SkatingEngine : MonoBehaviour {
 					
 				}
 				
-				if(isBalance == cv){
+				if(isBalance){
 					
 					if(isPlant){
 						release_balance_grind("balance", 0);
@@ -1132,7 +1129,7 @@ public class SkatingEngine : MonoBehaviour {
 				
 				grabHold=false;
 			}
-		} else if(button_1 == cv){
+		} else if(button_1){
 			
 			if(!grabHold){
 				timeDiff_U = 1000;
@@ -1158,7 +1155,7 @@ public class SkatingEngine : MonoBehaviour {
 					push_command();
 				}
 				
-				if(isGrind == cv){
+				if(isGrind){
 					isVertLocked = true;
 					CancelInvoke("UnlockVertLock");
 					Invoke("UnlockVertLock", CONST.VERT_LOCK_TIME);
@@ -1176,7 +1173,7 @@ public class SkatingEngine : MonoBehaviour {
 					
 				}
 				
-				if(isBalance == cv){
+				if(isBalance){
 					release_balance_grind("balance", 0);
 				}
 				
@@ -1196,7 +1193,7 @@ public class SkatingEngine : MonoBehaviour {
 					}
 				}
 				
-				if(isGrind == cv){
+				if(isGrind){
 					isVertLocked = true;
 					CancelInvoke("UnlockVertLock");
 					Invoke("UnlockVertLock", CONST.VERT_LOCK_TIME);
@@ -1212,7 +1209,7 @@ public class SkatingEngine : MonoBehaviour {
 					pop = 3.4f;
 				}
 				
-				if(isBalance == cv){
+				if(isBalance){
 					release_balance_grind("balance", 2);
 					
 					check_key_combo();
@@ -1222,7 +1219,7 @@ public class SkatingEngine : MonoBehaviour {
 				
 				jumpHold = false;
 			}
-		} else if(button_4 == cv){
+		} else if(button_4){
 			if(!jumpHold){
 				timeDiff_U = 1000;
 				timeDiff_D = 1000;
@@ -1237,7 +1234,7 @@ public class SkatingEngine : MonoBehaviour {
 					push_command();
 				}
 				
-				if(isBalance == cv){
+				if(isBalance){
 					if(isPlant){
 						release_balance_grind("balance", 0);
 					}
@@ -1266,7 +1263,6 @@ public class SkatingEngine : MonoBehaviour {
 	 * the rotation must exceed 120 degrees.
 	 */
 	private void count_spins () {
-		bool t = true;
 		float angle;
 		if(!isSwitchJump){
 			angle = Vector3.Angle(r_trans.forward, spinPeg.forward);
@@ -1274,7 +1270,7 @@ public class SkatingEngine : MonoBehaviour {
 			if(angle > 120){
 				spinCount		= Mathf.Min(spinCount + 1, 6);
 				
-				if(isGrind == t || isBalance == t)
+				if(isGrind || isBalance)
 				{
 					spinCount		= 0;	
 				}
@@ -1311,14 +1307,14 @@ public class SkatingEngine : MonoBehaviour {
 						break;
 				}
 			}	
-		} else if(isSwitchJump == t){
+		} else if(isSwitchJump){
 			
 			angle = Vector3.Angle(r_trans.forward, cVec);
 			
 			if(angle > 120){
 				spinCount		= Mathf.Min(spinCount + 1, 6);
 				
-				if(isGrind == t || isBalance == t)
+				if(isGrind || isBalance)
 				{
 					spinCount		= 0;	
 				}
@@ -1577,7 +1573,6 @@ public class SkatingEngine : MonoBehaviour {
 	}
 	
 	private void rotate_180 (int rType) {
-		bool y = true;
 		if(myStat != "bail" && myStat != "lean_right" && myStat != "lean_left"){
 
 			if(!inAir){
@@ -1587,7 +1582,7 @@ public class SkatingEngine : MonoBehaviour {
 				sCommand	= "revert";
 				push_command();
 				score_script.check_tricklist("perfect");
-			} else if(inAir == y){
+			} else if(inAir){
 				return;
 			}
 
@@ -1663,7 +1658,6 @@ public class SkatingEngine : MonoBehaviour {
 	
 	
 	private void switch_stance () {
-		bool d = true;
 		
 		if(!isSwitched){
 			
@@ -1684,7 +1678,7 @@ public class SkatingEngine : MonoBehaviour {
 			}
 
 			
-		} else if(isSwitched == d){
+		} else if(isSwitched){
 			r_trans.localScale = new Vector3(1, r_trans.localScale.y, r_trans.localScale.z);
 			g_trans.localScale = new Vector3(1, g_trans.localScale.y, g_trans.localScale.z);
 			m_trans.localScale = new Vector3(1, m_trans.localScale.y, m_trans.localScale.z);
@@ -1710,7 +1704,6 @@ public class SkatingEngine : MonoBehaviour {
 	}
 	
 	private void move_skater () {
-		bool et = true;
 		
 		Quaternion slerped = Quaternion.Slerp(r_trans.rotation, m_trans.rotation, 18 * Time.deltaTime);
 		Quaternion lerped = Quaternion.Slerp(r_trans.rotation, m_trans.rotation, 0.24f*Time.deltaTime);
@@ -1746,7 +1739,7 @@ public class SkatingEngine : MonoBehaviour {
 			case "vert":
 			case "switch":	// switch parts
 				if(!isGrind){
-					if(isAlignedToSwitch == et){
+					if(isAlignedToSwitch){
 						inAir			= true;
 						
 						switch(switchJumpDir){
@@ -2247,13 +2240,12 @@ public class SkatingEngine : MonoBehaviour {
 	}
 	
 	private void play_animation (string anim, int animLevel) {
-		bool y = true;
 		if(!isOkToInterrupt){return;}
 		// skater mesh
 		
 		blendFactor = 0.2f;
 		if(animLevel > animOverride){
-			if(isPlaying == y) {
+			if(isPlaying) {
 				CancelInvoke("releaseLock");
 				isPlaying = false;
 			}
@@ -2384,7 +2376,7 @@ public class SkatingEngine : MonoBehaviour {
 						} else {
 							nextAnim = "kickturn_left_start";
 						}
-					} else if(isSwitched == y){
+					} else if(isSwitched){
 						if (mySpeed > 0) {
 							nextAnim = "lean_right";
 						} else {
@@ -2406,7 +2398,7 @@ public class SkatingEngine : MonoBehaviour {
 						} else {
 							nextAnim = "kickturn_right_start";
 						}
-					} else if(isSwitched == y){
+					} else if(isSwitched){
 						if(mySpeed > 0){
 							nextAnim = "lean_left";
 						} else {
@@ -3086,11 +3078,10 @@ public class SkatingEngine : MonoBehaviour {
 	}
 	
 	private void check_animation () {
-		bool y = true;
 		switch(animClass){
 			case "land":
 				if(myStat != "bail"){
-					if(isBalance == y){
+					if(isBalance){
 						release_balance_grind("balance", 2);
 						score_script.check_tricklist("perfect");
 					}
@@ -3113,8 +3104,7 @@ public class SkatingEngine : MonoBehaviour {
 	}
 	
 	private void releaseLock () {
-		bool y = true;
-		if(isBalance == y){
+		if(isBalance){
 			release_balance_grind("balance", 2);
 		}
 		
@@ -3166,7 +3156,7 @@ public class SkatingEngine : MonoBehaviour {
 						sCommand	= "idle";
 						push_command();
 					}
-				} else if(inAir == y)
+				} else if(inAir)
 				{
 					RRDebug.Log("releaseLock -> idle_air");
 					// ((Revert to Inair idle when not landed.))
@@ -3202,7 +3192,6 @@ public class SkatingEngine : MonoBehaviour {
 
 		if(!inAir){return;}
 		
-		bool cx = true;
 		
 		
 		float angleF		= Vector3.Angle(m_trans.up, Vector3.up);
@@ -3211,7 +3200,7 @@ public class SkatingEngine : MonoBehaviour {
 		
 		bool  bail			= false;
 		
-		if(isSpin == cx){
+		if(isSpin){
 			
 			// major bailling angle
 			if(angleF >= CONST.MIN_BAILLING_ANGLE){
@@ -3421,7 +3410,6 @@ public class SkatingEngine : MonoBehaviour {
 	}
 	
 	private void check_terrainHeight () {
-		bool et = true;
 		
 		RaycastHit hit;
 		RaycastHit topHit;
@@ -3455,7 +3443,7 @@ public class SkatingEngine : MonoBehaviour {
 				}
 				
 			// check for ahead of terrain
-			} else if(isMoving == et){
+			} else if(isMoving){
 				
 				Vector3 origin1 = new Vector3(m_trans.position.x, m_trans.position.y + 0.1f, m_trans.position.z);
 				
@@ -3591,7 +3579,7 @@ public class SkatingEngine : MonoBehaviour {
 					}
 				}
 			}
-		} else if(isGrind == et){
+		} else if(isGrind){
 			Vector3 origin 	= new Vector3(m_trans.position.x, m_trans.position.y + 0.1f, m_trans.position.z);
 			if(Physics.Raycast(origin, m_trans.forward, out hit, 5)){
 				
@@ -3627,7 +3615,6 @@ public class SkatingEngine : MonoBehaviour {
 	}
 	
 	private void map_terrain () {
-		bool dp = true;
 		RaycastHit hit;
 		hit = new RaycastHit();
 		bool rayMoves			= false;
@@ -3673,14 +3660,14 @@ public class SkatingEngine : MonoBehaviour {
 			switch(lastSurface){
 				case "vert":
 				case "switch":
-					if(rayMoves == dp && switch_or_vert(colName)){
+					if(rayMoves && switch_or_vert(colName)){
 						sr2_trans.position = hit.point;
 					} else {
 						sr2_trans.position = m_trans.position;
 					}
 					break;
 				case "normal":
-					if(isSwitchJump == dp){
+					if(isSwitchJump){
 						
 						switch_ptr.position = m_trans.position;
 						switch_ptr.rotation = m_trans.rotation;
@@ -3863,7 +3850,6 @@ public class SkatingEngine : MonoBehaviour {
 
 	///////
 	public void toggle_shadow (bool mode) {
-		bool d = true;
 		
 		if(myStat == "bail" && mode && plantTrick != "none"){
 			
@@ -3894,7 +3880,7 @@ public class SkatingEngine : MonoBehaviour {
 					shadow_mesh.renderer.enabled = false;
 				}
 				
-			} else if(mode == d) {
+			} else if(mode) {
 				
 				if(advaceShadowEnabled){
 					sm1.renderer.enabled	= true;
