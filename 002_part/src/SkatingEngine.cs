@@ -1781,11 +1781,11 @@ public class SkatingEngine : MonoBehaviour {
 				g_trans.position = m_trans.position;
 				r_trans.position = m_trans.position;
 				
-				float opposite = m_trans.eulerAngles.y;
-				sr2_trans.eulerAngles = new Vector3(0, opposite, 0);
-				g_trans.eulerAngles = new Vector3(0, opposite, 0);
-				m_trans.eulerAngles = new Vector3(0, opposite, 0);
-				r_trans.eulerAngles = new Vector3(0, opposite, 0);
+				float yaw = m_trans.eulerAngles.y;
+				sr2_trans.eulerAngles = new Vector3(0, yaw, 0);
+				g_trans.eulerAngles = new Vector3(0, yaw, 0);
+				m_trans.eulerAngles = new Vector3(0, yaw, 0);
+				r_trans.eulerAngles = new Vector3(0, yaw, 0);
 				
 				surfaceType = "normal";
 				
@@ -3655,8 +3655,6 @@ public class SkatingEngine : MonoBehaviour {
 		
 		if(!isOkToCast){
 			
-			Vector3 r_dist;
-			
 			switch(lastSurface){
 				case "vert":
 				case "switch":
@@ -3673,8 +3671,7 @@ public class SkatingEngine : MonoBehaviour {
 						switch_ptr.rotation = m_trans.rotation;
 						switch_ptr.LookAt(new Vector3(m_trans.position.x, 0, m_trans.position.z), switch_ptr.up);
 						
-						r_dist = hit.point;
-						float sDist = Vector3.Distance(r_dist, m_trans.position);
+						float sDist = Vector3.Distance(hit.point, m_trans.position);
 						
 						if(sDist <= 10){
 							switch_transition(0);
@@ -3713,11 +3710,7 @@ public class SkatingEngine : MonoBehaviour {
 				g_trans.position = m_trans.position;
 				r_trans.position = m_trans.position;
 				
-				float x		= m_trans.eulerAngles.y;
-				float x1	= 0;
-				float x2	= 0;
-				
-				sr2_trans.eulerAngles	= new Vector3(x1, x, x2);
+				sr2_trans.eulerAngles	= new Vector3(0, m_trans.eulerAngles.y, 0);
 				g_trans.eulerAngles		= sr2_trans.eulerAngles;
 				
 				RRDebug.Log("Adjusting -> " + m_trans.position);
@@ -3746,8 +3739,7 @@ public class SkatingEngine : MonoBehaviour {
 			switch_ptr.rotation = m_trans.rotation;
 			switch_ptr.LookAt(new Vector3(m_trans.position.x, -100, m_trans.position.z), switch_ptr.up);
 			
-			bool si = isSwitchJump;
-			if(!si){
+			if(!isSwitchJump){
 
 				if(angleFS > 30){
 					//for vert and switches
@@ -3773,7 +3765,7 @@ public class SkatingEngine : MonoBehaviour {
 						rotate_180(1);
 					}
 				}
-			} else if(si == true) {
+			} else if(isSwitchJump) {
 				// correct skater's nav by enabling ground colbox
 				rail_script.vObj.position = new Vector3(rail_script.vObj.position.x, 0, rail_script.vObj.position.z);
 			}
@@ -4194,8 +4186,7 @@ public class SkatingEngine : MonoBehaviour {
 			// such as ending camera angle, special(s) adjustments, end animation, done.
 			
 			// check for balance bug
-			bool iok = isReadyToEnd;
-			if(iok == true){
+			if(isReadyToEnd){
 				isExiting = true;
 				score_script.end_game();
 				sound_script.play_audio("end");
