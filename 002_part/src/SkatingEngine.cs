@@ -1849,7 +1849,6 @@ public class SkatingEngine : MonoBehaviour {
 				mySpeed = Mathf.Clamp(mySpeed, 0, userProfileSpeed);
 				
 				float ts		= Vector3.Angle(bf_trans.forward, Vector3.up);
-				float t			= Vector3.Angle(m_trans.up, Vector3.up);
 				float gt		= ts-90;
 				
 				
@@ -3186,7 +3185,7 @@ public class SkatingEngine : MonoBehaviour {
 		}
 	}
 	
-	private float RAY_DOWN_DIRECTION = 37.0f;
+	private float RAY_DOWN_DISTANCE = 37.0f;
 	
 	private void check_landing (float diff) {
 
@@ -3424,9 +3423,7 @@ public class SkatingEngine : MonoBehaviour {
 				if(hasFoundDownRay){
 					Vector3 origin = new Vector3(m_trans.position.x, m_trans.position.y + 0.1f, m_trans.position.z);
 					
-					if(Physics.Raycast(origin, Vector3.down, out hit, RAY_DOWN_DIRECTION)){
-						
-						vPoint				= hit.point;
+					if(Physics.Raycast(origin, Vector3.down, out hit, RAY_DOWN_DISTANCE)){
 						
 						vPoint			= hit.point;
 						Vector3 norm	= hit.normal;
@@ -3467,20 +3464,17 @@ public class SkatingEngine : MonoBehaviour {
 					sr_trans.rotation	= next_rot;
 					
 					float d = Vector3.Angle(Vector3.up, sr_trans.up);
-					float angleFS		= Vector3.Angle(m_trans.up, sr_trans.up);
 					
 					//_____________________________________________________________
 					// find the direction where the player is pushing front.
 					Vector3 cross = Vector3.Cross(Vector3.up, norm);
 					
-					Vector3 dir = cross;
 					float crossAngle = Vector3.Angle(m_trans.forward, cross); //result for direction
 					
 					float cDot = Vector3.Dot(m_trans.forward, cross);
 					
 					if(cDot < 0)
 					{
-						dir = -cross;
 						crossAngle = 180 - crossAngle;
 					}
 					
@@ -3635,7 +3629,7 @@ public class SkatingEngine : MonoBehaviour {
 			// skater is on the air. cast a ray downwards
 			Vector3 topRayPos = new Vector3(m_trans.position.x, m_trans.position.y + 1, m_trans.position.z);
 			
-			if(Physics.Raycast(topRayPos, Vector3.down, out hit, RAY_DOWN_DIRECTION) && !hasFoundDownRay)
+			if(Physics.Raycast(topRayPos, Vector3.down, out hit, RAY_DOWN_DISTANCE) && !hasFoundDownRay)
 			{
 				downRayRampMoves = true;
 				castLength = 100f;
@@ -3731,7 +3725,6 @@ public class SkatingEngine : MonoBehaviour {
 			switchAngle = Vector3.Angle(m_trans.forward, switch_ptr.forward);
 			
 			float angleFS	= Vector3.Angle(m_trans.up, Vector3.up);
-			float angleTG	= Vector3.Angle(m_trans.forward, Vector3.up);
 			
 			castLength = 50;
 			
@@ -3891,12 +3884,10 @@ public class SkatingEngine : MonoBehaviour {
 		shadow_mesh.localPosition += new Vector3(signX * pivotX, 0, signZ * pivotZ);
 		
 
-		float XAng	= Vector3.Angle(m_trans.up, Vector3.up);
 		float ZAng	= Vector3.Angle(m_trans.forward, Vector3.up);
-		float TGAng	= Vector3.Angle(m_trans.forward, r_trans.forward);
 		
 		
-		float sarikalap = Vector3.Angle(m_trans.right, Vector3.up);
+		float rollAngle = Vector3.Angle(m_trans.right, Vector3.up);
 		
 		if(ZAng < 90){
 			signZ = 1;
@@ -3905,25 +3896,25 @@ public class SkatingEngine : MonoBehaviour {
 		}
 		
 		
-		if((isSwitched && sarikalap < 90) || (!isSwitched && sarikalap > 90)){
+		if((isSwitched && rollAngle < 90) || (!isSwitched && rollAngle > 90)){
 			signX = -1;
 		} else {
 			signX = 1;
 		}
 		
 		
-		sarikalap -= 90;
-		sarikalap = Mathf.Abs(sarikalap);
+		rollAngle -= 90;
+		rollAngle = Mathf.Abs(rollAngle);
 		
 		ZAng -= 90;
 		ZAng = Mathf.Abs(ZAng);
 		
-		float xDet = Mathf.Lerp(0.8f, CONST.SHADOW_STRETCH_X_FACTOR, sarikalap/90);
+		float xDet = Mathf.Lerp(0.8f, CONST.SHADOW_STRETCH_X_FACTOR, rollAngle/90);
 		float yDet = Mathf.Lerp(1, CONST.SHADOW_STRETCH_Z_FACTOR, ZAng/90);
 		
 		
 		
-		pivotX = Mathf.Lerp(0, CONST.SHADOW_STRETCH_X_OFFSET, sarikalap/90);
+		pivotX = Mathf.Lerp(0, CONST.SHADOW_STRETCH_X_OFFSET, rollAngle/90);
 		pivotZ = Mathf.Lerp(0, CONST.SHADOW_STRETCH_Z_OFFSET, ZAng/90);
 		
 		shadowRoot.localPosition += new Vector3(signX * pivotX, 0, signZ * pivotZ);
