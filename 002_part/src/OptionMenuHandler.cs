@@ -1700,7 +1700,7 @@ public class OptionMenuHandler : UIController{
 		
 		int audio=PlayerPrefs.GetInt(CONST.KEY_MUSIC_LEVEL,2);
 		
-		int MAX_VALUE=5;
+		int MAX_VALUE=(int)AudioLevel.MAX_LEVEL;
 		
 		audio=(audio-1+MAX_VALUE)%MAX_VALUE;
 		
@@ -1712,7 +1712,7 @@ public class OptionMenuHandler : UIController{
 		PlaySoundById(UISound.CHANGE_SELECTION_SOUND);
 		int audio=PlayerPrefs.GetInt(CONST.KEY_MUSIC_LEVEL,2);
 		
-		int MAX_VALUE=5;
+		int MAX_VALUE=(int)AudioLevel.MAX_LEVEL;
 		
 		audio=(audio+1)%MAX_VALUE;
 		
@@ -1728,7 +1728,7 @@ public class OptionMenuHandler : UIController{
 		
 		int audio=PlayerPrefs.GetInt(CONST.KEY_SOUND_LEVEL,2);
 		
-		int MAX_VALUE=5;
+		int MAX_VALUE=(int)AudioLevel.MAX_LEVEL;
 		
 		audio=(audio-1+MAX_VALUE)%MAX_VALUE;
 		
@@ -1740,7 +1740,7 @@ public class OptionMenuHandler : UIController{
 		PlaySoundById(UISound.CHANGE_SELECTION_SOUND);
 		int audio=PlayerPrefs.GetInt(CONST.KEY_SOUND_LEVEL,2);
 		
-		int MAX_VALUE=5;
+		int MAX_VALUE=(int)AudioLevel.MAX_LEVEL;
 		
 		audio=(audio+1)%MAX_VALUE;
 		
@@ -1862,7 +1862,7 @@ public class OptionMenuHandler : UIController{
 		
 		int truckLevel=PlayerPrefs.GetInt(CONST.KEY_TRUCKS_TYPE,2);
 		
-		int MAX_VALUE=5;
+		int MAX_VALUE=(int)TruckLevel.MAX_LEVEL;
 
 		truckLevel=(truckLevel-1+MAX_VALUE)%MAX_VALUE;
 		
@@ -1875,7 +1875,7 @@ public class OptionMenuHandler : UIController{
 		
 		int truckLevel=PlayerPrefs.GetInt(CONST.KEY_TRUCKS_TYPE,2);
 		
-		int MAX_VALUE=5;
+		int MAX_VALUE=(int)TruckLevel.MAX_LEVEL;
 
 
 		
@@ -1899,7 +1899,7 @@ public class OptionMenuHandler : UIController{
 		
 			int qLevel=PlayerPrefs.GetInt(CONST.KEY_QUALITY_LEVEL,2);
 		
-			int MAX_VALUE=5;
+			int MAX_VALUE=(int)QLevel.MAX_LEVEL;
 
 			qLevel=(qLevel-1+MAX_VALUE)%MAX_VALUE;
 		
@@ -1929,7 +1929,7 @@ public class OptionMenuHandler : UIController{
 			
 			int qLevel=PlayerPrefs.GetInt(CONST.KEY_QUALITY_LEVEL,2);
 			
-			int MAX_VALUE=5;
+			int MAX_VALUE=(int)QLevel.MAX_LEVEL;
 
 			
 		
