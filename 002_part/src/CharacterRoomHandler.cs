@@ -276,7 +276,6 @@ public class CharacterRoomHandler : UIController
     {
         GameObject tempGO = null;
         RRUIButton tempBTN = null;
-        UIStateToggleBtn tempToggle = null;
 
         tempGO = Utils.FindChildByName(buttonsGO, "BTN_BACK");
         GameObject b_backGO = tempGO;
@@ -744,7 +743,6 @@ public class CharacterRoomHandler : UIController
     void ConfigSelection()
     {
         GameObject tempGO = null;
-        RRUIButton tempBTN = null;
 
         tempGO = Utils.FindChildByName(charSelection,"BTN_UPGRADE");
         sUpgradeBTN = tempGO.GetComponent<RRUIButton>();
@@ -1440,7 +1438,6 @@ public class CharacterRoomHandler : UIController
     #region CHARACTER_HANDLERS
     void SyncWithCharacter()
     {
-        GameObject charRootGO = null;
 
         if(characterGO != null && prevCharacterIndex != characterIndex)
             characterGO.SetActiveRecursively(false);
